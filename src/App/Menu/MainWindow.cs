@@ -1,0 +1,1688 @@
+using Favorites;
+using Localization;
+using MediaPlayer.Events;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Net;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
+using Views;
+using BrivoNor.Model;
+using WMPLib;
+using Timer = System.Windows.Forms.Timer;
+
+namespace App.Menu
+{
+	public class MainWindow : Form
+	{
+		public enum InfoStyle
+		{
+			Rate,
+			Action
+		}
+
+		private static MainWindow MainForm;
+
+		private readonly P axWindowsMediaPlayer = new P();
+
+		private PictureBox VolumeButton = new PictureBox();
+
+		private PictureBox VolumeBall = new PictureBox();
+
+		private PictureBox VolumeBar = new PictureBox();
+
+		private int argVolume = -1;
+
+		public bool LanguageChanged;
+
+		private int HitTimer;
+
+		private int VolumeBallX;
+
+		private WMPPlayState LastWMPState = WMPPlayState.wmppsPlaying;
+
+		public volatile bool Star_Mouse_Over;
+
+		public volatile bool Info_Mouse_Over;
+
+		private bool isActiveStationMouseOver;
+
+		private bool hasCheckedForUpdates;
+
+		private PictureBox[] ASButton;
+
+		public Station ActiveStation;
+
+		private PictureBox[] StationStar;
+
+		private NowPlaying NowPlayingManager;
+
+		public SideMenu MainMenu;
+
+		public static OptionsMenu Options;
+
+		private Image[] BorderImage;
+
+		private readonly object imageUpdateLock = new object();
+
+		private StreamListBox BitrateSelector;
+
+		private Label Status;
+
+		private Label ActiveStationName;
+
+		private int argStationId;
+
+		private string argStationName;
+
+		private bool hasPlayed;
+
+		private bool stoppedByUser;
+
+		private bool needImageUpdate;
+
+		private IContainer components;
+
+		private Timer PTimer;
+
+		private Label PlayedTime;
+
+		private NotifyIcon NotifyIcon;
+
+		private ToolStripMenuItem restoreWindowButton;
+
+		private ToolStripSeparator toolStripSeparator1;
+
+		private ToolStripMenuItem TrayExitButton;
+
+		public PictureBox ActiveStationImage;
+
+		private ToolStripMenuItem minimizeWindowButton;
+
+		public ToolStripMenuItem TrayFavoritesMenu;
+
+		public ContextMenuStrip TrayMenu;
+
+		private ToolStripMenuItem TrayMuteButton;
+
+		private ToolStripSeparator toolStripSeparator4;
+
+		private ToolStripMenuItem PostFBButton;
+
+		private ToolStripMenuItem DisconnectButton;
+
+		private ToolStripMenuItem ConnectingButton;
+
+		private ToolStripSeparator toolStripSeparator6;
+
+		public ToolStripMenuItem BrivoNorWebsiteButton;
+
+		public ToolStripMenuItem VisitFBButton;
+
+		public ToolStripMenuItem ConnectButton;
+
+		private ToolStripMenuItem LoginFBButton;
+
+		private ToolStripSeparator toolStripSeparator5;
+
+		private ToolStripSeparator toolStripSeparator7;
+
+		public Label ListeningSong;
+
+		private ToolStripSeparator toolStripSeparator2;
+
+		private Timer InfoUpdater;
+
+		public ToolStripMenuItem TrayHistoryMenu;
+
+		private Label LocAndGenre;
+
+		public static MainWindow GetInstance()
+		{
+			return MainForm;
+		}
+
+		public MainWindow(int aa, string ab, int ac)
+		{
+			InitializeComponent();
+			MainForm = this;
+			argStationId = aa;
+			argStationName = ab;
+			argVolume = ac;
+		}
+
+		private void MainWindow_Load(object aa, EventArgs ab)
+		{
+			string text = FileUtil.ReadAllText(Strings.e(), Strings.F());
+			Labels.A((!string.IsNullOrEmpty(text)) ? text : CultureInfo.InstalledUICulture.TwoLetterISOLanguageName, false);
+			try
+			{
+				Controls.Add(axWindowsMediaPlayer);
+			}
+			catch
+			{
+				MessageBox.Show(Labels.A(Strings.aj()), Strings.aK(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				Application.Exit();
+			}
+			axWindowsMediaPlayer.A(new PlayerEventHandler(OnPlayStateChange));
+			axWindowsMediaPlayer.Enabled = true;
+			axWindowsMediaPlayer.Location = new Point(44, 61);
+			axWindowsMediaPlayer.Margin = new Padding(5, 4, 5, 4);
+			axWindowsMediaPlayer.Name = Strings.ak();
+			axWindowsMediaPlayer.Size = new Size(59, 33);
+			axWindowsMediaPlayer.TabIndex = 30;
+			axWindowsMediaPlayer.Visible = false;
+			new CategoryPanel();
+			BuildVolumeControls();
+			Status = new Label();
+			Status.BackColor = Color.Transparent;
+			Status.Font = new Font(Font.FontFamily, 10f, FontStyle.Regular, GraphicsUnit.Point, 0);
+			Status.Size = new Size(220, 17);
+			Status.Location = new Point(ActiveStationImage.Left - Status.Size.Width, VolumeButton.Bottom + 2);
+			Status.TextAlign = ContentAlignment.MiddleRight;
+			Controls.Add(Status);
+			ActiveStationName = new Label();
+			ActiveStationName.BackColor = Color.Transparent;
+			ActiveStationName.Font = new Font(Strings.h(), 12f, FontStyle.Bold, GraphicsUnit.Point, 0);
+			ActiveStationName.ForeColor = Color.White;
+			ActiveStationName.Size = new Size(Status.Width, 20);
+			ActiveStationName.Location = new Point(Status.Left, Status.Bottom);
+			ActiveStationName.Margin = new Padding(5, 0, 5, 0);
+			ActiveStationName.TextAlign = ContentAlignment.MiddleRight;
+			Controls.Add(ActiveStationName);
+			ActiveStationName.Text = Labels.A(Strings.aL());
+			NotifyIcon.Icon = Icon;
+			if (LanguageChanged)
+			{
+				LanguageChanged = false;
+			}
+			else
+			{
+				CheckOtherInstances();
+			}
+			CreateDataDirectories();
+			StationManager.LoadAllDataAndCheckForUpdates();
+			Thread thread = new Thread(BuildControls);
+			thread.Start();
+			MainMenu = new SideMenu(LoadMenuCollapsed());
+			thread.Join();
+			Controls.AddRange(ASButton);
+			Controls.AddRange(StationStar);
+			BitrateSelector = new StreamListBox(263, 2, this);
+			RestoreWindowPosition();
+			RestoreVolume();
+			PlayInitialStation();
+			PTimer.Enabled = true;
+			InfoUpdater.Enabled = true;
+			if (Options.GetOption(OptionsMenu.OptionEntry.VLink))
+			{
+				PlaybackHelper.A(this);
+			}
+		}
+
+		private void OnPlayStateChange(object aa, PlayStateEventArgs ab)
+		{
+			WMPPlayState state = axWindowsMediaPlayer.B;
+			if (state == WMPPlayState.wmppsPlaying)
+			{
+				hasPlayed = true;
+				stoppedByUser = false;
+			}
+			else if (state == WMPPlayState.wmppsMediaEnded)
+			{
+				hasPlayed = false;
+				stoppedByUser = false;
+			}
+			UpdatePlayState();
+		}
+
+		private void MainWindow_Activated(object aa, EventArgs ab)
+		{
+			if (!hasCheckedForUpdates)
+			{
+				hasCheckedForUpdates = true;
+				new Thread(CheckForUpdates).Start();
+			}
+		}
+
+		private void MainWindow_FormClosing(object aa, FormClosingEventArgs ab)
+		{
+			if (!LanguageChanged)
+			{
+				SaveSettings();
+			}
+			NowPlayingManager?.Close();
+			NotifyIcon.Icon = null;
+		}
+
+		private void MainWindow_FormClosed(object aa, FormClosedEventArgs ab)
+		{
+			if (!LanguageChanged)
+			{
+				PlaybackHelper.a();
+				Environment.Exit(0);
+			}
+		}
+
+		private void MainWindow_Resize(object aa, EventArgs ab)
+		{
+			if (base.WindowState == FormWindowState.Minimized)
+			{
+				restoreWindowButton.Visible = true;
+				minimizeWindowButton.Visible = false;
+				if (Options.GetOption(OptionsMenu.OptionEntry.Taskbar))
+				{
+					return;
+				}
+				Hide();
+				NotifyIcon.ShowBalloonTip(3, Strings.aK(), Labels.A(Strings.al()), ToolTipIcon.Info);
+			}
+			else if (base.WindowState == FormWindowState.Normal)
+			{
+				restoreWindowButton.Visible = false;
+				minimizeWindowButton.Visible = true;
+			}
+		}
+
+		private void MainWindow_MouseWheel(object aa, MouseEventArgs ab)
+		{
+			int DELTA_VALUE = 0;
+			if (ab.Delta > 0)
+			{
+				DELTA_VALUE = 1;
+			}
+			else if (ab.Delta < 0)
+			{
+				DELTA_VALUE = -1;
+			}
+			if (MainMenu.SelectedPane == 0)
+			{
+				FavoritesPanel.instance.ScrollBoxes(DELTA_VALUE);
+			}
+			else if (MainMenu.SelectedPane == 1)
+			{
+				if (CountrySelector.instance.isCollapsed)
+				{
+					((CollapsibleListBase<NamedObject>)CountrySelector.instance).Scroll(DELTA_VALUE);
+				}
+				else if (LocationSelector.instance.isCollapsed)
+				{
+					((CollapsibleListBase<NamedObject>)LocationSelector.instance).Scroll(DELTA_VALUE);
+				}
+				else if (GenreSelector.instance.isCollapsed)
+				{
+					((CollapsibleListBase<NamedObject>)GenreSelector.instance).Scroll(DELTA_VALUE);
+				}
+				else
+				{
+					StationToolbar.instance.ScrollBoxes(DELTA_VALUE);
+				}
+			}
+		}
+
+		private void CheckOtherInstances()
+		{
+			Process[] processesByName = Process.GetProcessesByName(Process.GetCurrentProcess().ProcessName);
+			if (processesByName.Length > 1 && MessageBox.Show(Labels.A(Strings.aM()), Strings.aK(), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
+			{
+				Environment.Exit(0);
+				return;
+			}
+			for (int i = 0; i < processesByName.Length; i++)
+			{
+				if (processesByName[i].Id != Process.GetCurrentProcess().Id)
+				{
+					processesByName[i].Kill();
+				}
+			}
+		}
+
+		private void CreateDataDirectories()
+		{
+			System.IO.Directory.CreateDirectory(FileUtil.GetPath(Strings.am()));
+			bool flag = System.IO.Directory.Exists(FileUtil.GetPath(Strings.aN()));
+			System.IO.Directory.CreateDirectory(FileUtil.GetPath(Strings.aN()));
+			System.IO.Directory.CreateDirectory(FileUtil.GetPath(Strings.an()));
+			System.IO.Directory.CreateDirectory(FileUtil.GetPath(Strings.aO()));
+			System.IO.Directory.CreateDirectory(FileUtil.GetPath(Strings.ao()));
+			System.IO.Directory.CreateDirectory(FileUtil.GetPath(Strings.e()));
+			if (!flag)
+			{
+				try
+				{
+					if (File.Exists(Strings.aP()))
+					{
+						File.Move(Strings.aP(), FileUtil.GetPath(Strings.ap()));
+					}
+					if (System.IO.Directory.Exists(Strings.e()))
+					{
+						string[] files = System.IO.Directory.GetFiles(Strings.e());
+						foreach (string text in files)
+						{
+							File.Move(text, FileUtil.GetPath(Strings.e(), Path.GetFileName(text)));
+						}
+					}
+					if (System.IO.Directory.Exists(Strings.aQ()))
+					{
+						if (System.IO.Directory.Exists(Strings.aq()))
+						{
+							string[] files2 = System.IO.Directory.GetFiles(Strings.aq());
+							foreach (string text2 in files2)
+							{
+								File.Move(text2, FileUtil.GetPath(Strings.aN(), Path.GetFileName(text2)));
+							}
+						}
+						if (System.IO.Directory.Exists(Strings.aR()))
+						{
+							string[] files3 = System.IO.Directory.GetFiles(Strings.aR());
+							foreach (string text3 in files3)
+							{
+								File.Move(text3, FileUtil.GetPath(Strings.an(), Path.GetFileName(text3)));
+							}
+						}
+						if (System.IO.Directory.Exists(Strings.ar()))
+						{
+							string[] files4 = System.IO.Directory.GetFiles(Strings.ar());
+							foreach (string text4 in files4)
+							{
+								File.Move(text4, FileUtil.GetPath(Strings.aN(), Path.GetFileName(text4)));
+							}
+						}
+						if (System.IO.Directory.Exists(Strings.aS()))
+						{
+							string[] files5 = System.IO.Directory.GetFiles(Strings.aS());
+							foreach (string text5 in files5)
+							{
+								File.Move(text5, FileUtil.GetPath(Strings.aO(), Path.GetFileName(text5)));
+							}
+						}
+						if (System.IO.Directory.Exists(Strings.@as()))
+						{
+							string[] files6 = System.IO.Directory.GetFiles(Strings.@as());
+							foreach (string text6 in files6)
+							{
+								File.Move(text6, FileUtil.GetPath(Strings.ao(), Path.GetFileName(text6)));
+							}
+						}
+					}
+				}
+				catch
+				{
+				}
+			}
+		}
+
+		internal void DownloadTopStations()
+		{
+			StationManager.instance.DownloadTopStationsAsync();
+		}
+
+		private void LoadBorderImages()
+		{
+			BorderImage = new Image[4];
+			BorderImage[0] = Icons.Image25();
+			BorderImage[1] = Icons.Image05();
+			BorderImage[2] = Icons.Image06();
+			BorderImage[3] = Icons.Image07();
+		}
+
+		private void BuildStationStars()
+		{
+			StationStar = new PictureBox[5];
+			for (int i = 0; i < 5; i++)
+			{
+				StationStar[i] = new PictureBox();
+				StationStar[i].Top = PlayedTime.Bottom + 1;
+				StationStar[i].Size = new Size(20, 20);
+				StationStar[i].Left = PlayedTime.Right - (5 - i) * StationStar[i].Width - 4;
+				StationStar[i].Image = Icons.Image19();
+				StationStar[i].BackColor = Color.Black;
+				StationStar[i].MouseClick += OnStarClick;
+				StationStar[i].MouseEnter += OnStarMouseEnter;
+				StationStar[i].MouseLeave += OnStarMouseLeave;
+			}
+		}
+
+		private void BuildActionButtons()
+		{
+			ASButton = new PictureBox[2];
+			for (int i = 0; i < ASButton.Length; i++)
+			{
+				ASButton[i] = new PictureBox();
+				ASButton[i].Size = new Size((i != 2) ? 24 : 72, 24);
+				int x = (i == 0) ? (VolumeButton.Left - 30) : (ASButton[i - 1].Left - ASButton[i].Width - 3);
+				ASButton[i].Location = new Point(x, ActiveStationImage.Top - 2);
+				ASButton[i].MouseEnter += OnActionButtonMouseEnter;
+				ASButton[i].MouseLeave += OnActionButtonMouseLeave;
+				ASButton[i].MouseClick += OnActionButtonClick;
+				DrawActionButton(i);
+			}
+		}
+
+		private void RestoreWindowPosition()
+		{
+			try
+			{
+				if (Options.GetOption(OptionsMenu.OptionEntry.LastPosition) && FileUtil.Exists(Strings.e(), Strings.aT()))
+				{
+					string text = FileUtil.ReadAllText(Strings.e(), Strings.aT());
+					int commaIndex = -1;
+					while (text[++commaIndex] != ',');
+					int aa = Convert.ToInt32(text.Substring(0, commaIndex));
+					int ab = Convert.ToInt32(text.Substring(commaIndex + 1));
+					if (aa < 0)
+					{
+						Left = 0;
+					}
+					else if (aa + base.Width > Screen.GetWorkingArea(this).Right)
+					{
+						Left = Screen.PrimaryScreen.WorkingArea.Right - base.Width;
+					}
+					else
+					{
+						Left = aa;
+					}
+					if (ab < 0)
+					{
+						Top = 0;
+					}
+					else if (ab + base.Height > Screen.GetWorkingArea(this).Bottom)
+					{
+						Top = Screen.PrimaryScreen.WorkingArea.Bottom - base.Height;
+					}
+					else
+					{
+						Top = ab;
+					}
+				}
+			}
+			catch
+			{
+			}
+		}
+
+		private void RestoreVolume()
+		{
+			int num = 50;
+			if (argVolume >= 0 && argVolume <= 100)
+			{
+				num = argVolume;
+			}
+			else
+			{
+				try
+				{
+					if (FileUtil.Exists(Strings.e(), Strings.at()))
+					{
+						string[] array = FileUtil.ReadAllLines(Strings.e(), Strings.at());
+						if (!Labels.a(array[0]))
+						{
+							num = Convert.ToInt32(array[0]);
+						}
+					}
+				}
+				catch
+				{
+				}
+			}
+			SetVolume(num);
+			VolumeBall.Image = Icons.Image48();
+			VolumeBar.Image = Icons.Image51();
+		}
+
+		private void PlayInitialStation()
+		{
+			if (argStationId != 0)
+			{
+				Station station = StationManager.instance.Stations.GetStation(argStationId);
+				if (station.Id != 0)
+				{
+					PlayStation(station);
+					return;
+				}
+			}
+			if (!Labels.a(argStationName))
+			{
+				Station station2 = StationManager.instance.Stations.GetStation(argStationName);
+				if (station2.Id != 0)
+				{
+					PlayStation(station2);
+					return;
+				}
+				station2 = FavoritesPanel.instance.FindCustomStation(argStationName);
+				if (station2.Id != 0)
+				{
+					PlayStation(station2);
+					return;
+				}
+			}
+			if (!Options.GetOption(OptionsMenu.OptionEntry.LastPlayed))
+			{
+				return;
+			}
+			string text = FileUtil.ReadAllText(Strings.aN(), Strings.aU());
+			try
+			{
+				int stationId = int.Parse(text);
+				PlayStation(StationManager.instance.Stations.GetStation(stationId));
+			}
+			catch
+			{
+				PlayStation(FavoritesPanel.instance.FindCustomStation(text));
+			}
+		}
+
+		private bool LoadMenuCollapsed()
+		{
+			try
+			{
+				if (FileUtil.Exists(Strings.e(), Strings.au()))
+				{
+					string[] array = FileUtil.ReadAllLines(Strings.e(), Strings.au());
+					if (!Labels.a(array[0]))
+					{
+						return Convert.ToBoolean(array[0]);
+					}
+				}
+			}
+			catch
+			{
+			}
+			return true;
+		}
+
+		private void BuildVolumeControls()
+		{
+			VolumeBar.Location = new Point(424, ActiveStationImage.Top + 7);
+			VolumeBar.Name = Strings.aV();
+			VolumeBar.Size = new Size(58, 7);
+			VolumeBar.TabIndex = 24;
+			VolumeBar.TabStop = false;
+			VolumeBar.MouseDown += OnVolumeBarMouseDown;
+			VolumeButton.BackColor = Color.Transparent;
+			VolumeButton.Location = new Point(398, ActiveStationImage.Top);
+			VolumeButton.Margin = new Padding(5);
+			VolumeButton.Name = Strings.av();
+			VolumeButton.Size = new Size(20, 20);
+			VolumeButton.SizeMode = PictureBoxSizeMode.StretchImage;
+			VolumeButton.TabIndex = 25;
+			VolumeButton.TabStop = false;
+			VolumeButton.MouseClick += OnVolumeButtonClick;
+			VolumeButton.MouseDoubleClick += OnVolumeButtonClick;
+			VolumeButton.MouseEnter += OnVolumeButtonMouseEnter;
+			VolumeButton.MouseLeave += OnVolumeButtonMouseLeave;
+			VolumeBall.BackColor = Color.Transparent;
+			VolumeBall.Location = new Point(439, ActiveStationImage.Top);
+			VolumeBall.Margin = new Padding(5);
+			VolumeBall.Name = Strings.aW();
+			VolumeBall.Size = new Size(20, 20);
+			VolumeBall.SizeMode = PictureBoxSizeMode.StretchImage;
+			VolumeBall.TabIndex = 23;
+			VolumeBall.TabStop = false;
+			VolumeBall.MouseDown += OnVolumeBallMouseDown;
+			VolumeBall.MouseEnter += OnVolumeBallMouseEnter;
+			VolumeBall.MouseLeave += OnVolumeBallMouseLeave;
+			VolumeBall.MouseMove += OnVolumeBallMouseMove;
+			VolumeBall.MouseUp += OnVolumeBallMouseUp;
+			Controls.Add(VolumeButton);
+			Controls.Add(VolumeBall);
+			Controls.Add(VolumeBar);
+		}
+
+		public WMPPlayState GetPlayState()
+		{
+			return axWindowsMediaPlayer.B;
+		}
+
+		public void SaveSettings()
+		{
+			try
+			{
+				string[] value = new string[1]
+				{
+					Convert.ToString(axWindowsMediaPlayer.C.e)
+				};
+				FileUtil.Save(Strings.e(), Strings.at(), value);
+				value[0] = Convert.ToString(MainMenu.IsCollapsed);
+				FileUtil.Save(Strings.e(), Strings.au(), value);
+				value[0] = Convert.ToString(Left) + Strings.aw() + Convert.ToString(Top);
+				FileUtil.Save(Strings.e(), Strings.aT(), value);
+				value = new string[3]
+				{
+					Convert.ToString((int)((StationBoxListBase)FavoritesPanel.instance).LoadStations()),
+					Convert.ToString((int)StationToolbar.instance.LoadStations()),
+					SideMenu.GetCurrent().SelectedPane.ToString()
+				};
+				FileUtil.Save(Strings.e(), Strings.aX(), value);
+				value = new string[4]
+				{
+					LocationSelector.instance.SelectedObject.Id.ToString(),
+					CountrySelector.instance.SelectedObject.Id.ToString(),
+					GenreSelector.instance.SelectedObject.Id.ToString(),
+					StationToolbar.instance.GetSortCode().ToString()
+				};
+				FileUtil.Save(Strings.e(), Strings.ax(), value);
+				value[0] = ((StationBoxListBase)FavoritesPanel.instance).GetSortCode().ToString();
+				FileUtil.Save(Strings.e(), Strings.aY(), value[0]);
+			}
+			catch
+			{
+			}
+		}
+
+		private int IndexOfActionButton(object aa)
+		{
+			for (int i = 0; i < ASButton.Length; i++)
+			{
+				if (aa == ASButton[i])
+				{
+					return i;
+				}
+			}
+			return -1;
+		}
+
+		private void DrawActionButton(int aa)
+		{
+			if (aa < 0 || aa >= ASButton.Length)
+			{
+				return;
+			}
+			Size size = ASButton[aa].Size;
+			Bitmap bitmap = new Bitmap(size.Width, size.Height);
+			using (Graphics graphics = Graphics.FromImage(bitmap))
+			{
+				switch (aa)
+				{
+				case 0:
+					graphics.DrawImage(Icons.Image01(), 0, 0, 24, 24);
+					break;
+				case 1:
+					graphics.DrawImage(Icons.Image36(), 0, 0, 24, 24);
+					break;
+				}
+			}
+			ASButton[aa].Image = bitmap;
+		}
+
+		private void OnActionButtonMouseEnter(object aa, EventArgs ab)
+		{
+			switch (IndexOfActionButton(aa))
+			{
+			case 0:
+				ShowInfo(Labels.A(Strings.ay()), InfoStyle.Action);
+				break;
+			case 1:
+				ShowInfo(Labels.A(Strings.aZ()), InfoStyle.Action);
+				break;
+			case 2:
+				ShowInfo(Labels.A(Strings.az()), InfoStyle.Action);
+				break;
+			}
+		}
+
+		private void OnActionButtonMouseLeave(object aa, EventArgs ab)
+		{
+			DrawActionButton(IndexOfActionButton(aa));
+			ResetInfo();
+		}
+
+		private void OnActionButtonClick(object aa, MouseEventArgs ab)
+		{
+			if (ab.Button != MouseButtons.Left || ActiveStation == null)
+			{
+				return;
+			}
+			switch (IndexOfActionButton(aa))
+			{
+			case 0:
+				FavoritesPanel.instance.AddStation(ActiveStation);
+				break;
+			case 1:
+				ActiveStation.VisitWebsite();
+				break;
+			}
+		}
+
+		private void CheckForUpdates()
+		{
+			try
+			{
+				bool flag = false;
+				WebClient webClient = new WebClient();
+				Version version = new Version(webClient.DownloadString(new Uri(Strings.BA())));
+				Version version2 = new Version(ProductVersion);
+				if (version.Major == version2.Major)
+				{
+					if (version.Minor != version2.Minor)
+					{
+						if (version.Minor > version2.Minor)
+						{
+							flag = true;
+						}
+					}
+					else if (version.Build != version2.Build)
+					{
+						if (version.Build > version2.Build)
+						{
+							flag = true;
+						}
+					}
+					else if (version.Revision > version2.Revision)
+					{
+						flag = true;
+					}
+				}
+				else if (version.Major > version2.Major)
+				{
+					flag = true;
+				}
+				if (flag && MessageBox.Show(string.Format(Labels.A(Strings.Ba()), version.ToString()), Strings.BB(), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+				{
+					try
+					{
+						string text = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + Strings.Bb();
+						System.IO.Directory.CreateDirectory(text);
+						text += Strings.BC();
+						File.Delete(text);
+						using (WebClient webClient2 = new WebClient())
+						{
+							webClient2.DownloadFileCompleted += OnUpdateDownloaded;
+							webClient2.DownloadFileAsync(new Uri(Strings.Bc()), text);
+						}
+					}
+					catch
+					{
+						MessageBox.Show(Labels.A(Strings.BD()), Strings.aK(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+					}
+				}
+			}
+			catch
+			{
+			}
+		}
+
+		private void OnUpdateDownloaded(object aa, AsyncCompletedEventArgs ab)
+		{
+			if (ab.Error != null)
+			{
+				MessageBox.Show(Labels.A(Strings.BD()), Strings.aK(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				return;
+			}
+			try
+			{
+				Process.Start(new ProcessStartInfo
+				{
+					UseShellExecute = true,
+					FileName = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + Strings.Bd(),
+					Verb = Strings.BE(),
+					Arguments = Application.StartupPath
+				});
+				Environment.Exit(0);
+			}
+			catch
+			{
+				MessageBox.Show(Labels.A(Strings.Be()), Strings.aK(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+			}
+		}
+
+		private void OnStarClick(object aa, MouseEventArgs ab)
+		{
+			if (Options.GetOption(OptionsMenu.OptionEntry.AutoRate) || ab.Button != MouseButtons.Left)
+			{
+				return;
+			}
+			for (int i = 0; i < 5; i++)
+			{
+				if (aa == StationStar[i])
+				{
+					RateStation(i + 1);
+					break;
+				}
+			}
+		}
+
+		private void OnStarMouseEnter(object aa, EventArgs ab)
+		{
+			if (ActiveStation == null)
+			{
+				return;
+			}
+			for (int i = 0; i < 5; i++)
+			{
+				if (aa == StationStar[i])
+				{
+					if (Options.GetOption(OptionsMenu.OptionEntry.AutoRate))
+					{
+						break;
+					}
+					string text = string.Format(Labels.A((i == 0) ? Strings.Bf() : Strings.BF()), i + 1);
+					ShowInfo(text, InfoStyle.Rate);
+					UpdateStarImages(i + 1);
+					break;
+				}
+			}
+		}
+
+		private void OnStarMouseLeave(object aa, EventArgs ab)
+		{
+			ResetInfo();
+			UpdatePlayedTime(false);
+			if (!Options.GetOption(OptionsMenu.OptionEntry.AutoRate))
+			{
+				for (int i = 0; i < 5; i++)
+				{
+					if (aa == StationStar[i] && ActiveStation != null)
+					{
+						UpdateStarImages(0);
+						break;
+					}
+				}
+			}
+		}
+
+		public void NotifyStationChanged(Station aa, Station ab)
+		{
+			StationToolbar.instance.RefreshStations(aa, ab);
+			FavoritesPanel.instance.RefreshStations(aa, ab);
+		}
+
+		public bool PlayStation(Station aa)
+		{
+			if (aa.Id == 0)
+			{
+				return false;
+			}
+			hasPlayed = false;
+			stoppedByUser = false;
+			if (ActiveStation == aa && axWindowsMediaPlayer.A == ActiveStation.GetStream())
+			{
+				if (axWindowsMediaPlayer.B == WMPPlayState.wmppsReady || axWindowsMediaPlayer.B == WMPPlayState.wmppsStopped)
+				{
+					axWindowsMediaPlayer.A = ActiveStation.GetStream();
+				}
+				else
+				{
+					axWindowsMediaPlayer.b.play();
+				}
+				return false;
+			}
+			PlaybackHelper.A(aa, false);
+			Station activeStation = ActiveStation;
+			ActiveStation = aa;
+			if (activeStation != null)
+			{
+				RecentStationsPanel.instance.AddStation(activeStation);
+			}
+			NotifyStationChanged(activeStation, aa);
+			UpdateStarImages(0);
+			List<string> list = new List<string>(ActiveStation.Streams.Count + 1);
+			list.Add(Labels.A(Strings.BG()));
+			for (int i = 0; i < ActiveStation.Streams.Count; i++)
+			{
+				StreamInfo streamInfo = ActiveStation.Streams[i];
+				string text = streamInfo.GetFormatName() + Strings.Bg() + streamInfo.GetBitrateText();
+				if (Labels.a(text))
+				{
+					text = string.Format(Strings.BH(), Labels.A(Strings.Bh()), i + 1);
+				}
+				list.Add(text);
+			}
+			BitrateSelector.LoadItems(list, Strings.am(), false);
+			ResetInfo();
+			HitTimer = 0;
+			UpdatePlayedTime(false);
+			axWindowsMediaPlayer.A = ActiveStation.GetStream();
+			UpdateStationImage();
+			SaveLastPlayed();
+			NowPlayingManager.InitNewWorker();
+			Text = ActiveStation.Name;
+			SimilarStationsPanel.instance.SetStations(StationManager.instance.GetSimilarStations(aa, 3));
+			NowPlayingOverlay.GetInstance().Hide();
+			return true;
+		}
+
+		public void StopPlayback()
+		{
+			stoppedByUser = true;
+			axWindowsMediaPlayer.A = string.Empty;
+		}
+
+		public void ChangeVolumeBy(int DELTA_VALUE)
+		{
+			SetVolume(axWindowsMediaPlayer.C.e + DELTA_VALUE);
+		}
+
+		private void SaveLastPlayed()
+		{
+			FileUtil.Save(Strings.aN(), Strings.aU(), ActiveStation.Id.ToString());
+		}
+
+		public void UpdateStationImage()
+		{
+			if (ActiveStation == null)
+			{
+				return;
+			}
+			WMPPlayState bb = GetPlayState();
+			Image image;
+			switch (bb)
+			{
+			case WMPPlayState.wmppsPlaying:
+				image = new Bitmap(BorderImage[0]);
+				break;
+			case WMPPlayState.wmppsBuffering:
+				image = new Bitmap(BorderImage[1]);
+				break;
+			case WMPPlayState.wmppsTransitioning:
+				image = new Bitmap(BorderImage[2]);
+				break;
+			default:
+				image = new Bitmap(BorderImage[3]);
+				break;
+			}
+			Graphics graphics = Graphics.FromImage(image);
+			int num = 5;
+			int num2 = ActiveStationImage.Width - 2 * num;
+			graphics.FillRectangle(new SolidBrush(Color.White), num, num, num2, num2);
+			graphics.DrawImage(ActiveStation.Image, num, num, 150, 150);
+			if (isActiveStationMouseOver)
+			{
+				graphics.FillRectangle(new SolidBrush(Color.FromArgb(42, Color.Black)), num, num, num2, num2);
+				if (bb == WMPPlayState.wmppsReady || bb == WMPPlayState.wmppsStopped)
+				{
+					graphics.DrawImage(Icons.Image24(), (image.Width - Icons.Image24().Width) / 2, (image.Width - Icons.Image24().Width) / 2);
+				}
+				else
+				{
+					graphics.DrawImage(Icons.Image34(), (image.Width - Icons.Image34().Width) / 2, (image.Width - Icons.Image34().Width) / 2);
+				}
+			}
+			ActiveStationImage.Image = image;
+		}
+
+		private void OnPlayTimerTick(object aa, EventArgs ab)
+		{
+			UpdatePlayedTime(true);
+			if (hasPlayed && !stoppedByUser && axWindowsMediaPlayer.B == WMPPlayState.wmppsReady)
+			{
+				axWindowsMediaPlayer.A = ActiveStation.GetStream();
+			}
+		}
+
+		private void UpdatePlayedTime(bool aa)
+		{
+			if (ActiveStation != null)
+			{
+				bool flag = Options.GetOption(OptionsMenu.OptionEntry.Stats);
+				if (aa && axWindowsMediaPlayer.B == WMPPlayState.wmppsPlaying && !axWindowsMediaPlayer.C.c)
+				{
+					int num = ++HitTimer;
+					if (num > 5)
+					{
+						ActiveStation.PlayTime++;
+					}
+					if (HitTimer == 5)
+					{
+						if (!RecentStationsPanel.instance.IsMostRecent(ActiveStation))
+						{
+							ActiveStation.Hits++;
+						}
+						ActiveStation.PlayTime += 5u;
+						ActiveStation.LastPlayed = DateTime.Now;
+						((StationBoxListBase)FavoritesPanel.instance).ReverseRecentSort();
+						StationToolbar.instance.ReverseRecentSort();
+					}
+				}
+				if (flag && HitTimer % 5 == 0)
+				{
+					ActiveStation.SaveStatistics();
+				}
+				if (!Star_Mouse_Over)
+				{
+					PlayedTime.Text = (!flag) ? FormatStatistics(0u, 0u) : FormatStatistics(ActiveStation.PlayTime, ActiveStation.Hits);
+				}
+			}
+			else if (!Star_Mouse_Over)
+			{
+				PlayedTime.Text = string.Empty;
+			}
+		}
+
+		private string FormatStatistics(uint aa, uint ab)
+		{
+			string text = Convert.ToString(ab) + Strings.Bg() + ((ab == 1) ? Labels.A(Strings.Bi()) : Labels.A(Strings.BI())) + Strings.BJ();
+			uint num = aa % 60u;
+			uint num2 = aa / 60u % 60u;
+			uint num3 = aa / 3600u % 24u;
+			uint num4 = aa / 3600u / 24u;
+			if (num4 > 0)
+			{
+				text = text + Convert.ToString(num4) + Strings.Bj();
+			}
+			if (num3 / 10u < 1)
+			{
+				text += Strings.BK();
+			}
+			text = text + Convert.ToString(num3) + Strings.Bj();
+			if (num2 / 10u < 1)
+			{
+				text += Strings.BK();
+			}
+			text = text + Convert.ToString(num2) + Strings.Bj();
+			if (num / 10u < 1)
+			{
+				text += Strings.BK();
+			}
+			text += Convert.ToString(num);
+			return text;
+		}
+
+		private void RateStation(int DELTA_VALUE)
+		{
+			ActiveStation.Rating = (byte)DELTA_VALUE;
+			UpdateStarImages(0);
+		}
+
+		public void UpdateStarImages(int DELTA_VALUE = 0)
+		{
+			if (ActiveStation == null)
+			{
+				return;
+			}
+			int num = ActiveStation.Rating;
+			if (num > 5)
+			{
+				num = 5;
+			}
+			for (int i = 0; i < DELTA_VALUE; i++)
+			{
+				StationStar[i].Image = Icons.Image23();
+			}
+			for (int j = DELTA_VALUE; j < num; j++)
+			{
+				StationStar[j].Image = Icons.Image33();
+			}
+			for (int k = Math.Max(DELTA_VALUE, num); k < 5; k++)
+			{
+				StationStar[k].Image = Icons.Image19();
+			}
+		}
+
+		private void ToggleWindow(object aa, EventArgs ab)
+		{
+			if (base.WindowState == FormWindowState.Normal)
+			{
+				base.WindowState = FormWindowState.Minimized;
+			}
+			else
+			{
+				Show();
+				base.WindowState = FormWindowState.Normal;
+			}
+		}
+
+		private void OnExitClick(object aa, EventArgs ab)
+		{
+			Close();
+		}
+
+		private void OnStationImageClick(object aa, MouseEventArgs ab)
+		{
+			if (ab.Button != MouseButtons.Left)
+			{
+				return;
+			}
+			if (axWindowsMediaPlayer.B != WMPPlayState.wmppsReady && axWindowsMediaPlayer.B != WMPPlayState.wmppsStopped)
+			{
+				StopPlayback();
+				return;
+			}
+			stoppedByUser = false;
+			hasPlayed = false;
+			axWindowsMediaPlayer.A = ActiveStation.GetStream();
+		}
+
+		private void OnStationImageMouseEnter(object aa, EventArgs ab)
+		{
+			if (ActiveStation != null)
+			{
+				isActiveStationMouseOver = true;
+				UpdateStationImage();
+			}
+		}
+
+		private void OnStationImageMouseLeave(object aa, EventArgs ab)
+		{
+			if (ActiveStation != null)
+			{
+				isActiveStationMouseOver = false;
+				UpdateStationImage();
+			}
+		}
+
+		private void OnRestoreClick(object aa, EventArgs ab)
+		{
+			ToggleWindow(aa, ab);
+		}
+
+		private void OnNotifyIconMouseDoubleClick(object aa, MouseEventArgs ab)
+		{
+			if (base.WindowState == FormWindowState.Minimized)
+			{
+				Focus();
+			}
+		}
+
+		private void ShowInfo(string aa, InfoStyle ab)
+		{
+			Info_Mouse_Over = true;
+			switch (ab)
+			{
+			case InfoStyle.Action:
+				Status.ForeColor = Color.Yellow;
+				Status.Text = aa;
+				break;
+			case InfoStyle.Rate:
+				Star_Mouse_Over = true;
+				PlayedTime.Text = aa;
+				break;
+			}
+		}
+
+		private void ResetInfo()
+		{
+			Star_Mouse_Over = false;
+			Info_Mouse_Over = false;
+			PlayedTime.Visible = true;
+			ActiveStationName.ForeColor = Color.White;
+			if (ActiveStation != null)
+			{
+				ActiveStationName.Font = new Font(Strings.h(), 12f, FontStyle.Bold);
+				ActiveStationName.Text = ActiveStation.Name;
+				while (ActiveStationName.Width < TextRenderer.MeasureText(ActiveStationName.Text, new Font(ActiveStationName.Font.FontFamily, ActiveStationName.Font.Size, ActiveStationName.Font.Style)).Width)
+				{
+					ActiveStationName.Font = new Font(ActiveStationName.Font.FontFamily, ActiveStationName.Font.Size - 0.75f, ActiveStationName.Font.Style);
+				}
+				string genre = ActiveStation.GetGenre();
+				LocAndGenre.Text = (string.IsNullOrEmpty(genre) ? string.Empty : (genre + Strings.BJ())) + ActiveStation.GetLocationAndCountry();
+			}
+			else
+			{
+				ActiveStationName.Text = Labels.A(Strings.aL());
+				LocAndGenre.Text = null;
+			}
+			UpdatePlayedTime(false);
+			UpdateStarImages(0);
+			UpdatePlayState();
+		}
+
+		private void UpdatePlayState()
+		{
+			WMPPlayState wMPPlayState = axWindowsMediaPlayer.B;
+			if (LastWMPState != wMPPlayState)
+			{
+				LastWMPState = wMPPlayState;
+				UpdateStationImage();
+				if (ActiveStation != null)
+				{
+					PlaybackHelper.A(wMPPlayState == WMPPlayState.wmppsReady || wMPPlayState == WMPPlayState.wmppsStopped);
+				}
+			}
+			if (Info_Mouse_Over)
+			{
+				return;
+			}
+			switch (wMPPlayState)
+			{
+			case WMPPlayState.wmppsPlaying:
+				Status.Text = Labels.A(Strings.Bk());
+				Status.ForeColor = Color.LawnGreen;
+				if (base.WindowState == FormWindowState.Minimized)
+				{
+					NotifyIcon.ShowBalloonTip(1000, Labels.A(Strings.BL()) + Strings.Bl(), ActiveStation.Name, ToolTipIcon.Info);
+				}
+				break;
+			case WMPPlayState.wmppsBuffering:
+				Status.Text = Labels.A(Strings.BM()) + Strings.Bm();
+				Status.ForeColor = Color.Plum;
+				break;
+			case WMPPlayState.wmppsTransitioning:
+				Status.Text = Labels.A(Strings.BN());
+				Status.ForeColor = Color.Yellow;
+				break;
+			default:
+				Status.Text = Labels.A(Strings.Bn());
+				Status.ForeColor = Color.Red;
+				break;
+			}
+		}
+
+		private void OnMinimizeClick(object aa, EventArgs ab)
+		{
+			base.WindowState = FormWindowState.Minimized;
+		}
+
+		private void OnVolumeBallMouseMove(object aa, MouseEventArgs ab)
+		{
+			if (ab.Button == MouseButtons.Left)
+			{
+				Point point = PointToClient(Cursor.Position);
+				int num = point.X - VolumeBallX;
+				if (num < VolumeBar.Left)
+				{
+					num = VolumeBar.Left;
+				}
+				else if (num > VolumeBar.Left + VolumeBar.Width - VolumeBall.Width)
+				{
+					num = VolumeBar.Left + VolumeBar.Width - VolumeBall.Width;
+				}
+				VolumeBall.Left = num;
+				SetVolume(100 * (VolumeBall.Left - VolumeBar.Left) / (VolumeBar.Width - VolumeBall.Width), setBarPosition: false);
+			}
+		}
+
+		private void OnVolumeBallMouseDown(object aa, MouseEventArgs ab)
+		{
+			if (ab.Button == MouseButtons.Left)
+			{
+				VolumeBall.Image = Icons.Image50();
+				VolumeBallX = ab.X;
+			}
+		}
+
+		private void OnVolumeBallMouseEnter(object aa, EventArgs ab)
+		{
+			VolumeBall.Image = Icons.Image49();
+		}
+
+		private void OnVolumeBallMouseLeave(object aa, EventArgs ab)
+		{
+			VolumeBall.Image = Icons.Image48();
+		}
+
+		private void OnVolumeBallMouseUp(object aa, MouseEventArgs ab)
+		{
+			VolumeBall.Image = Icons.Image49();
+		}
+
+		public void SetVolume(int aa = 50, bool setBarPosition = true)
+		{
+			if (aa < 0)
+			{
+				aa = 0;
+			}
+			else if (aa > 100)
+			{
+				aa = 100;
+			}
+			axWindowsMediaPlayer.C.e = aa;
+			if (axWindowsMediaPlayer.C.c)
+			{
+				axWindowsMediaPlayer.C.c = false;
+				TrayMuteButton.Checked = false;
+			}
+			if (setBarPosition)
+			{
+				VolumeBall.Left = VolumeBar.Left + aa * (VolumeBar.Width - VolumeBall.Width) / 100;
+			}
+			UpdateVolumeIcon();
+			PlaybackHelper.A(aa);
+		}
+
+		public int GetVolume()
+		{
+			return axWindowsMediaPlayer.C.e;
+		}
+
+		private void UpdateVolumeIcon(bool aa = false)
+		{
+			int e = axWindowsMediaPlayer.C.e;
+			int num = (e != 0) ? ((e >= 34) ? ((e >= 67) ? 3 : 2) : 1) : 0;
+			string text = Strings.BO() + Convert.ToString(num);
+			if (aa)
+			{
+				text += Strings.Bo();
+			}
+			VolumeButton.Image = (Bitmap)Icons.ResourceManager.GetObject(text);
+		}
+
+		private void ToggleMute()
+		{
+			if (axWindowsMediaPlayer.C.c)
+			{
+				SetVolume(axWindowsMediaPlayer.C.e, setBarPosition: false);
+				TrayMuteButton.Checked = false;
+				return;
+			}
+			axWindowsMediaPlayer.C.c = true;
+			VolumeButton.Image = Icons.Image52();
+			TrayMuteButton.Checked = true;
+		}
+
+		private void OnMuteClick(object aa, EventArgs ab)
+		{
+			ToggleMute();
+		}
+
+		private void OnVolumeButtonMouseEnter(object aa, EventArgs ab)
+		{
+			if (axWindowsMediaPlayer.C.c)
+			{
+				VolumeButton.Image = Icons.Image53();
+			}
+			else
+			{
+				UpdateVolumeIcon(true);
+			}
+		}
+
+		private void OnVolumeButtonMouseLeave(object aa, EventArgs ab)
+		{
+			if (axWindowsMediaPlayer.C.c)
+			{
+				VolumeButton.Image = Icons.Image52();
+			}
+			else
+			{
+				UpdateVolumeIcon();
+			}
+		}
+
+		private void OnVolumeButtonClick(object aa, MouseEventArgs ab)
+		{
+			if (ab.Button != MouseButtons.Left)
+			{
+				return;
+			}
+			ToggleMute();
+			OnVolumeButtonMouseEnter(aa, ab);
+		}
+
+		private void OnVolumeBarMouseDown(object aa, MouseEventArgs ab)
+		{
+			if (ab.Button != MouseButtons.Left)
+			{
+				return;
+			}
+			int num = ab.X - VolumeBall.Width / 2;
+			if (num < 0)
+			{
+				num = 0;
+			}
+			else if (num > VolumeBar.Width - VolumeBall.Width)
+			{
+				num = VolumeBar.Width - VolumeBall.Width;
+			}
+			SetVolume(100 * num / (VolumeBar.Width - VolumeBall.Width));
+		}
+
+		private void ApplyImageUpdate()
+		{
+			lock (imageUpdateLock)
+			{
+				if (needImageUpdate)
+				{
+					needImageUpdate = false;
+					UpdateStationImage();
+					StationToolbar.instance.RedrawAllBoxes();
+					((StationBoxListBase)FavoritesPanel.instance).RedrawAllBoxes();
+					SimilarStationsPanel.instance.RefreshBoxes();
+					StationStrip.instance.RefreshBoxes();
+				}
+			}
+		}
+
+		public void RequestImageUpdate()
+		{
+			lock (imageUpdateLock)
+			{
+				needImageUpdate = true;
+			}
+		}
+
+		private void OnInfoUpdaterTick(object aa, EventArgs ab)
+		{
+			ApplyImageUpdate();
+		}
+
+		private void OnSongMouseLeave(object aa, EventArgs ab)
+		{
+			ListeningSong.Font = new Font(ListeningSong.Font, FontStyle.Regular);
+			Cursor = Cursors.Default;
+		}
+
+		private void OnSongMouseMove(object aa, MouseEventArgs ab)
+		{
+			if (!Options.GetOption(OptionsMenu.OptionEntry.YoutubeOnClick))
+			{
+				return;
+			}
+			if (Labels.a(ListeningSong.Text))
+			{
+				if (Cursor == Cursors.Hand)
+				{
+					ListeningSong.Font = new Font(ListeningSong.Font, FontStyle.Underline);
+					Cursor = Cursors.Default;
+				}
+			}
+			else if (Cursor != Cursors.Hand)
+			{
+				ListeningSong.Font = new Font(ListeningSong.Font, FontStyle.Underline);
+				Cursor = Cursors.Hand;
+			}
+		}
+
+		private void OnSongClick(object aa, MouseEventArgs ab)
+		{
+			if (ab.Button != MouseButtons.Left)
+			{
+				return;
+			}
+			if (!Options.GetOption(OptionsMenu.OptionEntry.YoutubeOnClick))
+			{
+				return;
+			}
+			if (!Labels.a(ListeningSong.Text))
+			{
+				Process.Start(Strings.BP() + DrawingHelper.A(Regex.Replace(ListeningSong.Text, Strings.Bp(), Strings.Bg())));
+			}
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && components != null)
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		private void InitializeComponent()
+		{
+			components = new Container();
+			ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(MainWindow));
+			PTimer = new Timer(components);
+			PlayedTime = new Label();
+			NotifyIcon = new NotifyIcon(components);
+			TrayMenu = new ContextMenuStrip(components);
+			restoreWindowButton = new ToolStripMenuItem();
+			minimizeWindowButton = new ToolStripMenuItem();
+			toolStripSeparator1 = new ToolStripSeparator();
+			TrayFavoritesMenu = new ToolStripMenuItem();
+			TrayHistoryMenu = new ToolStripMenuItem();
+			toolStripSeparator2 = new ToolStripSeparator();
+			TrayMuteButton = new ToolStripMenuItem();
+			toolStripSeparator4 = new ToolStripSeparator();
+			TrayExitButton = new ToolStripMenuItem();
+			LoginFBButton = new ToolStripMenuItem();
+			toolStripSeparator5 = new ToolStripSeparator();
+			PostFBButton = new ToolStripMenuItem();
+			toolStripSeparator7 = new ToolStripSeparator();
+			VisitFBButton = new ToolStripMenuItem();
+			ConnectButton = new ToolStripMenuItem();
+			ConnectingButton = new ToolStripMenuItem();
+			DisconnectButton = new ToolStripMenuItem();
+			toolStripSeparator6 = new ToolStripSeparator();
+			BrivoNorWebsiteButton = new ToolStripMenuItem();
+			ListeningSong = new Label();
+			InfoUpdater = new Timer(components);
+			ActiveStationImage = new PictureBox();
+			LocAndGenre = new Label();
+			TrayMenu.SuspendLayout();
+			((ISupportInitialize)ActiveStationImage).BeginInit();
+			SuspendLayout();
+			PTimer.Interval = 1000;
+			PTimer.Tick += OnPlayTimerTick;
+			PlayedTime.BackColor = Color.Transparent;
+			PlayedTime.Font = new Font(Strings.h(), 9.75f, FontStyle.Regular, GraphicsUnit.Point, 0);
+			PlayedTime.ForeColor = Color.FromArgb(220, 210, 92);
+			PlayedTime.Location = new Point(285, 82);
+			PlayedTime.Name = Strings.BQ();
+			PlayedTime.Size = new Size(203, 15);
+			PlayedTime.TabIndex = 3;
+			PlayedTime.TextAlign = ContentAlignment.TopRight;
+			NotifyIcon.BalloonTipText = Strings.Bq();
+			NotifyIcon.ContextMenuStrip = TrayMenu;
+			NotifyIcon.Tag = Strings.am();
+			NotifyIcon.Text = Strings.aK();
+			NotifyIcon.Visible = true;
+			NotifyIcon.DoubleClick += ToggleWindow;
+			NotifyIcon.MouseDoubleClick += OnNotifyIconMouseDoubleClick;
+			TrayMenu.Items.AddRange(new ToolStripItem[9]
+			{
+				restoreWindowButton,
+				minimizeWindowButton,
+				toolStripSeparator1,
+				TrayFavoritesMenu,
+				TrayHistoryMenu,
+				toolStripSeparator2,
+				TrayMuteButton,
+				toolStripSeparator4,
+				TrayExitButton
+			});
+			TrayMenu.Name = Strings.BR();
+			TrayMenu.Size = new Size(171, 154);
+			restoreWindowButton.Name = Strings.Br();
+			restoreWindowButton.Size = new Size(170, 22);
+			restoreWindowButton.Text = Strings.BS();
+			restoreWindowButton.Visible = false;
+			restoreWindowButton.Click += OnRestoreClick;
+			minimizeWindowButton.Name = Strings.Bs();
+			minimizeWindowButton.Size = new Size(170, 22);
+			minimizeWindowButton.Text = Strings.BT();
+			minimizeWindowButton.Click += OnMinimizeClick;
+			toolStripSeparator1.Name = Strings.Bt();
+			toolStripSeparator1.Size = new Size(167, 6);
+			TrayFavoritesMenu.Name = Strings.BU();
+			TrayFavoritesMenu.Size = new Size(170, 22);
+			TrayFavoritesMenu.Text = Strings.Bu();
+			TrayHistoryMenu.Name = Strings.BV();
+			TrayHistoryMenu.Size = new Size(170, 22);
+			TrayHistoryMenu.Text = Strings.Bv();
+			toolStripSeparator2.Name = Strings.BW();
+			toolStripSeparator2.Size = new Size(167, 6);
+			TrayMuteButton.Name = Strings.Bw();
+			TrayMuteButton.Size = new Size(170, 22);
+			TrayMuteButton.Text = Strings.BX();
+			TrayMuteButton.Click += OnMuteClick;
+			toolStripSeparator4.Name = Strings.Bx();
+			toolStripSeparator4.Size = new Size(167, 6);
+			TrayExitButton.Name = Strings.BY();
+			TrayExitButton.Size = new Size(170, 22);
+			TrayExitButton.Text = Strings.By();
+			TrayExitButton.Click += OnExitClick;
+			LoginFBButton.Name = Strings.BZ();
+			LoginFBButton.Size = new Size(32, 19);
+			toolStripSeparator5.Name = Strings.Bz();
+			toolStripSeparator5.Size = new Size(6, 6);
+			PostFBButton.Name = Strings.bA();
+			PostFBButton.Size = new Size(32, 19);
+			toolStripSeparator7.Name = Strings.ba();
+			toolStripSeparator7.Size = new Size(6, 6);
+			VisitFBButton.Name = Strings.bB();
+			VisitFBButton.Size = new Size(32, 19);
+			ConnectButton.Name = Strings.bb();
+			ConnectButton.Size = new Size(32, 19);
+			ConnectingButton.Name = Strings.bC();
+			ConnectingButton.Size = new Size(32, 19);
+			DisconnectButton.Name = Strings.bc();
+			DisconnectButton.Size = new Size(32, 19);
+			toolStripSeparator6.Name = Strings.bD();
+			toolStripSeparator6.Size = new Size(6, 6);
+			BrivoNorWebsiteButton.Name = Strings.bd();
+			BrivoNorWebsiteButton.Size = new Size(32, 19);
+			ListeningSong.BackColor = Color.Transparent;
+			ListeningSong.Font = new Font(Strings.h(), 9f, FontStyle.Regular, GraphicsUnit.Point, 0);
+			ListeningSong.ForeColor = Color.DeepSkyBlue;
+			ListeningSong.Location = new Point(288, 120);
+			ListeningSong.Name = Strings.bE();
+			ListeningSong.Size = new Size(200, 43);
+			ListeningSong.TabIndex = 29;
+			ListeningSong.TextAlign = ContentAlignment.MiddleRight;
+			ListeningSong.MouseClick += OnSongClick;
+			ListeningSong.MouseLeave += OnSongMouseLeave;
+			ListeningSong.MouseMove += OnSongMouseMove;
+			InfoUpdater.Interval = 250;
+			InfoUpdater.Tick += OnInfoUpdaterTick;
+			ActiveStationImage.Location = new Point(489, 4);
+			ActiveStationImage.Name = Strings.be();
+			ActiveStationImage.Size = new Size(160, 160);
+			ActiveStationImage.SizeMode = PictureBoxSizeMode.AutoSize;
+			ActiveStationImage.TabIndex = 4;
+			ActiveStationImage.TabStop = false;
+			ActiveStationImage.MouseClick += OnStationImageClick;
+			ActiveStationImage.MouseDoubleClick += OnStationImageClick;
+			ActiveStationImage.MouseEnter += OnStationImageMouseEnter;
+			ActiveStationImage.MouseLeave += OnStationImageMouseLeave;
+			LocAndGenre.BackColor = Color.Transparent;
+			LocAndGenre.Font = new Font(Strings.h(), 9f, FontStyle.Regular, GraphicsUnit.Point, 161);
+			LocAndGenre.ForeColor = Color.FromArgb(255, 255, 192);
+			LocAndGenre.Location = new Point(273, 65);
+			LocAndGenre.Name = Strings.bF();
+			LocAndGenre.Size = new Size(216, 18);
+			LocAndGenre.TabIndex = 30;
+			LocAndGenre.TextAlign = ContentAlignment.TopRight;
+			base.AutoScaleMode = AutoScaleMode.None;
+			base.BackColor = Color.Black;
+			base.ClientSize = new Size(652, 540);
+			Controls.Add(LocAndGenre);
+			Controls.Add(ActiveStationImage);
+			Controls.Add(PlayedTime);
+			Controls.Add(ListeningSong);
+			base.Font = new Font(Strings.h(), 12f, FontStyle.Regular, GraphicsUnit.Point, 0);
+			base.FormBorderStyle = FormBorderStyle.FixedSingle;
+			base.Icon = (Icon)componentResourceManager.GetObject(Strings.bf());
+			base.KeyPreview = true;
+			base.Margin = new Padding(5, 4, 5, 4);
+			base.MaximizeBox = false;
+			base.Name = Strings.bG();
+			base.StartPosition = FormStartPosition.CenterScreen;
+			Text = Strings.aK();
+			base.Activated += MainWindow_Activated;
+			base.FormClosing += MainWindow_FormClosing;
+			base.FormClosed += MainWindow_FormClosed;
+			Load += MainWindow_Load;
+			base.MouseWheel += MainWindow_MouseWheel;
+			base.Resize += MainWindow_Resize;
+			TrayMenu.ResumeLayout(false);
+			((ISupportInitialize)ActiveStationImage).EndInit();
+			ResumeLayout(false);
+			PerformLayout();
+		}
+
+		private void BuildControls()
+		{
+			BuildActionButtons();
+			BuildStationStars();
+			LoadBorderImages();
+			NowPlayingManager = new NowPlaying(this);
+		}
+	}
+}

@@ -1,0 +1,45 @@
+using System;
+using System.Windows.Forms;
+
+namespace App.Menu {
+  static class Program {
+    [STAThread]
+    static void Main(string[] args) {
+      int startValue = 0;
+      string startText = string.Empty;
+      int startIndex = -1;
+      // An option needs a value after it, so a single argument is ignored. A failed TryParse sets
+      // the value to 0, so a bad index becomes 0, not -1.
+      if (args.Length > 1) {
+        string option = args[0];
+        if (option != null) {
+          if (option == Localization.Strings.CF()) {
+            int.TryParse(args[1], out startValue);
+          } else if (option == Localization.Strings.Cf()) {
+            startText = args[1];
+          } else if (option == Localization.Strings.CG()) {
+            int.TryParse(args[1], out startIndex);
+          }
+        }
+      }
+      Application.EnableVisualStyles();
+      Application.SetCompatibleTextRenderingDefault(false);
+      var window = new MainWindow(startValue, startText, startIndex);
+      window.FormClosed += new FormClosedEventHandler(OnFormClosed);
+      window.Show();
+      // The loop runs without a main form, so closing the first window does not end the program.
+      Application.Run();
+    }
+
+    /// <summary>
+    /// The handler moves on to the next open form, and the program exits only when none are left.
+    /// </summary>
+    static void OnFormClosed(object sender, FormClosedEventArgs e) {
+      if (Application.OpenForms.Count == 0) {
+        Application.Exit();
+      } else {
+        Application.OpenForms[0].FormClosed += new FormClosedEventHandler(OnFormClosed);
+      }
+    }
+  }
+}

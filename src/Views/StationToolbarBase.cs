@@ -1,0 +1,271 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using App.Menu;
+using Localization;
+using BrivoNor;
+using BrivoNor.Model;
+
+namespace Views
+{
+    public abstract class StationToolbarBase : StationBoxListBase
+    {
+        PictureBox DisplaySelector, SortSelector;
+        protected TextBox SearchBox;
+        PictureBox SearchButton;
+        MouseStatus SearchButtonMStatus;
+        byte DSMStatus;
+
+        public StationToolbarBase(Panel panel, int lStart, int tStart) : base(panel, lStart, tStart) { }
+
+        protected override void Reload()
+        {
+            SortSelectorOver = -1;
+            SortSelector = new PictureBox();
+            SortSelector.Location = new Point(1, BoxesTop);
+            SortSelector.Size = new Size(269, 25);
+            SortSelector.MouseClick += SortSelector_MouseUpDown;
+            SortSelector.MouseDoubleClick += SortSelector_MouseUpDown;
+            SortSelector.MouseMove += SortSelector_MouseMove;
+            SortSelector.MouseLeave += SortSelector_MouseLeave;
+            // Drawing needs SortSelector to exist and have its size, so it runs after the size is
+            // set and before the control is shown.
+            OnStationsSet();
+            WorkingPanel.Controls.Add(SortSelector);
+
+            SearchButtonMStatus = MouseStatus.Out;
+            SearchButton = new PictureBox();
+            // The search button, box and display selector are chained from left to right, so each
+            // location depends on the control placed before it.
+            SearchButton.Location = new Point(SortSelector.Right + 1, SortSelector.Top);
+            SearchButton.Size = new Size(SortSelector.Height, SortSelector.Height);
+            SearchButton.MouseClick += SearchButton_MouseClick;
+            SearchButton.MouseEnter += SearchButton_MouseEnter;
+            SearchButton.MouseLeave += SearchButton_MouseLeave;
+            OnLayoutChanged();
+            WorkingPanel.Controls.Add(SearchButton);
+
+            SearchBox = new TextBox();
+            SearchBox.Location = new Point(SearchButton.Right + 2, SearchButton.Top);
+            SearchBox.Font = new Font(Strings.FontName(), 11f);
+            SearchBox.Width = 248;
+            SearchBox.MaxLength = 16;
+            SearchBox.TextChanged += SearchBox_TextChanged;
+            SearchBox.KeyDown += SearchBox_KeyDown;
+            WorkingPanel.Controls.Add(SearchBox);
+
+            DSMStatus = 4;
+            DisplaySelector = new PictureBox();
+            DisplaySelector.Location = new Point(SearchBox.Right + 2, SearchButton.Top);
+            DisplaySelector.Size = new Size(103, 25);
+            DisplaySelector.MouseMove += DisplaySelector_MouseMove;
+            DisplaySelector.MouseLeave += DisplaySelector_MouseLeave;
+            DisplaySelector.MouseClick += DisplaySelector_MouseUpDown;
+            DisplaySelector.MouseDoubleClick += DisplaySelector_MouseUpDown;
+            OnBoxesRebuilt();
+            WorkingPanel.Controls.Add(DisplaySelector);
+
+            // Boxes are laid out below the toolbar row, so this must run after the selector has
+            // been placed at the old BoxesTop.
+            BoxesTop = SortSelector.Bottom;
+        }
+
+        protected override void OnBoxesRebuilt()
+        {
+            Image img = new Bitmap(DisplaySelector.Size.Width, DisplaySelector.Size.Height);
+            Graphics g = Graphics.FromImage(img);
+            g.FillRectangle(new SolidBrush(Color.FromArgb(105, 95, 95)), 0, 0, img.Width, img.Height);
+            SolidBrush brush = new SolidBrush(Color.FromArgb(195, 215, 200));
+            // The selector is split into square cells one pixel wider than its height, so with
+            // height 25 mode 2 starts at x = 52.
+            int selectorLeft = (byte)LoadStations() * (DisplaySelector.Height + 1);
+            g.FillRectangle(brush, selectorLeft, 0, DisplaySelector.Height, DisplaySelector.Height);
+            g.DrawImage(Icons.StationButtonBackground(), 0, 0);
+            // DSMStatus 4 means the pointer is outside the selector, so no hover cell is drawn.
+            if (DSMStatus != 4)
+            {
+                SolidBrush overBrush = new SolidBrush(Color.FromArgb(50, Color.White));
+                int overLeft = DSMStatus * (DisplaySelector.Height + 1);
+                g.FillRectangle(overBrush, overLeft, 0, DisplaySelector.Height, DisplaySelector.Height);
+            }
+            DisplaySelector.Image = img;
+        }
+
+        void DisplaySelector_MouseMove(object sender, MouseEventArgs e)
+        {
+            // Maps the pointer to a cell index using the same 26-pixel pitch as the drawing, so x
+            // = 60 gives cell 2.
+            byte newDSMOver = (byte)(e.X / (DisplaySelector.Height + 1));
+            if (newDSMOver != DSMStatus)
+            {
+                DSMStatus = newDSMOver;
+                OnBoxesRebuilt();
+            }
+        }
+
+        void DisplaySelector_MouseLeave(object sender, EventArgs e)
+        {
+            DSMStatus = 4;
+            OnBoxesRebuilt();
+        }
+
+        void DisplaySelector_MouseUpDown(object sender, MouseEventArgs e)
+        {
+            if (e.Button != MouseButtons.Left)
+                return;
+            // Uses the same cell pitch as the hover code; the boxes are rebuilt only when the
+            // clicked mode differs from the current one.
+            byte newDisplayMode = (byte)(e.X / (DisplaySelector.Height + 1));
+            if ((int)LoadStations() != newDisplayMode)
+                BuildBoxes(newDisplayMode);
+        }
+
+        protected override void OnStationsSet()
+        {
+            Image img = new Bitmap(SortSelector.Size.Width, SortSelector.Size.Height);
+            Graphics g = Graphics.FromImage(img);
+            Font font = new Font(Strings.FontName(), 8f, FontStyle.Bold);
+            Brush brush = new SolidBrush(Color.White);
+            Pen pen = new Pen(new SolidBrush(Color.Black));
+            int alpha = 100;
+            // Draws a vertical gradient over all but the bottom six rows, raising alpha by 3 per
+            // row from 100.
+            for (int i = 0; i < img.Height - 6; i++)
+            {
+                g.FillRectangle(new SolidBrush(Color.FromArgb(alpha, 125, 100, 100)), 0, i, img.Width, 1);
+                alpha += 3;
+            }
+            g.FillRectangle(new SolidBrush(Color.FromArgb(100, 150, 50, 50)), 0, img.Height - 5, img.Width, 5);
+            short num = 5;
+            // Five sort columns, each SortType value cast from its column index; with width 269
+            // each column is 53 pixels wide.
+            for (int i = 0; i < num; i++)
+            {
+                if (i == SortSelectorOver)
+                    g.FillRectangle(new SolidBrush(Color.FromArgb(50, 200, 200, 200)), i * img.Width / num + 1, 0, img.Width / num, img.Height);
+                if (i == (int)ActiveStations.GetSort())
+                {
+                    g.FillRectangle(new SolidBrush(Color.FromArgb(130, 30, 250, 30)), i * img.Width / num + 1, img.Height - 5, img.Width / num, 5);
+                    if (ActiveStations.Ascending)
+                        g.DrawImage(Icons.AToZSortIcon(), i * img.Width / num + img.Width / num / 2 - 3, img.Height - 7, 8, 8);
+                    else
+                        g.DrawImage(Icons.ZToASortIcon(), i * img.Width / num + img.Width / num / 2 - 3, img.Height - 7, 8, 8);
+                }
+                g.DrawLine(pen, i * img.Width / num, 0, i * img.Width / num, img.Height);
+                SortType type = (SortType)i;
+                string text = Labels.Get(type.ToString());
+                SizeF size = g.MeasureString(text, font);
+                g.DrawString(text, font, brush, (float)(i * img.Width / num + (img.Width / num - size.Width) / 2), (float)(img.Height - size.Height + 1) / 2f - 2f);
+            }
+            SortSelector.Image = img;
+        }
+
+        void SortSelector_MouseUpDown(object sender, MouseEventArgs e)
+        {
+            // Maps x to a column index from 0 to 4 by the same fifths used when drawing; x = 120
+            // on width 269 gives column 2.
+            int selected = 5 * e.X / SortSelector.Width;
+            // A double click also lands here, so each click calls SetSort again for the same
+            // column.
+            ActiveStations.SetSort((SortType)selected, true);
+            OnStationsSet();
+            RedrawAllBoxes();
+        }
+
+        void SortSelector_MouseMove(object sender, MouseEventArgs e)
+        {
+            int newSelectorOver = 5 * e.X / SortSelector.Width;
+            if (newSelectorOver != SortSelectorOver)
+            {
+                SortSelectorOver = newSelectorOver;
+                OnStationsSet();
+            }
+        }
+
+        void SortSelector_MouseLeave(object sender, EventArgs e)
+        {
+            // -1 matches no column, which clears the hover highlight.
+            SortSelectorOver = -1;
+            OnStationsSet();
+        }
+
+
+        void SearchButton_MouseEnter(object sender, EventArgs e)
+        {
+            SearchButtonMStatus = MouseStatus.Over;
+            OnLayoutChanged();
+        }
+
+        void SearchButton_MouseLeave(object sender, EventArgs e)
+        {
+            SearchButtonMStatus = MouseStatus.Out;
+            OnLayoutChanged();
+        }
+
+        void SearchButton_MouseClick(object sender, MouseEventArgs e)
+        {
+            // The button acts as the keyboard: Escape while searching clears, otherwise Return
+            // starts a search.
+            KeyEventArgs k;
+            if (SearchMode)
+                k = new KeyEventArgs(Keys.Escape);
+            else
+                k = new KeyEventArgs(Keys.Return);
+            SearchBox_KeyDown(sender, k);
+        }
+
+        void SearchBox_TextChanged(object sender, EventArgs e)
+        {
+            // The list shown before the search starts is kept in SubStations so clearing can
+            // restore it.
+            if (!SearchMode)
+                SubStations = ActiveStations;
+            
+            // Placeholder text means there is no query, so the saved list comes back rather than a
+            // search for the placeholder itself.
+            if (SearchBox.Text == Strings.PlaceholderText())
+            {
+                SetStations(SubStations, SetActiveType.RestoreSub);
+                return;
+            }
+            SetStations(LoadStations(SearchBox.Text), SetActiveType.Search);
+        }
+
+        void SearchBox_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Escape)
+            {
+                // Setting the placeholder raises TextChanged, which restores the saved list.
+                SearchBox.Text = Strings.PlaceholderText();
+                return;
+            }
+            if (e.KeyCode == Keys.Return)
+                SearchBox_TextChanged(sender, e);
+        }
+
+        protected override void OnLayoutChanged()
+        {
+            Image img = new Bitmap(SearchButton.Size.Width, SearchButton.Size.Height);
+            Graphics g = Graphics.FromImage(img);
+            if (SearchButtonMStatus == MouseStatus.Out)
+                g.DrawImage(Icons.SearchButtonOut(), 0, 0, img.Width, img.Height);
+            else
+                g.DrawImage(Icons.SearchButtonOver(), 0, 0, img.Width, img.Height);
+            // The icon follows SearchMode, showing a magnifier when idle and an erase mark while
+            // searching.
+            if (!SearchMode)
+                g.DrawImage(Icons.Magnifier(), 0, 0, img.Width, img.Height);
+            else
+                g.DrawImage(Icons.Erase(), 0, 0, img.Width, img.Height);
+            SearchButton.Image = img;
+        }
+
+        public void FocusSearchBox()
+        {
+            SearchBox.Focus();
+        }
+
+        protected abstract List<Station> LoadStations(string searchKey);
+    }
+}
