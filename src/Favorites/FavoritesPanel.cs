@@ -85,10 +85,10 @@ namespace Favorites
         /// </summary>
         protected override List<Station> LoadStations(string f)
         {
-            // This is the filter path; the -1 is passed through to FilterStations unchanged.
+            // This is the filter path; the -1 is passed through to Search unchanged.
             if (Labels.IsEmpty(f))
                 return ActiveStations;
-            return DrawingHelper.FilterStations(f, ActiveStations, -1);
+            return DrawingHelper.Search(f, ActiveStations, -1);
         }
         #endregion
         #endregion
@@ -545,9 +545,8 @@ namespace Favorites
                         streamWriter.Write("}");
                     }
                     streamWriter.Write("],");
-                    // The image is written as plain base64 under "Image64". ParseStreams reads
-                    // Image64 as an array of objects with a "data" field, so an image written here
-                    // is skipped when the file is imported again.
+                    // The image is written as base64 in the "data" field of the one object in the
+                    // "Image64" array, the form ParseStreams reads.
                     Bitmap img = sta.GetLocalImage();
 
                     if (img != null)
@@ -557,9 +556,9 @@ namespace Favorites
                             img.Save(memStream, ImageFormat.Png);
 
                             string base64img = Convert.ToBase64String(memStream.ToArray());
-                            streamWriter.Write("\"Image64\":\"");
+                            streamWriter.Write("\"Image64\":[{\"data\":\"");
                             streamWriter.Write(base64img);
-                            streamWriter.Write("\",");
+                            streamWriter.Write("\"}],");
                         }
                     }
 
@@ -932,6 +931,10 @@ namespace Favorites
 
                         case "Name":
                             station.name = parser.ReadString();
+                            break;
+
+                        case "Website":
+                            station.website = parser.ReadString();
                             break;
 
                         case "Streams":

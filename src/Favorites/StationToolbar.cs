@@ -28,8 +28,8 @@ namespace Favorites
             new GenreSelector(435, 1, panel);
             new LocationSelector(218, 1, panel);
             new CountrySelector(1, 1, panel, d);
-            LocationSelector.instance.SetActive(s);
-            GenreSelector.instance.SetActive(m);
+            LocationSelector.instance.Select(s);
+            GenreSelector.instance.Select(m);
             ApplySortCode(settings[3]);
         }
 

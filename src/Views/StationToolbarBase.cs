@@ -144,7 +144,7 @@ namespace Views
             {
                 if (i == SortSelectorOver)
                     g.FillRectangle(new SolidBrush(Color.FromArgb(50, 200, 200, 200)), i * img.Width / num + 1, 0, img.Width / num, img.Height);
-                if (i == (int)ActiveStations.GetSort())
+                if (i == (int)ActiveStations.CurrentSort())
                 {
                     g.FillRectangle(new SolidBrush(Color.FromArgb(130, 30, 250, 30)), i * img.Width / num + 1, img.Height - 5, img.Width / num, 5);
                     if (ActiveStations.Ascending)
@@ -154,7 +154,7 @@ namespace Views
                 }
                 g.DrawLine(pen, i * img.Width / num, 0, i * img.Width / num, img.Height);
                 SortType type = (SortType)i;
-                string text = Labels.Get(type.ToString());
+                string text = Labels.Translate(type.ToString());
                 SizeF size = g.MeasureString(text, font);
                 g.DrawString(text, font, brush, (float)(i * img.Width / num + (img.Width / num - size.Width) / 2), (float)(img.Height - size.Height + 1) / 2f - 2f);
             }
@@ -166,9 +166,9 @@ namespace Views
             // Maps x to a column index from 0 to 4 by the same fifths used when drawing; x = 120
             // on width 269 gives column 2.
             int selected = 5 * e.X / SortSelector.Width;
-            // A double click also lands here, so each click calls SetSort again for the same
+            // A double click also lands here, so each click calls SortBy again for the same
             // column.
-            ActiveStations.SetSort((SortType)selected, true);
+            ActiveStations.SortBy((SortType)selected, true);
             OnStationsSet();
             RedrawAllBoxes();
         }

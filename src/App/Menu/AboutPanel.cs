@@ -30,7 +30,7 @@ namespace App.Menu
 			// Revision is left out of the version text when it is zero; otherwise it is formatted
 			// separately and appended.
 			Version ver = new Version(Application.ProductVersion);
-			lblVersion.Text = string.Format(Localization.Strings.VersionFormat(), Labels.Get(Localization.Strings.VersionLabel()), ver.Major, ver.Minor, ver.Build, ver.Revision == 0 ? string.Empty : string.Format(Localization.Strings.RevisionFormat(), ver.Revision));
+			lblVersion.Text = string.Format(Localization.Strings.VersionFormat(), Labels.Translate(Localization.Strings.VersionLabel()), ver.Major, ver.Minor, ver.Build, ver.Revision == 0 ? string.Empty : string.Format(Localization.Strings.RevisionFormat(), ver.Revision));
 			lblVersion.BackColor = System.Drawing.Color.Transparent;
 			lblVersion.ForeColor = fontColor;
 			workingPanel.Controls.Add(lblVersion);
@@ -40,7 +40,7 @@ namespace App.Menu
 			lblCreated.Size = new System.Drawing.Size(_workingPanel.Width, 20);
 			lblCreated.Font = font;
 			lblCreated.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-			lblCreated.Text = Labels.Get(Localization.Strings.CreatedByText());
+			lblCreated.Text = Labels.Translate(Localization.Strings.CreatedByText());
 			lblCreated.BackColor = System.Drawing.Color.Transparent;
 			lblCreated.ForeColor = fontColor;
 			_workingPanel.Controls.Add(lblCreated);
@@ -50,12 +50,12 @@ namespace App.Menu
 			lblSpecialThanks.Size = new System.Drawing.Size(_workingPanel.Width, 60);
 			lblSpecialThanks.Font = new System.Drawing.Font(Localization.Strings.FontName(), 10f);
 			lblSpecialThanks.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-			lblSpecialThanks.Text = Labels.Get(Localization.Strings.ThanksPrefix()) + Localization.Strings.ThanksFirst() + Labels.Get(Localization.Strings.ThanksSeparator()) + Localization.Strings.ThanksSecond();
+			lblSpecialThanks.Text = Labels.Translate(Localization.Strings.ThanksPrefix()) + Localization.Strings.ThanksFirst() + Labels.Translate(Localization.Strings.ThanksSeparator()) + Localization.Strings.ThanksSecond();
 			lblSpecialThanks.BackColor = System.Drawing.Color.Transparent;
 			lblSpecialThanks.ForeColor = fontColor;
 			_workingPanel.Controls.Add(lblSpecialThanks);
 
-			MenuEntry webPageBox = new MenuEntry(Labels.Get(Localization.Strings.WebsiteCaption()));
+			MenuEntry webPageBox = new MenuEntry(Labels.Translate(Localization.Strings.WebsiteCaption()));
 			// Left column tiles end 8 pixels left of centre; right column tiles start 8 pixels
 			// right of it.
 			webPageBox.Location = new System.Drawing.Point(_workingPanel.Width / 2 - webPageBox.Width - 8, lblSpecialThanks.Bottom + 14);
@@ -66,7 +66,7 @@ namespace App.Menu
 				};
 			_workingPanel.Controls.Add(webPageBox);
 
-			MenuEntry supportBox = new MenuEntry(Labels.Get(Localization.Strings.SupportCaption()));
+			MenuEntry supportBox = new MenuEntry(Labels.Translate(Localization.Strings.SupportCaption()));
 			supportBox.Location = new System.Drawing.Point(_workingPanel.Width / 2 + 8, lblSpecialThanks.Bottom + 14);
 			supportBox.MouseClick += delegate(object sender, System.Windows.Forms.MouseEventArgs e)
 				{

@@ -111,8 +111,8 @@ namespace App.Menu
 				g.DrawImage(Icons.SimilarStations(), _buttonRec[0].Left, 0, _categorySelector.Height, _categorySelector.Height);
 				g.DrawImage(Icons.RecentStations(), _buttonRec[1].Left, 0, _categorySelector.Height, _categorySelector.Height);
 
-				DrawingHelper.DrawText(Labels.Get(Localization.Strings.SimilarStationsCaption()), g, new System.Drawing.Rectangle(image.Height, 0, image.Width / 2 - image.Height - 2, image.Height), System.Drawing.Color.White, System.Drawing.FontStyle.Regular, 10, 7);
-				DrawingHelper.DrawText(Labels.Get(Localization.Strings.RecentStationsCaption()), g, new System.Drawing.Rectangle(image.Width / 2 + image.Height + 2, 0, image.Width / 2 - image.Height - 2, image.Height), System.Drawing.Color.White, System.Drawing.FontStyle.Regular, 10, 7);
+				DrawingHelper.DrawText(Labels.Translate(Localization.Strings.SimilarStationsCaption()), g, new System.Drawing.Rectangle(image.Height, 0, image.Width / 2 - image.Height - 2, image.Height), System.Drawing.Color.White, System.Drawing.FontStyle.Regular, 10, 7);
+				DrawingHelper.DrawText(Labels.Translate(Localization.Strings.RecentStationsCaption()), g, new System.Drawing.Rectangle(image.Width / 2 + image.Height + 2, 0, image.Width / 2 - image.Height - 2, image.Height), System.Drawing.Color.White, System.Drawing.FontStyle.Regular, 10, 7);
 			}
 			_categorySelector.Image = image;
 		}

@@ -25,6 +25,8 @@ namespace App.Menu
                 if (object.ReferenceEquals(resourceMan, null))
                 {
                     resourceMan = new ResourceManager("App.Menu.Icons", typeof(Icons).Assembly);
+                    // Keys that differ only in case share one entry, the same blank placeholder.
+                    resourceMan.IgnoreCase = true;
                 }
                 return resourceMan;
             }
@@ -306,6 +308,116 @@ namespace App.Menu
         internal static Bitmap Image53()
         {
             return (Bitmap) ResourceManager.GetObject(Localization.Strings.ce(), resourceCulture);
+        }
+
+        internal static Bitmap SimilarStations()
+        {
+            return (Bitmap) ResourceManager.GetObject("SimilarStations", resourceCulture);
+        }
+
+        internal static Bitmap RecentStations()
+        {
+            return (Bitmap) ResourceManager.GetObject("RecentStations", resourceCulture);
+        }
+
+        internal static Bitmap B()
+        {
+            return (Bitmap) ResourceManager.GetObject("B", resourceCulture);
+        }
+
+        internal static Bitmap s()
+        {
+            return (Bitmap) ResourceManager.GetObject("s", resourceCulture);
+        }
+
+        internal static Bitmap StationButtonBackground()
+        {
+            return (Bitmap) ResourceManager.GetObject("StationButtonBackground", resourceCulture);
+        }
+
+        internal static Bitmap AToZSortIcon()
+        {
+            return (Bitmap) ResourceManager.GetObject("AToZSortIcon", resourceCulture);
+        }
+
+        internal static Bitmap ZToASortIcon()
+        {
+            return (Bitmap) ResourceManager.GetObject("ZToASortIcon", resourceCulture);
+        }
+
+        internal static Bitmap SearchButtonOut()
+        {
+            return (Bitmap) ResourceManager.GetObject("SearchButtonOut", resourceCulture);
+        }
+
+        internal static Bitmap SearchButtonOver()
+        {
+            return (Bitmap) ResourceManager.GetObject("SearchButtonOver", resourceCulture);
+        }
+
+        internal static Bitmap Magnifier()
+        {
+            return (Bitmap) ResourceManager.GetObject("Magnifier", resourceCulture);
+        }
+
+        internal static Bitmap Erase()
+        {
+            return (Bitmap) ResourceManager.GetObject("Erase", resourceCulture);
+        }
+
+        internal static Bitmap Radios()
+        {
+            return (Bitmap) ResourceManager.GetObject("Radios", resourceCulture);
+        }
+
+        internal static Bitmap Favorites()
+        {
+            return (Bitmap) ResourceManager.GetObject("Favorites", resourceCulture);
+        }
+
+        internal static Bitmap Back()
+        {
+            return (Bitmap) ResourceManager.GetObject("Back", resourceCulture);
+        }
+
+        internal static Bitmap XMark()
+        {
+            return (Bitmap) ResourceManager.GetObject("XMark", resourceCulture);
+        }
+
+        internal static Bitmap ExpandArrow()
+        {
+            return (Bitmap) ResourceManager.GetObject("ExpandArrow", resourceCulture);
+        }
+
+        internal static Bitmap CollapseArrow()
+        {
+            return (Bitmap) ResourceManager.GetObject("CollapseArrow", resourceCulture);
+        }
+
+        internal static Bitmap FavoritesIcon()
+        {
+            return (Bitmap) ResourceManager.GetObject("FavoritesIcon", resourceCulture);
+        }
+
+        internal static Bitmap StationsIcon()
+        {
+            return (Bitmap) ResourceManager.GetObject("StationsIcon", resourceCulture);
+        }
+
+        internal static Bitmap StripIcon()
+        {
+            return (Bitmap) ResourceManager.GetObject("StripIcon", resourceCulture);
+        }
+
+        internal static Bitmap OptionsIcon()
+        {
+            return (Bitmap) ResourceManager.GetObject("OptionsIcon", resourceCulture);
+        }
+
+        internal static Bitmap AboutIcon()
+        {
+            return (Bitmap) ResourceManager.GetObject("AboutIcon", resourceCulture);
         }
     }
 }

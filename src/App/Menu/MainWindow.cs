@@ -8,6 +8,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -167,7 +168,7 @@ namespace App.Menu
 			}
 			catch
 			{
-				MessageBox.Show(Labels.A(Strings.aj()), Strings.aK(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				MessageBox.Show(Labels.Translate(Strings.aj()), Strings.aK(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				Application.Exit();
 			}
 			axWindowsMediaPlayer.A(new PlayerEventHandler(OnPlayStateChange));
@@ -196,7 +197,7 @@ namespace App.Menu
 			ActiveStationName.Margin = new Padding(5, 0, 5, 0);
 			ActiveStationName.TextAlign = ContentAlignment.MiddleRight;
 			Controls.Add(ActiveStationName);
-			ActiveStationName.Text = Labels.A(Strings.aL());
+			ActiveStationName.Text = Labels.Translate(Strings.aL());
 			NotifyIcon.Icon = Icon;
 			if (LanguageChanged)
 			{
@@ -281,7 +282,7 @@ namespace App.Menu
 					return;
 				}
 				Hide();
-				NotifyIcon.ShowBalloonTip(3, Strings.aK(), Labels.A(Strings.al()), ToolTipIcon.Info);
+				NotifyIcon.ShowBalloonTip(3, Strings.aK(), Labels.Translate(Strings.al()), ToolTipIcon.Info);
 			}
 			else if (base.WindowState == FormWindowState.Normal)
 			{
@@ -329,7 +330,7 @@ namespace App.Menu
 		private void CheckOtherInstances()
 		{
 			Process[] processesByName = Process.GetProcessesByName(Process.GetCurrentProcess().ProcessName);
-			if (processesByName.Length > 1 && MessageBox.Show(Labels.A(Strings.aM()), Strings.aK(), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
+			if (processesByName.Length > 1 && MessageBox.Show(Labels.Translate(Strings.aM()), Strings.aK(), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
 			{
 				Environment.Exit(0);
 				return;
@@ -352,6 +353,8 @@ namespace App.Menu
 			System.IO.Directory.CreateDirectory(FileUtil.GetPath(Strings.aO()));
 			System.IO.Directory.CreateDirectory(FileUtil.GetPath(Strings.ao()));
 			System.IO.Directory.CreateDirectory(FileUtil.GetPath(Strings.e()));
+			System.IO.Directory.CreateDirectory(FileUtil.GetPath("Data/Flags"));
+			System.IO.Directory.CreateDirectory(FileUtil.GetPath("Data/Images"));
 			if (!flag)
 			{
 				try
@@ -521,7 +524,7 @@ namespace App.Menu
 					if (FileUtil.Exists(Strings.e(), Strings.at()))
 					{
 						string[] array = FileUtil.ReadAllLines(Strings.e(), Strings.at());
-						if (!Labels.a(array[0]))
+						if (!Labels.IsEmpty(array[0]))
 						{
 							num = Convert.ToInt32(array[0]);
 						}
@@ -547,7 +550,7 @@ namespace App.Menu
 					return;
 				}
 			}
-			if (!Labels.a(argStationName))
+			if (!Labels.IsEmpty(argStationName))
 			{
 				Station station2 = StationManager.instance.Stations.GetStation(argStationName);
 				if (station2.Id != 0)
@@ -585,7 +588,7 @@ namespace App.Menu
 				if (FileUtil.Exists(Strings.e(), Strings.au()))
 				{
 					string[] array = FileUtil.ReadAllLines(Strings.e(), Strings.au());
-					if (!Labels.a(array[0]))
+					if (!Labels.IsEmpty(array[0]))
 					{
 						return Convert.ToBoolean(array[0]);
 					}
@@ -716,13 +719,13 @@ namespace App.Menu
 			switch (IndexOfActionButton(aa))
 			{
 			case 0:
-				ShowInfo(Labels.A(Strings.ay()), InfoStyle.Action);
+				ShowInfo(Labels.Translate(Strings.ay()), InfoStyle.Action);
 				break;
 			case 1:
-				ShowInfo(Labels.A(Strings.aZ()), InfoStyle.Action);
+				ShowInfo(Labels.Translate(Strings.aZ()), InfoStyle.Action);
 				break;
 			case 2:
-				ShowInfo(Labels.A(Strings.az()), InfoStyle.Action);
+				ShowInfo(Labels.Translate(Strings.az()), InfoStyle.Action);
 				break;
 			}
 		}
@@ -783,7 +786,7 @@ namespace App.Menu
 				{
 					flag = true;
 				}
-				if (flag && MessageBox.Show(string.Format(Labels.A(Strings.Ba()), version.ToString()), Strings.BB(), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+				if (flag && MessageBox.Show(string.Format(Labels.Translate(Strings.Ba()), version.ToString()), Strings.BB(), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 				{
 					try
 					{
@@ -799,7 +802,7 @@ namespace App.Menu
 					}
 					catch
 					{
-						MessageBox.Show(Labels.A(Strings.BD()), Strings.aK(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+						MessageBox.Show(Labels.Translate(Strings.BD()), Strings.aK(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 					}
 				}
 			}
@@ -812,7 +815,7 @@ namespace App.Menu
 		{
 			if (ab.Error != null)
 			{
-				MessageBox.Show(Labels.A(Strings.BD()), Strings.aK(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				MessageBox.Show(Labels.Translate(Strings.BD()), Strings.aK(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				return;
 			}
 			try
@@ -828,7 +831,7 @@ namespace App.Menu
 			}
 			catch
 			{
-				MessageBox.Show(Labels.A(Strings.Be()), Strings.aK(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				MessageBox.Show(Labels.Translate(Strings.Be()), Strings.aK(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 		}
 
@@ -862,7 +865,7 @@ namespace App.Menu
 					{
 						break;
 					}
-					string text = string.Format(Labels.A((i == 0) ? Strings.Bf() : Strings.BF()), i + 1);
+					string text = string.Format(Labels.Translate((i == 0) ? Strings.Bf() : Strings.BF()), i + 1);
 					ShowInfo(text, InfoStyle.Rate);
 					UpdateStarImages(i + 1);
 					break;
@@ -923,14 +926,14 @@ namespace App.Menu
 			NotifyStationChanged(activeStation, aa);
 			UpdateStarImages(0);
 			List<string> list = new List<string>(ActiveStation.Streams.Count + 1);
-			list.Add(Labels.A(Strings.BG()));
+			list.Add(Labels.Translate(Strings.BG()));
 			for (int i = 0; i < ActiveStation.Streams.Count; i++)
 			{
 				StreamInfo streamInfo = ActiveStation.Streams[i];
 				string text = streamInfo.GetFormatName() + Strings.Bg() + streamInfo.GetBitrateText();
-				if (Labels.a(text))
+				if (Labels.IsEmpty(text))
 				{
-					text = string.Format(Strings.BH(), Labels.A(Strings.Bh()), i + 1);
+					text = string.Format(Strings.BH(), Labels.Translate(Strings.Bh()), i + 1);
 				}
 				list.Add(text);
 			}
@@ -1057,7 +1060,7 @@ namespace App.Menu
 
 		private string FormatStatistics(uint aa, uint ab)
 		{
-			string text = Convert.ToString(ab) + Strings.Bg() + ((ab == 1) ? Labels.A(Strings.Bi()) : Labels.A(Strings.BI())) + Strings.BJ();
+			string text = Convert.ToString(ab) + Strings.Bg() + ((ab == 1) ? Labels.Translate(Strings.Bi()) : Labels.Translate(Strings.BI())) + Strings.BJ();
 			uint num = aa % 60u;
 			uint num2 = aa / 60u % 60u;
 			uint num3 = aa / 3600u % 24u;
@@ -1215,7 +1218,7 @@ namespace App.Menu
 			}
 			else
 			{
-				ActiveStationName.Text = Labels.A(Strings.aL());
+				ActiveStationName.Text = Labels.Translate(Strings.aL());
 				LocAndGenre.Text = null;
 			}
 			UpdatePlayedTime(false);
@@ -1242,23 +1245,23 @@ namespace App.Menu
 			switch (wMPPlayState)
 			{
 			case WMPPlayState.wmppsPlaying:
-				Status.Text = Labels.A(Strings.Bk());
+				Status.Text = Labels.Translate(Strings.Bk());
 				Status.ForeColor = Color.LawnGreen;
 				if (base.WindowState == FormWindowState.Minimized)
 				{
-					NotifyIcon.ShowBalloonTip(1000, Labels.A(Strings.BL()) + Strings.Bl(), ActiveStation.Name, ToolTipIcon.Info);
+					NotifyIcon.ShowBalloonTip(1000, Labels.Translate(Strings.BL()) + Strings.Bl(), ActiveStation.Name, ToolTipIcon.Info);
 				}
 				break;
 			case WMPPlayState.wmppsBuffering:
-				Status.Text = Labels.A(Strings.BM()) + Strings.Bm();
+				Status.Text = Labels.Translate(Strings.BM()) + Strings.Bm();
 				Status.ForeColor = Color.Plum;
 				break;
 			case WMPPlayState.wmppsTransitioning:
-				Status.Text = Labels.A(Strings.BN());
+				Status.Text = Labels.Translate(Strings.BN());
 				Status.ForeColor = Color.Yellow;
 				break;
 			default:
-				Status.Text = Labels.A(Strings.Bn());
+				Status.Text = Labels.Translate(Strings.Bn());
 				Status.ForeColor = Color.Red;
 				break;
 			}
@@ -1439,6 +1442,27 @@ namespace App.Menu
 			}
 		}
 
+		/// <summary>
+		/// Shows a catalogue that has replaced the old one: the country list is loaded anew and the
+		/// top strip asks for the new top list.
+		/// </summary>
+		public void ReloadData()
+		{
+			CountrySelector.instance.LoadItems(StationManager.instance.Countries.OrderBy(c => c.Name).Cast<NamedObject>().ToList(), null, false);
+			StationStrip.instance.RefreshBoxes();
+		}
+
+		/// <summary>
+		/// Sorts and redraws a pane (0 favourites, 1 stations) and the stars again, after the
+		/// ratings changed.
+		/// </summary>
+		public void RefreshView(int aa)
+		{
+			StationBoxListBase view = (aa == 0) ? (StationBoxListBase)FavoritesPanel.instance : StationToolbar.instance;
+			view.ApplySortCode(view.GetSortCode().ToString());
+			UpdateStarImages(0);
+		}
+
 		public void RequestImageUpdate()
 		{
 			lock (imageUpdateLock)
@@ -1464,7 +1488,7 @@ namespace App.Menu
 			{
 				return;
 			}
-			if (Labels.a(ListeningSong.Text))
+			if (Labels.IsEmpty(ListeningSong.Text))
 			{
 				if (Cursor == Cursors.Hand)
 				{
@@ -1489,7 +1513,7 @@ namespace App.Menu
 			{
 				return;
 			}
-			if (!Labels.a(ListeningSong.Text))
+			if (!Labels.IsEmpty(ListeningSong.Text))
 			{
 				Process.Start(Strings.BP() + DrawingHelper.A(Regex.Replace(ListeningSong.Text, Strings.Bp(), Strings.Bg())));
 			}

@@ -101,7 +101,7 @@ namespace App.Menu {
         // The old entry is replaced by a fresh status as soon as the fetch starts, so the stale
         // answer is not shown again while the worker runs.
         this.PlayingSongDic.Add(station.Id, new NowPlayingInfo.RetrievalStatus());
-        this.ShowSong(station.Id, Localizer.Translate(Localization.Strings.CE()));
+        this.ShowSong(station.Id, Labels.Translate(Localization.Strings.CE()));
       }
     }
 
@@ -112,7 +112,7 @@ namespace App.Menu {
         return;
 
       // This one returned text is swapped for a translated message before display.
-      this.SongEtiquette.Text = text == Localization.Strings.am() ? Localizer.Translate(Localization.Strings.Ce()) : text;
+      this.SongEtiquette.Text = text == Localization.Strings.am() ? Labels.Translate(Localization.Strings.Ce()) : text;
       this.SongEtiquette.Visible = true;
       this.SongEtiquette.BringToFront();
     }

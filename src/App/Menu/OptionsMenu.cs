@@ -205,15 +205,15 @@ namespace App.Menu
             {
                 case OptionEntry.VLink:
                     if (Value)
-                        LastFM.Connect(MainWindow.GetInstance());
+                        PlaybackHelper.A(MainWindow.GetInstance());
                     else
-                        LastFM.Disconnect();
+                        PlaybackHelper.a();
                     break;
 
                 case OptionEntry.AutoRate:
                     // Turning AutoRate on or off changes the rating behaviour and forces a refresh
                     // of view 0 so the change shows at once.
-                    PureStation.AutoRating = Value;
+                    Station.AutoRating = Value;
                     MainWindow.GetInstance().RefreshView(0);
                     break;
             }

@@ -158,7 +158,7 @@ namespace App.Menu
 					if (_mouseOver[ind])
 					{
 						g.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(35, System.Drawing.Color.Black)), boxRec);
-						DrawingHelper.DrawCenteredText(Labels.Get(Localization.Strings.EmptySlotText()), g, boxRec, System.Drawing.Color.White, System.Drawing.FontStyle.Regular, 10, 7);
+						DrawingHelper.DrawCenteredText(Labels.Translate(Localization.Strings.EmptySlotText()), g, boxRec, System.Drawing.Color.White, System.Drawing.FontStyle.Regular, 10, 7);
 					}
 				}
 			}
@@ -179,7 +179,7 @@ namespace App.Menu
 
 			int ind = IndexOfBox(sender);
 			if (ind >= 0 && ind < _historyList.Count)
-				MainWindow.GetInstance().ChangeStation(_historyList[ind]);
+				MainWindow.GetInstance().PlayStation(_historyList[ind]);
 		}
 		private void OnBoxHover(object sender, System.EventArgs e)
 		{
@@ -215,7 +215,7 @@ namespace App.Menu
 			for (int i = 0; i < size; i++)
 				if (sender == (object)_trayItems[i])
 				{
-					MainWindow.GetInstance().ChangeStation(_historyList[i]);
+					MainWindow.GetInstance().PlayStation(_historyList[i]);
 					return;
 				}
 		}

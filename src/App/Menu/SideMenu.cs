@@ -156,9 +156,9 @@ namespace App.Menu
                         graphics.FillRectangle(HoverBrush, 0, 0, image.Width, image.Height);
 
                 if (IsCollapsed)
-                    graphics.DrawImage(IconLibrary.ExpandArrow(), (CollapseButton.Width - CollapseButton.Height) / 2, 0, CollapseButton.Height, CollapseButton.Height);
+                    graphics.DrawImage(Icons.ExpandArrow(), (CollapseButton.Width - CollapseButton.Height) / 2, 0, CollapseButton.Height, CollapseButton.Height);
                 else
-                    graphics.DrawImage(IconLibrary.CollapseArrow(), (CollapseButton.Width - CollapseButton.Height) / 2, 0, CollapseButton.Height, CollapseButton.Height);
+                    graphics.DrawImage(Icons.CollapseArrow(), (CollapseButton.Width - CollapseButton.Height) / 2, 0, CollapseButton.Height, CollapseButton.Height);
 
                 CollapseButton.Image = image;
             }
@@ -317,11 +317,11 @@ namespace App.Menu
 
                 double PaneWidth = ((double)image.Width) / ((double)Category.Length);
                 Bitmap[] Icons = new Bitmap[Category.Length];
-                Icons[0] = IconLibrary.FavoritesIcon();
-                Icons[1] = IconLibrary.StationsIcon();
-                Icons[2] = IconLibrary.StripIcon();
-                Icons[3] = IconLibrary.OptionsIcon();
-                Icons[4] = IconLibrary.AboutIcon();
+                Icons[0] = App.Menu.Icons.FavoritesIcon();
+                Icons[1] = App.Menu.Icons.StationsIcon();
+                Icons[2] = App.Menu.Icons.StripIcon();
+                Icons[3] = App.Menu.Icons.OptionsIcon();
+                Icons[4] = App.Menu.Icons.AboutIcon();
                 for (int i = 0; i < Category.Length; i++)
                 {
                     if (i != 0)

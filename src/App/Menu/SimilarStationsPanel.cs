@@ -80,7 +80,7 @@ namespace App.Menu
 					if (_mouseStatus == BrivoNor.MouseStatus.Over)
 					{
 						g.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(35, System.Drawing.Color.Black)), boxRec);
-						DrawingHelper.DrawCenteredText(Labels.Get(Localization.Strings.EmptySlotText()), g, boxRec, System.Drawing.Color.White, System.Drawing.FontStyle.Regular, 10, 7);
+						DrawingHelper.DrawCenteredText(Labels.Translate(Localization.Strings.EmptySlotText()), g, boxRec, System.Drawing.Color.White, System.Drawing.FontStyle.Regular, 10, 7);
 					}
 				}
 			}
@@ -121,7 +121,7 @@ namespace App.Menu
 			if (e.Button != System.Windows.Forms.MouseButtons.Left)
 				return;
 
-			MainWindow.GetInstance().ChangeStation(GetStation(IndexOfBox(sender)));
+			MainWindow.GetInstance().PlayStation(GetStation(IndexOfBox(sender)));
 		}
 		private void OnBoxLeave(object sender, System.EventArgs e)
 		{

@@ -58,7 +58,7 @@ namespace App.Menu
 
         public StationBoxListBase(Panel panel, int displayType, int boxesTop)
         {
-            this.MainForm = MainWindow.A();
+            this.MainForm = MainWindow.GetInstance();
             this.WorkingPanel = panel;
             this.FirstStationIndex = 0;
             this.RightClick = false;
@@ -515,7 +515,7 @@ namespace App.Menu
                                             }
                                             graphics.FillRectangle(new SolidBrush(Color.White), rectangle);
                                             graphics.DrawImage(station.Image, rectangle);
-                                            DrawingHelper.A(station.Name, graphics, new Rectangle(0, width, width, height - width), Color.SeaShell, FontStyle.Regular, 9, 7);
+                                            DrawingHelper.DrawCenteredText(station.Name, graphics, new Rectangle(0, width, width, height - width), Color.SeaShell, FontStyle.Regular, 9, 7);
                                             if (this.MouseOverIndex == index && this.RightClick)
                                             {
                                                 using (SolidBrush normalBrush = new SolidBrush(Color.FromArgb(165, 0, 0, 0)))
@@ -552,7 +552,7 @@ namespace App.Menu
                                                 {
                                                     graphics.FillRectangle(brush, 2, 2, width - 4, 15);
                                                 }
-                                                DrawingHelper.A(station.Name, graphics, new Rectangle(2, 2, width - 4, 15), Color.SeaShell, FontStyle.Regular, 9, 7);
+                                                DrawingHelper.DrawCenteredText(station.Name, graphics, new Rectangle(2, 2, width - 4, 15), Color.SeaShell, FontStyle.Regular, 9, 7);
                                                 if (this.RightClick)
                                                 {
                                                     using (SolidBrush brush = new SolidBrush(Color.FromArgb(150, Color.Black)))
@@ -627,9 +627,9 @@ namespace App.Menu
                                             string genre = station.GetGenre();
                                             if (!string.IsNullOrEmpty(genre))
                                             {
-                                                DrawingHelper.a(genre, graphics, new Rectangle(height + 1, height - 13, width - height, 9), Color.Gold, FontStyle.Regular, 8, 7);
+                                                DrawingHelper.DrawText(genre, graphics, new Rectangle(height + 1, height - 13, width - height, 9), Color.Gold, FontStyle.Regular, 8, 7);
                                             }
-                                            DrawingHelper.a(station.Name, graphics, new Rectangle(height + 1, 0, width - height - 2, string.IsNullOrEmpty(genre) ? height : (height - 13)), Color.White, FontStyle.Bold | FontStyle.Italic, 10, 7);
+                                            DrawingHelper.DrawText(station.Name, graphics, new Rectangle(height + 1, 0, width - height - 2, string.IsNullOrEmpty(genre) ? height : (height - 13)), Color.White, FontStyle.Bold | FontStyle.Italic, 10, 7);
                                             graphics.DrawImage(station.Image, 0, 0, height, height);
                                             if (this.MouseOverIndex == index)
                                             {
@@ -737,11 +737,11 @@ namespace App.Menu
                                             graphics.DrawImage(this.GetStationImage(station), this.FavoriteBox);
                                             graphics.DrawImage(Icons.s(), this.WebsiteBox);
                                         }
-                                        DrawingHelper.a(station.Name, graphics, new Rectangle(height, 2, (width - height) / 3, height / 2), Color.White, FontStyle.Bold, 13, 7);
-                                        DrawingHelper.a(station.GetLocationAndCountry(), graphics, new Rectangle(height + 1, height / 2, 2 * (width - height) / 5, height / 2), Color.LawnGreen, FontStyle.Bold, 8, 7);
-                                        DrawingHelper.A(station.GetGenre(), graphics, new Rectangle(height + 2 * (width - height) / 5, 0, 2 * (width - height) / 5, height), Color.Gold, FontStyle.Bold, 8, 7);
-                                        DrawingHelper.A(station.GetTimePlayed(), graphics, new Rectangle(height + 4 * (width - height) / 5, 1, (width - height) / 5, height / 2), Color.SeaShell, FontStyle.Regular, 8, 7);
-                                        DrawingHelper.A(station.GetHits(), graphics, new Rectangle(height + 4 * (width - height) / 5, height / 2, (width - height) / 5, height / 2), Color.Silver, FontStyle.Regular, 8, 7);
+                                        DrawingHelper.DrawText(station.Name, graphics, new Rectangle(height, 2, (width - height) / 3, height / 2), Color.White, FontStyle.Bold, 13, 7);
+                                        DrawingHelper.DrawText(station.GetLocationAndCountry(), graphics, new Rectangle(height + 1, height / 2, 2 * (width - height) / 5, height / 2), Color.LawnGreen, FontStyle.Bold, 8, 7);
+                                        DrawingHelper.DrawCenteredText(station.GetGenre(), graphics, new Rectangle(height + 2 * (width - height) / 5, 0, 2 * (width - height) / 5, height), Color.Gold, FontStyle.Bold, 8, 7);
+                                        DrawingHelper.DrawCenteredText(station.GetTimePlayed(), graphics, new Rectangle(height + 4 * (width - height) / 5, 1, (width - height) / 5, height / 2), Color.SeaShell, FontStyle.Regular, 8, 7);
+                                        DrawingHelper.DrawCenteredText(station.GetHits(), graphics, new Rectangle(height + 4 * (width - height) / 5, height / 2, (width - height) / 5, height / 2), Color.Silver, FontStyle.Regular, 8, 7);
                                         break;
                                     default:
                                         break;
@@ -789,7 +789,7 @@ namespace App.Menu
                 else
                 {
                     // Without the overlay, a left click passes the station to the main window.
-                    this.MainForm.A(this.ActiveStations[stationIndex]);
+                    this.MainForm.PlayStation(this.ActiveStations[stationIndex]);
                 }
             }
         }

@@ -179,10 +179,10 @@ namespace App.Menu {
                         graphics.FillRectangle(new SolidBrush(Color.Gold), i * (width / 3), image.Height - 3, width / 3, 3);
                         // Text cells start at i * ((width + 2) / 3) while the underline and
                         // highlight use i * (width / 3), so the two can be off by a pixel.
-                        DrawingHelper.DrawFittedText(titles[i], graphics, new Rectangle(i * ((width + 2) / 3), 0, width / 3, image.Height), Color.Yellow, System.Drawing.FontStyle.Bold, 9, 7);
+                        DrawingHelper.DrawCenteredText(titles[i], graphics, new Rectangle(i * ((width + 2) / 3), 0, width / 3, image.Height), Color.Yellow, System.Drawing.FontStyle.Bold, 9, 7);
                     }
                     else {
-                        DrawingHelper.DrawFittedText(titles[i], graphics, new Rectangle(i * ((width + 2) / 3), 0, width / 3, image.Height), Color.White, System.Drawing.FontStyle.Regular, 9, 7);
+                        DrawingHelper.DrawCenteredText(titles[i], graphics, new Rectangle(i * ((width + 2) / 3), 0, width / 3, image.Height), Color.White, System.Drawing.FontStyle.Regular, 9, 7);
                     }
                     if (i == TitleMouseIndex) {
                         // A translucent white overlay marks the hovered tab.
@@ -218,7 +218,7 @@ namespace App.Menu {
                 }
                 // Ranks shown are one-based.
                 string number = (index + 1).ToString();
-                Font font = new Font(FillerUtil.cFontName, 7f, FontStyle.Bold);
+                Font font = new Font(Localization.Strings.FontName(), 7f, FontStyle.Bold);
                 SizeF size = graphics.MeasureString(number, font);
                 graphics.DrawString(number, font, new SolidBrush(Color.White), (image.Width - image.Height - size.Width) / 2f, (image.Height - size.Height) / 2f);
 
@@ -231,11 +231,11 @@ namespace App.Menu {
 
                     Rectangle rc = new Rectangle(image.Width - image.Height, 0, image.Height, 16);
                     graphics.FillRectangle(new SolidBrush(Color.FromArgb(225, 30, 30, 30)), rc);
-                    DrawingHelper.DrawFittedText(tStat.Station.Name, graphics, rc, Color.White, FontStyle.Regular, 8, 5);
+                    DrawingHelper.DrawCenteredText(tStat.Station.Name, graphics, rc, Color.White, FontStyle.Regular, 8, 5);
                     rc = new Rectangle(rc.Left, image.Height - 16, rc.Width, 16);
                     graphics.FillRectangle(new SolidBrush(Color.FromArgb(225, 30, 30, 30)), rc);
                     // The bottom bar shows the percentage followed by the shared suffix string.
-                    DrawingHelper.DrawFittedText(tStat.Percentage + ChannelManager.cOnesString, graphics, rc, Color.LightBlue, FontStyle.Regular, 7, 5);
+                    DrawingHelper.DrawCenteredText(tStat.Percentage + ChannelManager.cOnesString, graphics, rc, Color.LightBlue, FontStyle.Regular, 7, 5);
                 }
             }
             ShowingBox[index].Image = image;

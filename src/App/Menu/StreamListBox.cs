@@ -10,7 +10,7 @@ namespace App.Menu {
     /// <summary> 电台的数据源及图形GUI </summary>
     public class StreamListBox : CollapsibleListBase<string> {
 
-        private static readonly Font NameFont = new Font(FillerUtil.cFontName, 8f, FontStyle.Regular);
+        private static readonly Font NameFont = new Font(Localization.Strings.FontName(), 8f, FontStyle.Regular);
 
         /// <summary>
         /// A packed ARGB value, used for the hover colour of a row.
@@ -56,9 +56,9 @@ namespace App.Menu {
             // check here.
             MainWindow.GetInstance().PlayStation(station);
 
-            // Saves only stations whose chosen stream id is positive, as "id.streamId" joined by
+            // Saves only stations whose chosen stream id is positive, as "id:streamId" joined by
             // the list separator; an empty result still writes an empty file.
-            string[] freq = StationManager.instance.Stations.Where(e => e.GetSelectedStreamId() > 0).Select(e => string.Format("{0}.{1}", e.Id, e.GetSelectedStreamId())).ToArray();
+            string[] freq = StationManager.instance.Stations.Where(e => e.GetSelectedStreamId() > 0).Select(e => string.Format("{0}:{1}", e.Id, e.GetSelectedStreamId())).ToArray();
             string text = string.Join(ChannelManager.cListSpliter, freq);
             FileUtil.Save(FileUtil.RootConfigFolder, FileUtil.FileAllFreqency, text);
         }

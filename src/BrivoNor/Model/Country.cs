@@ -135,6 +135,7 @@ namespace BrivoNor.Model
                 // Replaces the default flag. Callers that already hold the default keep it until
                 // they read Flag again.
                 s.flag = img;
+                MainWindow.GetInstance().RequestImageUpdate();
             }
 
             e.Result = s;

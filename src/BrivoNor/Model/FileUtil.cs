@@ -15,6 +15,10 @@ namespace BrivoNor.Model
         /// <summary>Use local AppData path instead of relative path if set false.</summary>
         public static bool UseRelativePath = false;
 
+        /// <summary>Folder and name of the file that keeps each station's chosen stream.</summary>
+        public const string RootConfigFolder = "Data";
+        public const string FileAllFreqency = "streamQualities.txt";
+
         /// <summary>Get the path from relative to absolute if set false.</summary>
         /// <param name="directory">Example: "DirectoryFolderName"</param>
         public static string GetPath(string directory)

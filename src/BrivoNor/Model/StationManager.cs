@@ -192,11 +192,11 @@ namespace BrivoNor.Model
             {
                 var sel = Locations.Where(loc => loc.Country == ((Country)Selection).Id && loc.Browsable).OrderBy(loc => loc.Name).ToList();
                 int removed = sel.RemoveAll(loc => loc.Id == ((Country)Selection).Location);
-                LocationSelector.instance.SetNewList(sel.Cast<NamedObject>().ToList(), null, removed > 0);
+                LocationSelector.instance.LoadItems(sel.Cast<NamedObject>().ToList(), null, removed > 0);
 
                 newList = GetStations((Location)LocationSelector.instance.SelectedObject);
 
-                GenreSelector.instance.SetNewList(
+                GenreSelector.instance.LoadItems(
                     Genres.SelectMany(genre => newList, (genre, stat) => new { a = stat, c = genre })
                     .Where(c => c.a.HasGenre(c.c.Id, Genres)).OrderBy(c => c.c.Name).Select(c => c.c)
                     .Cast<NamedObject>().Distinct().ToList(), null, false);
@@ -209,7 +209,7 @@ namespace BrivoNor.Model
             {
                 newList = GetStations((Location)Selection);
 
-                GenreSelector.instance.SetNewList(
+                GenreSelector.instance.LoadItems(
                     Genres.SelectMany(genre => newList, (genre, stat) => new { a = stat, c = genre })
                          .Where(c => c.a.HasGenre(c.c.Id, Genres)).OrderBy(c => c.c.Name).Select(c => c.c)
                          .Cast<NamedObject>().Distinct().ToList(), null, false);
@@ -345,6 +345,8 @@ namespace BrivoNor.Model
                                     FileUtil.Delete("Data/Images/", c.Id + ".png");
                                 }
                             }
+                            // The views belong to the UI thread.
+                            MainWindow.GetInstance().Invoke((Action)delegate {
                             instance = newSm;
                             MainWindow.GetInstance().ReloadData();
                         
@@ -363,6 +365,7 @@ namespace BrivoNor.Model
                                     MainWindow.GetInstance().ActiveStation = ps;
                             }
                             FavoritesPanel.instance.LoadStations();
+                            });
                             FileUtil.Save("Data", "data.srg", data);
                         }
                     }
