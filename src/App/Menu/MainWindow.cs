@@ -1443,12 +1443,12 @@ namespace App.Menu
 		}
 
 		/// <summary>
-		/// Shows a catalogue that has replaced the old one: the country list is loaded anew and the
-		/// top strip asks for the new top list.
+		/// Shows a catalogue that has replaced the old one: the country list is loaded anew, keeping
+		/// the selected country, and the top strip asks for the new top list.
 		/// </summary>
 		public void ReloadData()
 		{
-			CountrySelector.instance.LoadItems(StationManager.instance.Countries.OrderBy(c => c.Name).Cast<NamedObject>().ToList(), null, false);
+			CountrySelector.instance.LoadItems(StationManager.instance.Countries.OrderBy(c => c.Name).Cast<NamedObject>().ToList(), CountrySelector.instance.SelectedObject, false);
 			StationStrip.instance.RefreshBoxes();
 		}
 

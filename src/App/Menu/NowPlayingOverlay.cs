@@ -31,7 +31,7 @@ namespace App.Menu {
       this.SongEtiquette.BorderStyle = BorderStyle.FixedSingle;
       this.SongEtiquette.TextAlign = ContentAlignment.MiddleCenter;
       this.SongEtiquette.BackColor = Color.FromArgb(125, 125, 100);
-      this.SongEtiquette.ForeColor = Color.FromArgb(0xeaeaea);
+      this.SongEtiquette.ForeColor = Color.FromArgb(0xea, 0xea, 0xea);
       this.SongEtiquette.Visible = false;
       MainWindow.GetInstance().Controls.Add(this.SongEtiquette);
     }

@@ -72,15 +72,15 @@ namespace App.Menu
         }
 
         /// <summary>
-        /// Shows the list after the item for all of them and selects the given option, or that
-        /// first item, without applying the selection.
+        /// Shows the list after the item for all of them and selects the item with the id of the
+        /// given option, or that first item, without applying the selection.
         /// </summary>
         public override void LoadItems(List<NamedObject> list, NamedObject selectedOption, bool toEnd)
         {
             list.Insert(0, allItem);
             SetItems(list);
             FirstItem = 0;
-            SelectedIndex = Math.Max(0, list.IndexOf(selectedOption));
+            SelectedIndex = Math.Max(0, list.FindIndex(item => selectedOption != null && item.Id == selectedOption.Id));
             SelectedObject = list[SelectedIndex];
             LastLine = Math.Max(0, list.Count - ChoiceCount());
             SB_Rec = new Rectangle(BB_Rec.Left, BB_Rec.Top + 1, BB_Rec.Width, (BB_Rec.Height - 2) * ChoiceCount() / (LastLine + ChoiceCount()));
