@@ -69,6 +69,9 @@ namespace Tests
             ui.Start();
             // The timers start at the end of Load.
             WaitFor(() => MainWindow.GetInstance() != null && Field<System.Windows.Forms.Timer>(MainWindow.GetInstance(), "InfoUpdater").Enabled, 60);
+            // The pointer of a new display sits in its middle, over the window: it goes to the
+            // corner, so that only the tests move over the boxes.
+            Ui(() => Cursor.Position = new System.Drawing.Point(0, 0));
         }
 
         public MainWindow Window

@@ -81,14 +81,16 @@ namespace Favorites
             }
         }
         /// <summary>
-        /// An empty filter returns the live ActiveStations list itself, not a copy.
+        /// The filter runs over all favourites, which while filtering are the list kept in
+        /// SubStations. An empty filter returns that live list itself, not a copy.
         /// </summary>
         protected override List<Station> LoadStations(string f)
         {
+            StationList favorites = SearchMode ? SubStations : ActiveStations;
             // This is the filter path; the -1 is passed through to Search unchanged.
             if (Labels.IsEmpty(f))
-                return ActiveStations;
-            return DrawingHelper.Search(f, ActiveStations, -1);
+                return favorites;
+            return DrawingHelper.Search(f, favorites, -1);
         }
         #endregion
         #endregion
