@@ -31,7 +31,7 @@ namespace Tests
         public readonly string Root = Path.Combine(Path.GetTempPath(), "radio-tests-" + Guid.NewGuid().ToString("N"));
         public readonly string Catalogue;
         public readonly List<string> Requests = new List<string>();
-        /// <summary>Arguments of the URLs the program asked the desktop to open.</summary>
+        /// <summary>The URLs the program asked to open, one a line.</summary>
         public readonly string Opened;
         readonly Process server;
 
@@ -41,11 +41,9 @@ namespace Tests
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Root);
             Catalogue = Path.Combine(Root, "catalogue.xml");
             File.Copy(Path.Combine(Repo, "stubs/data/catalogue.xml"), Catalogue);
-            // A desktop opener that only notes what it was asked to open.
+            // Programs placed in Root are found on PATH; a test's stand-in for a URL notes it in
+            // Opened when the program asks for that URL to be opened.
             Opened = Path.Combine(Root, "opened.txt");
-            string opener = Path.Combine(Root, "xdg-open");
-            File.WriteAllText(opener, "#!/bin/sh\necho \"$@\" >> " + Opened + "\n");
-            Process.Start("chmod", "+x " + opener).WaitForExit();
             Environment.SetEnvironmentVariable("PATH", Root + ":" + Environment.GetEnvironmentVariable("PATH"));
 
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
@@ -171,6 +169,13 @@ namespace Tests
 
         public void Dispose()
         {
+            // Closed as on a language change, which skips the program's exit, so that its UI
+            // thread ends with the message loop and the test domain can unload.
+            Ui(() =>
+            {
+                Window.LanguageChanged = true;
+                Window.Close();
+            });
             try { server.Kill(); } catch { }
         }
     }

@@ -228,8 +228,7 @@ namespace Favorites
             try
             {
                 // This is a one-time migration of the old Favorites.rls. Stations are merged by
-                // id, then the merged list is saved, then the old file is moved onto the Fav.rls
-                // name.
+                // id, then the merged list is saved, then the old file is deleted.
                 if (FileUtil.Exists(FavoritesDirPath, FavoritesOldFileName))
                 {
                     var favs = ReadOldFavorites();
@@ -253,10 +252,9 @@ namespace Favorites
                         }
                         favs.Clear();
                         SaveFavorites(favoritesStations);
-                        // File.Move throws when the target already exists. Since SaveFavorites has
-                        // just written Fav.rls, the throw lands in the catch and the old file
-                        // stays in place, so the migration is attempted again on the next load.
-                        File.Move(FileUtil.GetPath(FavoritesDirPath, FavoritesOldFileName), FileUtil.GetPath(FavoritesDirPath, FavoritesFileName));
+                        // Its stations now stand in Fav.rls, so the old file goes and the
+                        // migration is not repeated on the next load.
+                        File.Delete(FileUtil.GetPath(FavoritesDirPath, FavoritesOldFileName));
                     }
                 }
             }

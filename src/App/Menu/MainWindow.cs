@@ -964,7 +964,8 @@ namespace App.Menu
 
 		private void SaveLastPlayed()
 		{
-			FileUtil.Save(Strings.aN(), Strings.aU(), ActiveStation.Id.ToString());
+			// A custom station is kept by its name, which PlayInitialStation looks up among the favourites.
+			FileUtil.Save(Strings.aN(), Strings.aU(), (ActiveStation.Id < 0) ? ActiveStation.Name : ActiveStation.Id.ToString());
 		}
 
 		public void UpdateStationImage()
