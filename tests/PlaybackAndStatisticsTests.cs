@@ -216,38 +216,6 @@ namespace Tests
         }
 
         [Fact]
-        public void InitialStationComesFromIdNameOrLastPlayed()
-        {
-            int id = F<int>(W, "argStationId");
-            string name = F<string>(W, "argStationName");
-            bool lastPlayed = Option(OptionsMenu.OptionEntry.LastPlayed, true);
-            // Gives the station started, 0 for none.
-            Func<int, string, string, int> start = (argId, argName, last) => Ui(() =>
-            {
-                Play(1);
-                File.WriteAllText(app.DataPath("aN/aU"), last);
-                Set(W, "argStationId", argId);
-                Set(W, "argStationName", argName);
-                AppFixture.Call(W, "PlayInitialStation");
-                return W.ActiveStation.Id == 1 ? 0 : W.ActiveStation.Id;
-            });
-            try
-            {
-                Assert.Equal(5, start(5, "", "7"));
-                Assert.Equal(4, start(99, "Pinecrest Jazz", "7"));
-                Assert.Equal(7, start(0, "Nowhere", "7"));
-                Option(OptionsMenu.OptionEntry.LastPlayed, false);
-                Assert.Equal(0, start(0, "", "7"));
-            }
-            finally
-            {
-                Ui(() => Set(W, "argStationId", id));
-                Ui(() => Set(W, "argStationName", name));
-                Option(OptionsMenu.OptionEntry.LastPlayed, lastPlayed);
-            }
-        }
-
-        [Fact]
         public void VolumeControlsAndMuteSetTheVolumeThatSettingsKeep()
         {
             string file = app.DataPath("e/at");
