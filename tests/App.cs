@@ -70,6 +70,8 @@ namespace Tests
             // The pointer of a new display sits in its middle, over the window: it goes to the
             // corner, so that only the tests move over the boxes.
             Ui(() => Cursor.Position = new System.Drawing.Point(0, 0));
+            // The first catalogue update starts with the program; the tests begin once it is cached.
+            WaitFor(() => BrivoNor.Model.StationManager.instance.Stations.Count > 0 && File.Exists(DataPath("Data/data.srg")), 60);
         }
 
         public MainWindow Window

@@ -22,8 +22,6 @@ namespace Tests
         public CatalogueAndBrowseTests(AppFixture app)
         {
             this.app = app;
-            // The first catalogue update starts with the program.
-            AppFixture.WaitFor(() => M.Stations.Count > 0 && File.Exists(Cache), 60);
         }
 
         string Cache

@@ -27,7 +27,6 @@ namespace Tests
         public NowPlayingAndOptionsTests(AppFixture app)
         {
             this.app = app;
-            WaitFor(() => StationManager.instance.Stations.Count > 0, 60);
         }
 
         void SetOption(Entry entry, bool on)

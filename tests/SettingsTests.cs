@@ -24,7 +24,6 @@ namespace Tests
         public SettingsTests(AppFixture app)
         {
             this.app = app;
-            WaitFor(() => StationManager.instance.Stations.Count > 0, 60);
         }
 
         static void Set(object target, string name, object value)
