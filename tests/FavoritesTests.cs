@@ -225,6 +225,19 @@ namespace Tests
         }
 
         [Fact]
+        public void AddingAndRemovingWhileFilteredKeepTheHiddenFavorites()
+        {
+            SetFavorites("2", "8", "4", "5");
+            TextBox search = Ui(() => Field<TextBox>(Fav, "SearchBox"));
+            Ui(() => search.Text = "rock");
+            Assert.Contains("NewFavoriteAdded", Run(() => Fav.AddStation(StationManager.instance.Stations.GetStation(1))));
+            Ui(() => search.Text = "rock");
+            Assert.Contains("FavoriteRemoved", OverlayClickFavorite(8));
+            Assert.Equal(new[] { "1", "2", "4", "5" }, FileLines());
+            Assert.Equal(4, Favs().Count);
+        }
+
+        [Fact]
         public void HeaderLinkEditorRejectsBadInputAndSavesACustomStationWithItsImage()
         {
             SetFavorites("2");

@@ -64,10 +64,11 @@ namespace Favorites
             Station sta = ActiveStations[f];
             if (sta.Id > 0)
             {
-                // The name is read before RemoveAt so the message can still name the removed
+                // The name is read before Remove so the message can still name the removed
                 // station.
-                string cName = ActiveStations[f].Name;
-                ActiveStations.RemoveAt(f);
+                string cName = sta.Name;
+                EndFilter();
+                ActiveStations.Remove(sta);
                 // SetStations is called before SaveFavorites so the list and the tray menu are
                 // rebuilt even if saving fails, because save errors are swallowed.
                 SetStations(ActiveStations);
@@ -91,6 +92,15 @@ namespace Favorites
             if (Labels.IsEmpty(f))
                 return favorites;
             return DrawingHelper.Search(f, favorites, -1);
+        }
+        /// <summary>
+        /// Ends the filter the way Escape does, so a change applies to all favourites and not
+        /// only to the filtered list.
+        /// </summary>
+        private void EndFilter()
+        {
+            if (SearchMode)
+                SearchBox.Text = Strings.PlaceholderText();
         }
         #endregion
         #endregion
@@ -291,6 +301,7 @@ namespace Favorites
         /// </summary>
         public void AddStation(Station inSta)
         {
+            EndFilter();
             foreach (Station fSta in ActiveStations)
             {
                 if (ReferenceEquals(fSta, inSta))
@@ -610,6 +621,7 @@ namespace Favorites
         private int HandlePotentialFavoriteImport(string fileContents, bool fromFile)
         {
             int count = 0;
+            EndFilter();
 
             if (fileContents.StartsWith("{"))
             {
@@ -783,6 +795,7 @@ namespace Favorites
         {
             if (FavPanel.Visible)
             {
+                EndFilter();
                 FavPanel.Visible = false;
 
                 ManualStationImageBox = new PictureBox { Size = new Size(150, 150), Location = new Point(25, 40), BackColor = Color.White, SizeMode = PictureBoxSizeMode.StretchImage, BorderStyle = BorderStyle.FixedSingle };
