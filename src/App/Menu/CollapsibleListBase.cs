@@ -70,6 +70,23 @@ namespace App.Menu {
             CollapsedImage = this.BuildCollapsedImage();
         }
 
+        /// <summary>
+        /// Creates the box on the parent, with the placeholder thumb filling the track until the
+        /// first load of items.
+        /// </summary>
+        protected void CreateBox(int x, int y, Control parent) {
+            Box = new PictureBox();
+            Box.Size = SelectedBoxSize;
+            Box.Location = new Point(x, y);
+            Box.MouseMove += OnBodyMouseMove;
+            Box.MouseDown += OnBodyMouseDown;
+            Box.MouseUp += OnBodyMouseUp;
+            Box.MouseLeave += OnBodyMouseLeave;
+            parent.Controls.Add(Box);
+            Box.BringToFront();
+            SB_Rec = new Rectangle(BB_Rec.Left + 1, BB_Rec.Top + 1, BB_Rec.Width - 2, BB_Rec.Height - 2);
+        }
+
         //* 鼠标和键盘事件
         protected void OnBodyMouseMove(object sender, MouseEventArgs e) {
             int top;

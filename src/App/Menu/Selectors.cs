@@ -21,16 +21,7 @@ namespace App.Menu
         protected NamedObjectSelector(int x, int y, Panel parent, NamedObject allItem)
         {
             this.allItem = allItem;
-            Box = new PictureBox();
-            Box.Size = SelectedBoxSize;
-            Box.Location = new Point(x, y);
-            Box.MouseMove += OnBodyMouseMove;
-            Box.MouseDown += OnBodyMouseDown;
-            Box.MouseUp += OnBodyMouseUp;
-            Box.MouseLeave += OnBodyMouseLeave;
-            parent.Controls.Add(Box);
-            Box.BringToFront();
-            SB_Rec = new Rectangle(BB_Rec.Left + 1, BB_Rec.Top + 1, BB_Rec.Width - 2, BB_Rec.Height - 2);
+            CreateBox(x, y, parent);
         }
 
         protected override int ChoiceCount()

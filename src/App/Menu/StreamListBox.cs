@@ -139,18 +139,7 @@ namespace App.Menu {
         }
 
         public StreamListBox(int x, int y, Control parent) {
-            Box = new PictureBox();
-            Box.Size = SelectedBoxSize;
-            Box.Location = new Point(x, y);
-            Box.MouseMove += OnBodyMouseMove;
-            Box.MouseDown += OnBodyMouseDown;
-            Box.MouseUp += OnBodyMouseUp;
-            Box.MouseLeave += OnBodyMouseLeave;
-            parent.Controls.Add(Box);
-            Box.BringToFront();
-
-            // Placeholder thumb filling the track until the first load of items.
-            SB_Rec = new Rectangle(BB_Rec.Left + 1, BB_Rec.Top + 1, BB_Rec.Width - 2, BB_Rec.Height - 2);
+            CreateBox(x, y, parent);
             Redraw();
         }
     }
