@@ -308,6 +308,8 @@ namespace Tests
             List<int> custom = Favs().Where(s => s.Id != 1).Select(s => s.Id).ToList();
             Assert.Contains(-7, custom);
             Assert.All(custom, id => Assert.True(id < 0));
+            // Its website button opens nothing for a favourite without a website.
+            Ui(() => Favs().Single(s => s.Name == "A Custom").VisitWebsite());
         }
 
         [Fact]
@@ -402,6 +404,42 @@ namespace Tests
             Assert.Equal(0, Import(text + ",1,-2<?>Same Stream<?>http://desk.example/2"));
             Assert.Equal(0, Import("0,999,abc,7<?>Positive<?>http://pos.example,-2<?>No Stream<?>"));
             Assert.Equal(names, Names());
+        }
+
+        /// <summary>Imports the file through the header's Import link and the file dialog; gives the message.</summary>
+        string ImportThroughLink(string file)
+        {
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                Form dialog = null;
+                WaitFor(() => (dialog = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm"))) != null);
+                Ui(() =>
+                {
+                    object owner = Field<object>(dialog, "owner");
+                    Field<ComboBox>(owner, "fileNameComboBox").Text = file;
+                    Call(owner, "OnClickOpenSaveButton", null, EventArgs.Empty);
+                });
+            });
+            return Run(() =>
+            {
+                PictureBox header = Field<PictureBox>(Fav, "FavHeader");
+                Point link = Center(Field<Rectangle>(Fav, "ImportFavoritesBounds"));
+                Call(header, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, link.X, link.Y, 0));
+                Click(header, link.X, link.Y);
+            });
+        }
+
+        [Fact]
+        public void ImportLinkImportsTheChosenFileAndABadFileNone()
+        {
+            SetFavorites();
+            string good = Path.Combine(app.Root, "import.txt"), bad = Path.Combine(app.Root, "bad.json");
+            File.WriteAllText(good, "1,3");
+            File.WriteAllText(bad, "{ \"Favorites\": [ \"no guid\" ] }");
+            Assert.Contains("FavoritesImportedSucc", ImportThroughLink(good));
+            Assert.Equal(new[] { "1", "3" }, FileLines());
+            Assert.Contains("FavoritesNoneFound", ImportThroughLink(bad));
+            Assert.Equal(new[] { "1", "3" }, FileLines());
         }
 
         [Fact]

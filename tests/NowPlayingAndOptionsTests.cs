@@ -102,6 +102,19 @@ namespace Tests
         }
 
         [Fact]
+        public void APageWithoutArtistGivesTheSongAndOneWithoutTheSongStartGivesNone()
+        {
+            NowPlayingInfo info = new NowPlayingInfo { Type = NowPlayingInfo.TypeEnum.NowOnAirXML };
+            Status song = (Status)Call(info, "GetNowOnAirXML", "<?xml version=\"1.0\"?><NowOnAir><Current><Song title=\"Blue\"></Song></Current></NowOnAir>");
+            Assert.True(song.Success && song.NowPlaying == "Blue", song.NowPlaying);
+            info.AfterBeforeParameters = new NowPlayingInfo.StartAfterEndBeforeParams { SongStartAfter = "<b>", SongEndBefore = "</b>", ArtistStartAfter = "<i class=\"[R*]\">", ArtistEndBefore = "</i>" };
+            song = (Status)Call(info, "GetStartAfterEndBefore", "<p><b>Blue</b></p>");
+            Assert.True(song.Success && song.NowPlaying == "Blue", song.NowPlaying);
+            Status none = (Status)Call(info, "GetStartAfterEndBefore", "<p>Blue</b></p>");
+            Assert.True(!none.Success && none.NowPlaying == "", none.NowPlaying);
+        }
+
+        [Fact]
         public void GetPlayingSongInfoFailsQuietlyOnAMissingPage()
         {
             Status status = new NowPlayingInfo { URL = "http://streams.radio.example/7/status" }.GetPlayingSongInfo();
@@ -360,7 +373,10 @@ namespace Tests
                     int height = app.Ui(() => app.Window.Height);
                     app.Ui(() => Click(collapse, 300, 5));
                     Assert.Equal(!collapsed, menu.IsCollapsed);
-                    Assert.Equal(height + (collapsed ? -358 : 358), app.Ui(() => app.Window.Height));
+                    Assert.Equal(height + (collapsed ? 358 : -358), app.Ui(() => app.Window.Height));
+                    // Collapsed, the form ends at the collapse button; expanded, it shows the panes.
+                    int client = app.Ui(() => app.Window.ClientSize.Height);
+                    Assert.True(menu.IsCollapsed ? client == collapse.Bottom : client >= collapse.Bottom + 1 + panes[0].Bottom, "client height " + client);
                 }
                 foreach (int p in new[] { 0, 1, 2, 3, 4 }.OrderBy(p => p == pane ? 0 : 1))
                 {

@@ -159,6 +159,10 @@ namespace Tests
             Click(W.ActiveStationImage);
             Assert.Equal(WMPPlayState.wmppsStopped, State());
             Assert.Equal("Bn", Label("Status"));
+            // Without a station a click on the image starts nothing.
+            Ui(() => W.ActiveStation = null);
+            try { Click(W.ActiveStationImage); } finally { Ui(() => W.ActiveStation = station); }
+            Assert.Equal(WMPPlayState.wmppsStopped, State());
             Click(W.ActiveStationImage);
             Assert.Equal(station.GetStream(), Player.A);
             WaitFor(Playing);

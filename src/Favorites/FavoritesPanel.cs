@@ -161,14 +161,14 @@ namespace Favorites
 
         /// <summary>
         /// Custom stations use negative ids. The next id is one above the largest negative id in
-        /// use. With no custom stations, int.MinValue+1 is returned. For example, ids -5 and -2
+        /// use in the given list, ActiveStations by default. With no custom stations, int.MinValue+1 is returned. For example, ids -5 and -2
         /// give -1. If -1 is already taken, the result would be 0, which is not negative, so it
         /// throws.
         /// </summary>
-        public int GetFreeFavoriteId()
+        public int GetFreeFavoriteId(List<Station> stations = null)
         {
             int maxId = int.MinValue;
-            foreach (Station sta in ActiveStations)
+            foreach (Station sta in stations ?? ActiveStations)
             {
                 // Gaps are never reused. With ids -1 and -9, the next id is 0, which throws even
                 // though -2 to -8 are free.
@@ -222,11 +222,11 @@ namespace Favorites
                             string website = val.Length > 2 ? val[2] : "";
                             int newId = 0;
                             // When the id field is missing or unparseable, or parses to zero or
-                            // above, a fresh negative id is assigned. Note that GetFreeFavoriteId
-                            // looks at ActiveStations, not at the list being built here.
+                            // above, a fresh negative id is assigned, free in the list being built
+                            // here.
                             if (val.Length > 3 && !int.TryParse(val[3], out newId))
-                                newId = GetFreeFavoriteId();
-                            favoritesStations.Add(new Station(newId < 0 ? newId : GetFreeFavoriteId(), val[0], val[1], website));       
+                                newId = GetFreeFavoriteId(favoritesStations);
+                            favoritesStations.Add(new Station(newId < 0 ? newId : GetFreeFavoriteId(favoritesStations), val[0], val[1], website));       
                         }
                     }
                     catch { }
@@ -343,14 +343,13 @@ namespace Favorites
                         while ((line = reader.ReadLine()) != null && line != "EndFavorites:")
                         {
                             // After the scan, i points one past the comma. When a line has no
-                            // comma, i equals its length and Substring(0, i-1) drops the last
-                            // character. An empty line gives i=0, so Substring throws and the
-                            // outer catch ends reading.
+                            // comma, i equals its length and the whole line is kept; an empty
+                            // line stays empty and matches no station.
                             int i = 0;
                             //Only read up to the first comma
                             while (i < line.Length && line[i++] != ',') { }
                             //Cut the comma and everything after it
-                            line = line.Substring(0, i - 1);
+                            line = line.Substring(0, i > 0 && line[i - 1] == ',' ? i - 1 : i);
                             //Add this station if it loaded correctly
                             Station sta = StationManager.instance.Stations.GetStation(line);
                             if (sta.Id != 0)
@@ -494,10 +493,15 @@ namespace Favorites
                         openFileDialog.Filter = Strings.FavoritesFilterDescription();
                         if (openFileDialog.ShowDialog() == DialogResult.OK)
                         {
-                            string fileContents = File.ReadAllText(openFileDialog.FileName);
-                            // The import count drives which message is shown. File read errors are
-                            // not caught here.
-                            int imported = HandlePotentialFavoriteImport(fileContents, true);
+                            // The import count drives which message is shown; a file that can't
+                            // be read or parsed imports none.
+                            int imported = 0;
+                            try
+                            {
+                                string fileContents = File.ReadAllText(openFileDialog.FileName);
+                                imported = HandlePotentialFavoriteImport(fileContents, true);
+                            }
+                            catch { }
                             MessageBox.Show(imported > 0 ? string.Format(Labels.Translate(Strings.FavoritesImportedSucc()), imported) : Labels.Translate(Strings.FavoritesNoneFound()), Strings.AppName(), MessageBoxButtons.OK, MessageBoxIcon.Information);
                         }
                     }
@@ -710,7 +714,7 @@ namespace Favorites
 
             if (count > 0)
             {
-                SetStations(ActiveStations, StationBoxListBase.SetActiveType.New);
+                SetStations(ActiveStations);
                 SaveFavorites(ActiveStations);
             }
 
@@ -762,17 +766,17 @@ namespace Favorites
                                 if (sta.GetStream() == stream)
                                     return false;
                             }
-                            // The station is added before its image is decoded. A bad base64 image
-                            // throws into the catch and returns false, but the station stays in
-                            // the list and is not counted.
+                            // The station is added after its image is decoded, so a bad base64
+                            // image throws into the catch and returns false with nothing added.
                             Station newSta = new Station(GetFreeFavoriteId(), name, stream, data.Length > 3 ? data[3] : null);
-                            ActiveStations.Add(newSta);
                             if (data.Length > 4)
                             {
                                 Bitmap img = null;
+                                // A copy, since a bitmap needs its stream for as long as it lives.
                                 using (MemoryStream memStream = new MemoryStream(Convert.FromBase64String(data[4])))
+                                using (Bitmap decoded = new Bitmap(memStream))
                                 {
-                                    img = new Bitmap(memStream);
+                                    img = new Bitmap(decoded);
                                 }
                                 if (img.Width > 1 && img.Height > 1)
                                 {
@@ -780,6 +784,7 @@ namespace Favorites
                                     newSta.Image = img;
                                 }
                             }
+                            ActiveStations.Add(newSta);
                             return true;
                         }
                     }
@@ -999,10 +1004,12 @@ namespace Favorites
                                             {
                                                 try
                                                 {
+                                                    // A copy, since a bitmap needs its stream for
+                                                    // as long as it lives.
                                                     using (var memStream = new MemoryStream(Convert.FromBase64String(parser.ReadString())))
+                                                    using (var img = System.Drawing.Image.FromStream(memStream))
                                                     {
-                                                        var img = System.Drawing.Image.FromStream(memStream);
-                                                        station.image = (System.Drawing.Bitmap) img;
+                                                        station.image = new System.Drawing.Bitmap(img);
                                                     }
                                                 }
                                                 catch { /* swallow */ }
@@ -1193,7 +1200,7 @@ namespace Favorites
             }
 
             if (!InputBox[1].Text.Contains("://")) InputBox[1].Text = "http://" + InputBox[1].Text;
-            if (!InputBox[2].Text.Contains("://")) InputBox[2].Text = "http://" + InputBox[2].Text;
+            if (!Labels.IsEmpty(InputBox[2].Text) && !InputBox[2].Text.Contains("://")) InputBox[2].Text = "http://" + InputBox[2].Text;
 
             if (EditingStation == null)
             {

@@ -479,25 +479,27 @@ namespace App.Menu
 					while (text[++commaIndex] != ',');
 					int aa = Convert.ToInt32(text.Substring(0, commaIndex));
 					int ab = Convert.ToInt32(text.Substring(commaIndex + 1));
-					if (aa < 0)
+					// The window is kept on the screen that holds the saved position.
+					Rectangle area = Screen.GetWorkingArea(new Point(aa, ab));
+					if (aa < area.Left)
 					{
-						Left = 0;
+						Left = area.Left;
 					}
-					else if (aa + base.Width > Screen.GetWorkingArea(this).Right)
+					else if (aa + base.Width > area.Right)
 					{
-						Left = Screen.PrimaryScreen.WorkingArea.Right - base.Width;
+						Left = area.Right - base.Width;
 					}
 					else
 					{
 						Left = aa;
 					}
-					if (ab < 0)
+					if (ab < area.Top)
 					{
-						Top = 0;
+						Top = area.Top;
 					}
-					else if (ab + base.Height > Screen.GetWorkingArea(this).Bottom)
+					else if (ab + base.Height > area.Bottom)
 					{
-						Top = Screen.PrimaryScreen.WorkingArea.Bottom - base.Height;
+						Top = area.Bottom - base.Height;
 					}
 					else
 					{
@@ -760,6 +762,7 @@ namespace App.Menu
 				bool flag = false;
 				WebClient webClient = new WebClient();
 				Version version = new Version(webClient.DownloadString(new Uri(Strings.BA())));
+				webClient.Dispose();
 				Version version2 = new Version(ProductVersion);
 				if (version.Major == version2.Major)
 				{
@@ -1139,7 +1142,7 @@ namespace App.Menu
 
 		private void OnStationImageClick(object aa, MouseEventArgs ab)
 		{
-			if (ab.Button != MouseButtons.Left)
+			if (ab.Button != MouseButtons.Left || ActiveStation == null)
 			{
 				return;
 			}
@@ -1493,7 +1496,7 @@ namespace App.Menu
 			{
 				if (Cursor == Cursors.Hand)
 				{
-					ListeningSong.Font = new Font(ListeningSong.Font, FontStyle.Underline);
+					ListeningSong.Font = new Font(ListeningSong.Font, FontStyle.Regular);
 					Cursor = Cursors.Default;
 				}
 			}

@@ -9,7 +9,7 @@ namespace App.Menu {
       string startText = string.Empty;
       int startIndex = -1;
       // An option needs a value after it, so a single argument is ignored. A failed TryParse sets
-      // the value to 0, so a bad index becomes 0, not -1.
+      // the value to 0, which for a station id means none; a bad volume goes back to -1, none.
       if (args.Length > 1) {
         string option = args[0];
         if (option != null) {
@@ -18,7 +18,8 @@ namespace App.Menu {
           } else if (option == Localization.Strings.Cf()) {
             startText = args[1];
           } else if (option == Localization.Strings.CG()) {
-            int.TryParse(args[1], out startIndex);
+            if (!int.TryParse(args[1], out startIndex))
+              startIndex = -1;
           }
         }
       }

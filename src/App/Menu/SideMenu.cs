@@ -44,10 +44,10 @@ namespace App.Menu
             menuobject = this;
 
             MainForm = MainWindow.GetInstance();
-            // Starts as collapsed so that ToggleCollapse, when it runs, shrinks the form to the
-            // expanded layout exactly once.
-            IsCollapsed = true;
-            if (!Collapsed)
+            // Starts as expanded, the form's own layout, so that ToggleCollapse, when it runs,
+            // shrinks the form to the collapsed layout exactly once.
+            IsCollapsed = false;
+            if (Collapsed)
                 ToggleCollapse();
 
             MouseOverIndex = -1;
@@ -187,9 +187,9 @@ namespace App.Menu
         void ToggleCollapse()
         {
             IsCollapsed = !IsCollapsed;
-            // The form is 358 pixels taller when collapsed and shorter when expanded, so calls
+            // The form is 358 pixels shorter when collapsed and taller when expanded, so calls
             // must alternate to keep the height consistent.
-            MainForm.Height += 358 * (IsCollapsed ? 1 : -1);
+            MainForm.Height += 358 * (IsCollapsed ? -1 : 1);
         }
 
         void CategorySelector_MouseMove(object Sender, MouseEventArgs Args)

@@ -19,7 +19,8 @@ namespace App.Menu {
         public int[] ModeN;
         public short curMode;
         private MouseStatus[] MStat;
-        private byte TitleMouseIndex;
+        // 4 matches no tab, so no tab shows the hover highlight before the mouse comes.
+        private byte TitleMouseIndex = 4;
         readonly MainWindow MainForm = MainWindow.GetInstance();
 
         public StationStrip(Panel panel) {

@@ -30,9 +30,11 @@ namespace BrivoNor.Model
                 {
                     try
                     {
+                        // A copy, since a bitmap needs its stream for as long as it lives.
                         using (MemoryStream e = new MemoryStream(FileUtil.ReadAllBytes(ImagePath, string.Format("{0}.png", Id))))
+                        using (Bitmap stored = new Bitmap(e))
                         {
-                            image = new Bitmap(e);
+                            image = new Bitmap(stored);
                         }
                     }
                     catch { }

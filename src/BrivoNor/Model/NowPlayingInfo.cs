@@ -205,6 +205,9 @@ namespace BrivoNor.Model
                 if (!string.IsNullOrEmpty(AfterBeforeParameters.SongStartAfter))
                 {
                     startPos = htmlEdit.IndexOf(AfterBeforeParameters.SongStartAfter) + AfterBeforeParameters.SongStartAfter.Length;
+                    // Without the start marker (IndexOf gave -1) the page holds no song.
+                    if (startPos < AfterBeforeParameters.SongStartAfter.Length)
+                        return retval;
                     if (string.IsNullOrEmpty(AfterBeforeParameters.SongEndBefore))
                         songName = htmlEdit.Substring(startPos);
                     else
@@ -228,7 +231,9 @@ namespace BrivoNor.Model
                 {
                     startPos = htmlEdit.IndexOf(AfterBeforeParameters.ArtistStartAfter) + AfterBeforeParameters.ArtistStartAfter.Length;
                     endPos = htmlEdit.IndexOf(AfterBeforeParameters.ArtistEndBefore, startPos) - startPos;
-                    artistName = htmlEdit.Substring(startPos, endPos).Trim();
+                    // A page without the artist markers gives the song alone.
+                    if (startPos >= AfterBeforeParameters.ArtistStartAfter.Length && endPos >= 0)
+                        artistName = htmlEdit.Substring(startPos, endPos).Trim();
                     retval.Success = true;
                 }
 
@@ -256,6 +261,9 @@ namespace BrivoNor.Model
             for (int cnt = 1; cnt < str.Length; cnt++)
             {
                 int tmpstart = Input.IndexOf(str[cnt - 1]) + str[cnt - 1].Length, tmpend = Input.IndexOf(str[cnt], tmpstart) - tmpstart;
+                // Pieces missing from Input leave it as it is.
+                if (tmpstart < str[cnt - 1].Length || tmpend < 0)
+                    break;
                 string rs = Input.Substring(tmpstart, tmpend);
                 Input = Input.Replace(rs, symbol);
             }

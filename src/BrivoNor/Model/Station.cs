@@ -336,7 +336,9 @@ namespace BrivoNor.Model
 
         public void VisitWebsite()
         {
-            Process.Start(Website);
+            // A custom station may have no website, and an empty name starts nothing.
+            if (!string.IsNullOrEmpty(Website))
+                Process.Start(Website);
         }
 
         /// <summary>

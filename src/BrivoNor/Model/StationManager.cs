@@ -89,7 +89,8 @@ namespace BrivoNor.Model
                 DownloadTopStationsAsync();
 
             var tsl = TopList[(int)period];
-            lock (tsl)
+            // The same lock as the writer, which clears and replaces the lists.
+            lock (TopList)
             {
                 if (tsl.Count > index)
                 {
