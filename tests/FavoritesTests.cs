@@ -446,14 +446,24 @@ namespace Tests
         public void JsonImportFollowsTheReaderRules()
         {
             SetFavorites();
+            ImagePath("Json Pic");
             string guid = Guid.NewGuid().ToString();
+            Func<Color, string> png = color =>
+            {
+                MemoryStream stream = new MemoryStream();
+                Picture(color).Save(stream, ImageFormat.Png);
+                return "{\"data\": \"" + Convert.ToBase64String(stream.ToArray()) + "\"}";
+            };
             string json = "{ \"Version\": 2.5e0, \"Meta\": {\"a\": [1, {\"b\": null}, true, false], \"c\": \"x\\\"}\"},\n"
                 + " \"Stations\": [ { \"GUID\": \"" + guid + "\", \"Name\": \"Esc \\\"Q\\\" \\\\ \\u00e9\\/\", \"Extra\": [false],"
-                + " \"Streams\": [ {\"Stream\": \"http://json.example/a\", \"Format\": 1, \"Bitrate\": 128, \"Gain\": -1.5e3,}, ], \"Website\": \"http://json.example\", }, ],\n"
+                + " \"Streams\": [ {\"Stream\": \"http://json.example/a\", \"Format\": 1, \"Bitrate\": 128, \"Gain\": -1.5e3,}, ], \"Website\": \"http://json.example\", },\n"
+                + " { \"GUID\": \"" + Guid.NewGuid() + "\", \"Name\": \"Json Pic\", \"Streams\": [ {\"Stream\": \"http://json.example/p\"} ], \"Image64\": [ " + png(Color.Green) + ", " + png(Color.Red) + " ] }, ],\n"
                 + " \"Favorites\": [ 1, { \"Name\": \"Folder\", \"Favorites\": [ 3, \"" + guid + "\", { \"Favorites\": [ 4, ], }, ], }, ], }";
-            Assert.Equal(4, Import(json));
-            Assert.Equal(new[] { "Esc \"Q\" \\ \u00e9/", "Harbour FM", "Northland Classics", "Pinecrest Jazz" }, Names());
-            Station custom = Favs().Single(s => s.Id < 0);
+            Assert.Equal(5, Import(json));
+            Assert.Equal(new[] { "Esc \"Q\" \\ \u00e9/", "Harbour FM", "Json Pic", "Northland Classics", "Pinecrest Jazz" }, Names());
+            // Of two images the first is kept.
+            Assert.Equal(Color.Green.ToArgb(), Ui(() => Favs().Single(s => s.Name == "Json Pic").GetLocalImage().GetPixel(4, 4).ToArgb()));
+            Station custom = Favs().Single(s => s.Id < 0 && s.Name != "Json Pic");
             Assert.Equal("http://json.example/a", custom.GetStream());
             Assert.Equal("http://json.example", custom.Website);
         }

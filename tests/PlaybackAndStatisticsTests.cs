@@ -329,6 +329,10 @@ namespace Tests
                 Assert.Equal(3, station.Rating);
                 Click(star[4]);
                 Assert.Equal(5, station.Rating);
+                // Without a station a star rates nothing.
+                Ui(() => W.ActiveStation = null);
+                try { Click(star[1]); } finally { Ui(() => W.ActiveStation = station); }
+                Assert.Equal(5, station.Rating);
 
                 Option(OptionsMenu.OptionEntry.AutoRate, true);
                 Click(star[0]);

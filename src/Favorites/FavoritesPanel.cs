@@ -999,14 +999,16 @@ namespace Favorites
                                     {
                                         case "data":
                                             // Only the first decodable image is kept, and decode
-                                            // errors are ignored.
+                                            // errors are ignored; each value is read all the same,
+                                            // so that the next one parses.
+                                            string data = parser.ReadString();
                                             if (station.image == null)
                                             {
                                                 try
                                                 {
                                                     // A copy, since a bitmap needs its stream for
                                                     // as long as it lives.
-                                                    using (var memStream = new MemoryStream(Convert.FromBase64String(parser.ReadString())))
+                                                    using (var memStream = new MemoryStream(Convert.FromBase64String(data)))
                                                     using (var img = System.Drawing.Image.FromStream(memStream))
                                                     {
                                                         station.image = new System.Drawing.Bitmap(img);

@@ -840,7 +840,7 @@ namespace App.Menu
 
 		private void OnStarClick(object aa, MouseEventArgs ab)
 		{
-			if (Options.GetOption(OptionsMenu.OptionEntry.AutoRate) || ab.Button != MouseButtons.Left)
+			if (Options.GetOption(OptionsMenu.OptionEntry.AutoRate) || ab.Button != MouseButtons.Left || ActiveStation == null)
 			{
 				return;
 			}
