@@ -378,11 +378,14 @@ namespace Favorites
             // Import to the left of Export.
             Bitmap image = new Bitmap(FavHeader.Size.Width, FavHeader.Size.Height);
             Graphics graph = Graphics.FromImage(image);
-            graph.FillRectangle(new SolidBrush(Color.FromArgb(42, 42, 42)), 0, 0, image.Width, image.Height);
+            using (SolidBrush back = new SolidBrush(Color.FromArgb(42, 42, 42)))
+                graph.FillRectangle(back, 0, 0, image.Width, image.Height);
             string caption = "";
 
-            graph.FillRectangle(new SolidBrush(Color.FromArgb(60, 60, 60)), 0, 0, image.Width, image.Height);
-            graph.FillRectangle(new SolidBrush(Color.FromArgb(30, 30, 25)), 5, 5, image.Width - 10, image.Height - 10);
+            using (SolidBrush frame = new SolidBrush(Color.FromArgb(60, 60, 60)))
+                graph.FillRectangle(frame, 0, 0, image.Width, image.Height);
+            using (SolidBrush inner = new SolidBrush(Color.FromArgb(30, 30, 25)))
+                graph.FillRectangle(inner, 5, 5, image.Width - 10, image.Height - 10);
 
             int Padding = 7;
             Color color;
@@ -425,12 +428,18 @@ namespace Favorites
                     actionBounds = ImportFavoritesBounds;
                     break;
             }
-            graph.FillRectangle(new SolidBrush(Color.FromArgb(75, 150, 150, 150)), actionBounds);
+            using (SolidBrush over = new SolidBrush(Color.FromArgb(75, 150, 150, 150)))
+                graph.FillRectangle(over, actionBounds);
             Font headerFont = new Font(Strings.FontName(), 11);
             SizeF size = graph.MeasureString(caption, headerFont);
-            graph.DrawString(caption, headerFont, new SolidBrush(color),
-                2 + image.Height, (FavHeader.Height - size.Height) / 2 + 1);
+            using (SolidBrush captionBrush = new SolidBrush(color))
+                graph.DrawString(caption, headerFont, captionBrush,
+                    2 + image.Height, (FavHeader.Height - size.Height) / 2 + 1);
+            headerFont.Dispose();
+            graph.Dispose();
+            Image old = FavHeader.Image;
             FavHeader.Image = image;
+            old?.Dispose();
         }
 
         #region Favorites Header Events
@@ -1268,7 +1277,13 @@ namespace Favorites
                 {
                     try
                     {
-                        ManualStationImageBox.Image = Image.FromFile(openFileDialog.FileName);
+                        // The file is copied so it is not kept locked; the previous pick is disposed,
+                        // but not the edited station's own image, which the box shows first.
+                        Image previous = ManualStationImageBox.Image;
+                        using (Image loaded = Image.FromFile(openFileDialog.FileName))
+                            ManualStationImageBox.Image = new Bitmap(loaded);
+                        if (EditingStation == null || !ReferenceEquals(previous, EditingStation.Image))
+                            previous?.Dispose();
                     }
                     catch { }
                 }

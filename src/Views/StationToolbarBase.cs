@@ -75,7 +75,8 @@ namespace Views
         {
             Image img = new Bitmap(DisplaySelector.Size.Width, DisplaySelector.Size.Height);
             Graphics g = Graphics.FromImage(img);
-            g.FillRectangle(new SolidBrush(Color.FromArgb(105, 95, 95)), 0, 0, img.Width, img.Height);
+            using (SolidBrush back = new SolidBrush(Color.FromArgb(105, 95, 95)))
+                g.FillRectangle(back, 0, 0, img.Width, img.Height);
             SolidBrush brush = new SolidBrush(Color.FromArgb(195, 215, 200));
             // The selector is split into square cells one pixel wider than its height, so with
             // height 25 mode 2 starts at x = 52.
@@ -88,8 +89,13 @@ namespace Views
                 SolidBrush overBrush = new SolidBrush(Color.FromArgb(50, Color.White));
                 int overLeft = DSMStatus * (DisplaySelector.Height + 1);
                 g.FillRectangle(overBrush, overLeft, 0, DisplaySelector.Height, DisplaySelector.Height);
+                overBrush.Dispose();
             }
+            g.Dispose();
+            brush.Dispose();
+            Image old = DisplaySelector.Image;
             DisplaySelector.Image = img;
+            old?.Dispose();
         }
 
         void DisplaySelector_MouseMove(object sender, MouseEventArgs e)
@@ -127,26 +133,30 @@ namespace Views
             Graphics g = Graphics.FromImage(img);
             Font font = new Font(Strings.FontName(), 8f, FontStyle.Bold);
             Brush brush = new SolidBrush(Color.White);
-            Pen pen = new Pen(new SolidBrush(Color.Black));
+            Pen pen = new Pen(Color.Black);
             int alpha = 100;
             // Draws a vertical gradient over all but the bottom six rows, raising alpha by 3 per
             // row from 100.
             for (int i = 0; i < img.Height - 6; i++)
             {
-                g.FillRectangle(new SolidBrush(Color.FromArgb(alpha, 125, 100, 100)), 0, i, img.Width, 1);
+                using (SolidBrush rowBrush = new SolidBrush(Color.FromArgb(alpha, 125, 100, 100)))
+                    g.FillRectangle(rowBrush, 0, i, img.Width, 1);
                 alpha += 3;
             }
-            g.FillRectangle(new SolidBrush(Color.FromArgb(100, 150, 50, 50)), 0, img.Height - 5, img.Width, 5);
+            using (SolidBrush bottomBrush = new SolidBrush(Color.FromArgb(100, 150, 50, 50)))
+                g.FillRectangle(bottomBrush, 0, img.Height - 5, img.Width, 5);
             short num = 5;
             // Five sort columns, each SortType value cast from its column index; with width 269
             // each column is 53 pixels wide.
             for (int i = 0; i < num; i++)
             {
                 if (i == SortSelectorOver)
-                    g.FillRectangle(new SolidBrush(Color.FromArgb(50, 200, 200, 200)), i * img.Width / num + 1, 0, img.Width / num, img.Height);
+                    using (SolidBrush overBrush = new SolidBrush(Color.FromArgb(50, 200, 200, 200)))
+                        g.FillRectangle(overBrush, i * img.Width / num + 1, 0, img.Width / num, img.Height);
                 if (i == (int)ActiveStations.CurrentSort())
                 {
-                    g.FillRectangle(new SolidBrush(Color.FromArgb(130, 30, 250, 30)), i * img.Width / num + 1, img.Height - 5, img.Width / num, 5);
+                    using (SolidBrush sortBrush = new SolidBrush(Color.FromArgb(130, 30, 250, 30)))
+                        g.FillRectangle(sortBrush, i * img.Width / num + 1, img.Height - 5, img.Width / num, 5);
                     if (ActiveStations.Ascending)
                         g.DrawImage(Icons.AToZSortIcon(), i * img.Width / num + img.Width / num / 2 - 3, img.Height - 7, 8, 8);
                     else
@@ -158,7 +168,13 @@ namespace Views
                 SizeF size = g.MeasureString(text, font);
                 g.DrawString(text, font, brush, (float)(i * img.Width / num + (img.Width / num - size.Width) / 2), (float)(img.Height - size.Height + 1) / 2f - 2f);
             }
+            g.Dispose();
+            font.Dispose();
+            brush.Dispose();
+            pen.Dispose();
+            Image old = SortSelector.Image;
             SortSelector.Image = img;
+            old?.Dispose();
         }
 
         void SortSelector_MouseUpDown(object sender, MouseEventArgs e)
@@ -258,7 +274,10 @@ namespace Views
                 g.DrawImage(Icons.Magnifier(), 0, 0, img.Width, img.Height);
             else
                 g.DrawImage(Icons.Erase(), 0, 0, img.Width, img.Height);
+            g.Dispose();
+            Image old = SearchButton.Image;
             SearchButton.Image = img;
+            old?.Dispose();
         }
 
         public void FocusSearchBox()

@@ -38,12 +38,13 @@ namespace BrivoNor.Model
                     }
                     else
                     {
+                        Bitmap oFlag = null;
                         // Cached flag can be loaded from disk
                         try
                         {
                             // Both cached and downloaded flags are scaled to 42x28, so every flag
                             // has the same size.
-                            Bitmap oFlag = new Bitmap(42, 28);
+                            oFlag = new Bitmap(42, 28);
                             using (FileStream fileStream = new FileStream(FileUtil.GetPath("Data/Flags", Id + ".png"), FileMode.Open))
                             {
                                 using (Bitmap iFlag = new Bitmap(fileStream))
@@ -65,6 +66,7 @@ namespace BrivoNor.Model
                         }
                         catch
                         {
+                            oFlag?.Dispose();
                         }
                     }
 
@@ -131,6 +133,7 @@ namespace BrivoNor.Model
                     imageStream.PixelOffsetMode = PixelOffsetMode.HighQuality;
                     imageStream.DrawImage(origImg, new Rectangle(0, 0, 42, 28));
                 }
+                origImg.Dispose();
 
                 // Replaces the default flag. Callers that already hold the default keep it until
                 // they read Flag again.
