@@ -114,6 +114,7 @@ namespace App.Menu
 				DrawingHelper.DrawText(Labels.Translate(Localization.Strings.SimilarStationsCaption()), g, new System.Drawing.Rectangle(image.Height, 0, image.Width / 2 - image.Height - 2, image.Height), System.Drawing.Color.White, System.Drawing.FontStyle.Regular, 10, 7);
 				DrawingHelper.DrawText(Labels.Translate(Localization.Strings.RecentStationsCaption()), g, new System.Drawing.Rectangle(image.Width / 2 + image.Height + 2, 0, image.Width / 2 - image.Height - 2, image.Height), System.Drawing.Color.White, System.Drawing.FontStyle.Regular, 10, 7);
 			}
+			_categorySelector.Image?.Dispose();
 			_categorySelector.Image = image;
 		}
 

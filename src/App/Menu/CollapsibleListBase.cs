@@ -237,7 +237,8 @@ namespace App.Menu {
             Bitmap image = new Bitmap(SelectedBoxSize.Width, SelectedBoxSize.Height + (ChoiceBoxSize.Height + 2) * this.ChoiceCount() + 2);
             using (Graphics graphics = Graphics.FromImage(image))
             {
-                graphics.FillRectangle(new SolidBrush(Color.FromArgb(60, 60, 60)), 0, 0, image.Width, image.Height);
+                using (SolidBrush brush = new SolidBrush(Color.FromArgb(60, 60, 60)))
+                    graphics.FillRectangle(brush, 0, 0, image.Width, image.Height);
                 graphics.FillRectangle(CollapsibleListBase<T0>.BackBrush, this.ChoicePadding(), this.ChoicePadding(), SelectedBoxSize.Width - 2 * this.ChoicePadding(), SelectedBoxSize.Height - 2 * this.ChoicePadding());
                 graphics.FillRectangle(CollapsibleListBase<T0>.OverBrush, 0, 0, image.Width, image.Height);
                 for (int index = 0; index < this.ChoiceCount(); index++)
@@ -251,8 +252,10 @@ namespace App.Menu {
             Bitmap image = new Bitmap(SelectedBoxSize.Width, SelectedBoxSize.Height);
             using (Graphics graphics = Graphics.FromImage(image))
             {
-                graphics.FillRectangle(new SolidBrush(Color.FromArgb(60, 60, 60)), 0, 0, image.Width, image.Height);
-                graphics.FillRectangle(new SolidBrush(Color.Black), this.ChoicePadding(), this.ChoicePadding(), SelectedBoxSize.Width - 2 * this.ChoicePadding(), SelectedBoxSize.Height - 2 * this.ChoicePadding());
+                using (SolidBrush brush = new SolidBrush(Color.FromArgb(60, 60, 60)))
+                    graphics.FillRectangle(brush, 0, 0, image.Width, image.Height);
+                using (SolidBrush brush = new SolidBrush(Color.Black))
+                    graphics.FillRectangle(brush, this.ChoicePadding(), this.ChoicePadding(), SelectedBoxSize.Width - 2 * this.ChoicePadding(), SelectedBoxSize.Height - 2 * this.ChoicePadding());
             }
             return image;
         }

@@ -994,11 +994,13 @@ namespace App.Menu
 			Graphics graphics = Graphics.FromImage(image);
 			int num = 5;
 			int num2 = ActiveStationImage.Width - 2 * num;
-			graphics.FillRectangle(new SolidBrush(Color.White), num, num, num2, num2);
+			using (SolidBrush brush = new SolidBrush(Color.White))
+				graphics.FillRectangle(brush, num, num, num2, num2);
 			graphics.DrawImage(ActiveStation.Image, num, num, 150, 150);
 			if (isActiveStationMouseOver)
 			{
-				graphics.FillRectangle(new SolidBrush(Color.FromArgb(42, Color.Black)), num, num, num2, num2);
+				using (SolidBrush brush = new SolidBrush(Color.FromArgb(42, Color.Black)))
+					graphics.FillRectangle(brush, num, num, num2, num2);
 				if (bb == WMPPlayState.wmppsReady || bb == WMPPlayState.wmppsStopped)
 				{
 					graphics.DrawImage(Icons.Image24(), (image.Width - Icons.Image24().Width) / 2, (image.Width - Icons.Image24().Width) / 2);
@@ -1008,6 +1010,8 @@ namespace App.Menu
 					graphics.DrawImage(Icons.Image34(), (image.Width - Icons.Image34().Width) / 2, (image.Width - Icons.Image34().Width) / 2);
 				}
 			}
+			graphics.Dispose();
+			ActiveStationImage.Image?.Dispose();
 			ActiveStationImage.Image = image;
 		}
 
@@ -1210,9 +1214,11 @@ namespace App.Menu
 			{
 				ActiveStationName.Font = new Font(Strings.h(), 12f, FontStyle.Bold);
 				ActiveStationName.Text = ActiveStation.Name;
-				while (ActiveStationName.Width < TextRenderer.MeasureText(ActiveStationName.Text, new Font(ActiveStationName.Font.FontFamily, ActiveStationName.Font.Size, ActiveStationName.Font.Style)).Width)
+				while (ActiveStationName.Width < TextRenderer.MeasureText(ActiveStationName.Text, ActiveStationName.Font).Width)
 				{
+					Font font = ActiveStationName.Font;
 					ActiveStationName.Font = new Font(ActiveStationName.Font.FontFamily, ActiveStationName.Font.Size - 0.75f, ActiveStationName.Font.Style);
+					font.Dispose();
 				}
 				string genre = ActiveStation.GetGenre();
 				LocAndGenre.Text = (string.IsNullOrEmpty(genre) ? string.Empty : (genre + Strings.BJ())) + ActiveStation.GetLocationAndCountry();

@@ -58,15 +58,24 @@ namespace App.Menu
 				// 10 pt; stops once the width fits inside the frame minus a 4-pixel margin.
 				do
 				{
+					System.Drawing.Font previous = font;
 					font = new System.Drawing.Font(font.FontFamily, font.Size - 1f);
+					if (previous != NameFont)
+						previous.Dispose();
 					textSize = g.MeasureString(caption, font);
 				} while (textSize.Width > SelectedBoxSize.Width - 2 * BorderSize - 4);
 
-				g.DrawString(caption, font, new System.Drawing.SolidBrush(System.Drawing.Color.White), (SelectedBoxSize.Width - textSize.Width + 1f) / 2f, (SelectedBoxSize.Height - textSize.Height) / 2f);
+				using (font)
+				using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(System.Drawing.Color.White))
+					g.DrawString(caption, font, brush, (SelectedBoxSize.Width - textSize.Width + 1f) / 2f, (SelectedBoxSize.Height - textSize.Height) / 2f);
 
 				// Also draws the control's Name in small type at the top edge.
-				textSize = g.MeasureString(Name, new System.Drawing.Font(Localization.Strings.FontName(), 6f));
-				g.DrawString(Name, new System.Drawing.Font(Localization.Strings.FontName(), 6f), new System.Drawing.SolidBrush(System.Drawing.Color.LightGoldenrodYellow), (image.Width - textSize.Width) / 2f, -2f);
+				using (System.Drawing.Font smallFont = new System.Drawing.Font(Localization.Strings.FontName(), 6f))
+				using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(System.Drawing.Color.LightGoldenrodYellow))
+				{
+					textSize = g.MeasureString(Name, smallFont);
+					g.DrawString(Name, smallFont, brush, (image.Width - textSize.Width) / 2f, -2f);
+				}
 			}
 			return image;
 		}
@@ -74,11 +83,13 @@ namespace App.Menu
 		private void OnEntryMouseEnter(object sender, System.EventArgs e)
 		{
 			isMouseOver = true;
+			Image?.Dispose();
 			Image = RenderImage();
 		}
 		private void OnEntryMouseLeave(object sender, System.EventArgs e)
 		{
 			isMouseOver = false;
+			Image?.Dispose();
 			Image = RenderImage();
 		}
 	}

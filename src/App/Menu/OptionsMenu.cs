@@ -249,17 +249,21 @@ namespace App.Menu
                 }
 
                 G.FillRectangle(BackgroundBrush, 0, 0, image.Width, image.Height);
-                G.DrawString(OptionString[Index], Font, new SolidBrush(Color.White), TextX, 2);
+                using (SolidBrush TextBrush = new SolidBrush(Color.White))
+                    G.DrawString(OptionString[Index], Font, TextBrush, TextX, 2);
 
                 if (!isCategory[Index])
                 {
                     // Square with side height-4 (17 for 21px rows) at offset 2, inset by one pixel
                     // for the coloured fill of side 15.
-                    G.FillRectangle(new SolidBrush(Color.White), 2, 2, image.Height - 4, image.Height - 4);
+                    using (SolidBrush BoxBrush = new SolidBrush(Color.White))
+                        G.FillRectangle(BoxBrush, 2, 2, image.Height - 4, image.Height - 4);
                     if (Option[Index])
-                        G.FillRectangle(new SolidBrush(Color.SteelBlue), 3, 3, image.Height - 6, image.Height - 6);
+                        using (SolidBrush FillBrush = new SolidBrush(Color.SteelBlue))
+                            G.FillRectangle(FillBrush, 3, 3, image.Height - 6, image.Height - 6);
                     else
-                        G.FillRectangle(new SolidBrush(Color.FromArgb(175, Color.DimGray)), 3, 3, image.Height - 6, image.Height - 6);
+                        using (SolidBrush FillBrush = new SolidBrush(Color.FromArgb(175, Color.DimGray)))
+                            G.FillRectangle(FillBrush, 3, 3, image.Height - 6, image.Height - 6);
 
                     if (MStatus[Index] != MouseStatus.Out)
                         DrawingHelper.DrawText(Labels.Translate(Option[Index] ? Strings.DisableHint() : Strings.EnableHint()), G, new Rectangle(0, 0, image.Width, image.Height),
@@ -274,6 +278,7 @@ namespace App.Menu
                 }
 
                 G.DrawRectangle(PeriPen, 0, 0, image.Width, image.Height);
+                Box[Index].Image?.Dispose();
                 Box[Index].Image = image;
             }
         }

@@ -134,12 +134,15 @@ namespace App.Menu
 
 				if (_historyList.Count > ind)
 				{
-					g.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(154, 99, 64)), boxRec);
+					using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(154, 99, 64)))
+						g.FillRectangle(brush, boxRec);
 
 					if (_mouseOver[ind])
-						g.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(30, System.Drawing.Color.White)), boxRec);
+						using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(30, System.Drawing.Color.White)))
+							g.FillRectangle(brush, boxRec);
 
-					g.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.White), new System.Drawing.Rectangle(0, 0, boxRec.Height, boxRec.Height));
+					using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(System.Drawing.Color.White))
+						g.FillRectangle(brush, new System.Drawing.Rectangle(0, 0, boxRec.Height, boxRec.Height));
 					g.DrawImage(_historyList[ind].Image, 0, 0, boxRec.Height, boxRec.Height);
 					System.String genre = _historyList[ind].GetGenre();
 					bool noGenre = System.String.IsNullOrEmpty(genre);
@@ -153,15 +156,18 @@ namespace App.Menu
 				}
 				else
 				{
-					g.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.DarkGray), boxRec);
+					using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(System.Drawing.Color.DarkGray))
+						g.FillRectangle(brush, boxRec);
 
 					if (_mouseOver[ind])
 					{
-						g.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(35, System.Drawing.Color.Black)), boxRec);
+						using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(35, System.Drawing.Color.Black)))
+							g.FillRectangle(brush, boxRec);
 						DrawingHelper.DrawCenteredText(Labels.Translate(Localization.Strings.EmptySlotText()), g, boxRec, System.Drawing.Color.White, System.Drawing.FontStyle.Regular, 10, 7);
 					}
 				}
 			}
+			_historyBoxes[ind].Image?.Dispose();
 			_historyBoxes[ind].Image = image;
 		}
 		private int IndexOfBox(object picBox)

@@ -144,12 +144,14 @@ namespace App.Menu
                 int At = 80;
                 for (int y = 0; y < image.Height; y += 1)
                 {
-                    graphics.FillRectangle(new SolidBrush(Color.FromArgb(At, 150, 150, 150)), 0, image.Height - y - 2, image.Width, 1);
+                    using (SolidBrush RowBrush = new SolidBrush(Color.FromArgb(At, 150, 150, 150)))
+                        graphics.FillRectangle(RowBrush, 0, image.Height - y - 2, image.Width, 1);
                     At += 5;
                 }
 
                 int Alpha = 150;
-                graphics.FillRectangle(new SolidBrush(Color.FromArgb(Alpha, 255, 245, 240)), 0, 0, image.Width, image.Height);
+                using (SolidBrush AlphaBrush = new SolidBrush(Color.FromArgb(Alpha, 255, 245, 240)))
+                    graphics.FillRectangle(AlphaBrush, 0, 0, image.Width, image.Height);
 
                 if (Hover)
                     using (System.Drawing.SolidBrush HoverBrush = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(32, System.Drawing.Color.Yellow)))
@@ -261,7 +263,8 @@ namespace App.Menu
                 int At = 50;
                 for (int y = 0; y < image.Height - 8; y += 1)
                 {
-                    graphics.FillRectangle(new SolidBrush(Color.FromArgb(At, 150, 150, 150)), 0, y, image.Width, 1);
+                    using (SolidBrush RowBrush = new SolidBrush(Color.FromArgb(At, 150, 150, 150)))
+                        graphics.FillRectangle(RowBrush, 0, y, image.Width, 1);
                     At += 4;
                 }
                 graphics.FillRectangle(new SolidBrush(Color.FromArgb(70, 40, 40)), 0, image.Height - 8, image.Width, 8);
@@ -297,10 +300,10 @@ namespace App.Menu
                 // neighbouring panes.
                 graphics.FillRectangle(new SolidBrush(Color.FromArgb(Alpha, PaneColor)), image.Width * SelectedPane / Category.Length, 0, image.Width / Category.Length + 1, image.Height);
 
-                Font Font = new Font(Strings.FontName(), 11f);
-                Font Font2 = new Font(Strings.FontName(), 11f, FontStyle.Bold);
-                Brush Brush = new SolidBrush(Color.White);
-                Brush Brush2 = new SolidBrush(Color.FromArgb(32, 255, 255, 255));
+                using (Font Font = new Font(Strings.FontName(), 11f))
+                using (Font Font2 = new Font(Strings.FontName(), 11f, FontStyle.Bold))
+                using (Brush Brush = new SolidBrush(Color.White))
+                using (Brush Brush2 = new SolidBrush(Color.FromArgb(32, 255, 255, 255)))
                 for (int i = 0; i < Category.Length; i++)
                 {
                     if (MouseOverIndex == i)
@@ -325,11 +328,14 @@ namespace App.Menu
                 for (int i = 0; i < Category.Length; i++)
                 {
                     if (i != 0)
-                        graphics.DrawLine(new Pen(new SolidBrush(Color.Black)), new Point(image.Width * i / Category.Length, 0), new Point(image.Width * i / Category.Length, image.Height));
+                        using (SolidBrush LineBrush = new SolidBrush(Color.Black))
+                        using (Pen LinePen = new Pen(LineBrush))
+                            graphics.DrawLine(LinePen, new Point(image.Width * i / Category.Length, 0), new Point(image.Width * i / Category.Length, image.Height));
 
                     // Each 28px icon is centred horizontally in its pane at the top edge.
                     graphics.DrawImage(Icons[i], (int)(PaneWidth * i + (PaneWidth - 28) / 2), 0, 28, 28);
                 }
+                CategorySelector.Image?.Dispose();
                 CategorySelector.Image = image;
             }
         }

@@ -64,26 +64,32 @@ namespace App.Menu
 
 				if (_similarStationList.Count > ind)
 				{
-					g.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(94, 114, 74)), boxRec);
+					using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(94, 114, 74)))
+						g.FillRectangle(brush, boxRec);
 					if (_mouseStatus == BrivoNor.MouseStatus.Over && _overIndex == ind)
-						g.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(30, System.Drawing.Color.White)), boxRec);
-					g.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.White), new System.Drawing.Rectangle(0, 0, boxRec.Height, boxRec.Height));
+						using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(30, System.Drawing.Color.White)))
+							g.FillRectangle(brush, boxRec);
+					using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(System.Drawing.Color.White))
+						g.FillRectangle(brush, new System.Drawing.Rectangle(0, 0, boxRec.Height, boxRec.Height));
 					g.DrawImage(_similarStationList[ind].Image, 0, 0, boxRec.Height, boxRec.Height);
 					DrawingHelper.DrawText(_similarStationList[ind].Name, g, new System.Drawing.Rectangle(img.Height + 2, 0, img.Width - img.Height - 2, img.Height * 2 / 3), System.Drawing.Color.White, System.Drawing.FontStyle.Bold, 10, 7);
 					DrawingHelper.DrawText(_similarStationList[ind].GetGenre(), g, new System.Drawing.Rectangle(img.Height + 2, img.Height * 2 / 5, img.Width - img.Height - 2, img.Height * 3 / 5), System.Drawing.Color.LightYellow, System.Drawing.FontStyle.Regular, 8, 7);
 				}
 				else
 				{
-					g.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.DarkGray), boxRec);
+					using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(System.Drawing.Color.DarkGray))
+						g.FillRectangle(brush, boxRec);
 					// Empty tiles show their placeholder while the mouse is over any tile, not
 					// only this one, because the index is not checked here.
 					if (_mouseStatus == BrivoNor.MouseStatus.Over)
 					{
-						g.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(35, System.Drawing.Color.Black)), boxRec);
+						using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(35, System.Drawing.Color.Black)))
+							g.FillRectangle(brush, boxRec);
 						DrawingHelper.DrawCenteredText(Labels.Translate(Localization.Strings.EmptySlotText()), g, boxRec, System.Drawing.Color.White, System.Drawing.FontStyle.Regular, 10, 7);
 					}
 				}
 			}
+			_similarBoxes[ind].Image?.Dispose();
 			_similarBoxes[ind].Image = img;
 		}
 		/// <summary>

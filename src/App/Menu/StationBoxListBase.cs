@@ -748,6 +748,7 @@ namespace App.Menu
                                 }
                             }
                         }
+                        this.Box[index].Image?.Dispose();
                         this.Box[index].Image = bitmap;
                     }
                 }

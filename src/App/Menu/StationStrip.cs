@@ -193,6 +193,7 @@ namespace App.Menu {
                     }
                 }
             }
+            TitleBox.Image?.Dispose();
             TitleBox.Image = image;
         }
 
@@ -238,6 +239,7 @@ namespace App.Menu {
                     DrawingHelper.DrawCenteredText(tStat.Percentage + ChannelManager.cOnesString, graphics, rc, Color.LightBlue, FontStyle.Regular, 7, 5);
                 }
             }
+            ShowingBox[index].Image?.Dispose();
             ShowingBox[index].Image = image;
         }
     }

@@ -67,9 +67,10 @@ namespace App.Menu {
             Bitmap image = new Bitmap(isCollapsed ? this.CollapsedImage : this.NotCollapsedImage);
             Size boxSize = image.Size;
             using (Graphics graphics = Graphics.FromImage(image)) {
-                using (SolidBrush titleBB = new SolidBrush(Color.DeepSkyBlue)) {
-                    Font titleFont = new Font(NameFont, FontStyle.Bold);
-                    graphics.DrawRectangle(new Pen(titleBB, 2f), new Rectangle(2, 2, boxSize.Width - 4, boxSize.Height - 4));
+                using (SolidBrush titleBB = new SolidBrush(Color.DeepSkyBlue))
+                using (Font titleFont = new Font(NameFont, FontStyle.Bold)) {
+                    using (Pen pen = new Pen(titleBB, 2f))
+                        graphics.DrawRectangle(pen, new Rectangle(2, 2, boxSize.Width - 4, boxSize.Height - 4));
                     graphics.FillRectangle(titleBB, new Rectangle(2, 2, boxSize.Width / 2 - 3, this.DefaultBoxSize().Height - 4));
                     // The header is drawn only while the selected index is in range, so an empty
                     // list shows a blank header.
@@ -79,7 +80,8 @@ namespace App.Menu {
                         if (string.IsNullOrEmpty(title1))
                             title1 = Labels.Translate(ChannelManager.cChannleTitles[3]);
                         SizeF size = graphics.MeasureString(title1, titleFont);
-                        graphics.DrawString(title1, titleFont, new SolidBrush(Color.Black), new PointF((boxSize.Width / 2 - size.Width) / 2f, 5f));
+                        using (SolidBrush textBrush = new SolidBrush(Color.Black))
+                            graphics.DrawString(title1, titleFont, textBrush, new PointF((boxSize.Width / 2 - size.Width) / 2f, 5f));
 
                         string title2 = MainWindow.GetInstance().ActiveStation?.GetBitrate();
                         if (string.IsNullOrEmpty(title2))
@@ -95,30 +97,42 @@ namespace App.Menu {
                         if (this.Items().Count <= row)
                             break;
                         if (SelectedIndex == row + FirstItem) {
-                            graphics.FillRectangle(new SolidBrush(Color.FromArgb(100, 100, 130, 130)), ChoiceRec[row]);
+                            using (SolidBrush rowBrush = new SolidBrush(Color.FromArgb(100, 100, 130, 130)))
+                                graphics.FillRectangle(rowBrush, ChoiceRec[row]);
                         }
                         else if (MouseOver == row)
                             graphics.FillRectangle(OptionOverBrush, ChoiceRec[row]);
                         SizeF size = graphics.MeasureString(this.Items()[FirstItem + row], NameFont);
                         Font goodFont = NameFont;
                         // Shrinks the font by half a point until the name fits the row width.
-                        while (size.Width > ChoiceBoxSize.Width - 2 * this.ChoicePadding())
+                        while (size.Width > ChoiceBoxSize.Width - 2 * this.ChoicePadding()) {
+                            Font previous = goodFont;
                             size = graphics.MeasureString(this.Items()[FirstItem + row], goodFont = new Font(goodFont.FontFamily, goodFont.Size - .5f));
-                        graphics.DrawString(this.Items()[FirstItem + row], goodFont, new SolidBrush(Color.White), this.ChoicePadding() + 2, ChoiceRec[row].Top + (ChoiceBoxSize.Height - size.Height + 1f) / 2f);
+                            if (previous != NameFont)
+                                previous.Dispose();
+                        }
+                        using (SolidBrush textBrush = new SolidBrush(Color.White))
+                            graphics.DrawString(this.Items()[FirstItem + row], goodFont, textBrush, this.ChoicePadding() + 2, ChoiceRec[row].Top + (ChoiceBoxSize.Height - size.Height + 1f) / 2f);
+                        if (goodFont != NameFont)
+                            goodFont.Dispose();
                     }
                     // The scroll track is slightly more transparent while hovered.
                     int 透明度 = 245;
                     if (MouseOver == -2)
                         透明度 = 235;
-                    graphics.FillRectangle(new SolidBrush(Color.FromArgb(255, 210, 210, 210)), BB_Rec);
-                    graphics.FillRectangle(new SolidBrush(Color.FromArgb(透明度, 70, 70, 60)), BB_Rec.Left + 1, BB_Rec.Top + 1, BB_Rec.Width - 2, BB_Rec.Height - 2);
+                    using (SolidBrush barBrush = new SolidBrush(Color.FromArgb(255, 210, 210, 210)))
+                        graphics.FillRectangle(barBrush, BB_Rec);
+                    using (SolidBrush barBrush = new SolidBrush(Color.FromArgb(透明度, 70, 70, 60)))
+                        graphics.FillRectangle(barBrush, BB_Rec.Left + 1, BB_Rec.Top + 1, BB_Rec.Width - 2, BB_Rec.Height - 2);
                     int 亮度 = 60;
                     if (MouseOver == -3)
                         亮度 = 70;
-                    graphics.FillRectangle(new SolidBrush(Color.FromArgb(130 * 亮度 / 100, 185 * 亮度 / 100, 235 * 亮度 / 100)), SB_Rec.Left + 1, SB_Rec.Top, SB_Rec.Width - 2, SB_Rec.Height);
+                    using (SolidBrush barBrush = new SolidBrush(Color.FromArgb(130 * 亮度 / 100, 185 * 亮度 / 100, 235 * 亮度 / 100)))
+                        graphics.FillRectangle(barBrush, SB_Rec.Left + 1, SB_Rec.Top, SB_Rec.Width - 2, SB_Rec.Height);
                 }
             }
 
+            Box.Image?.Dispose();
             Box.Image = image;
         }
 
