@@ -194,6 +194,7 @@ namespace App.Menu {
                     }
                 }
             }
+            TitleBox.Image?.Dispose();
             TitleBox.Image = image;
         }
 
@@ -239,6 +240,7 @@ namespace App.Menu {
                     DrawingHelper.DrawCenteredText(tStat.Percentage + ChannelManager.cOnesString, graphics, rc, Color.LightBlue, FontStyle.Regular, 7, 5);
                 }
             }
+            ShowingBox[index].Image?.Dispose();
             ShowingBox[index].Image = image;
         }
     }
