@@ -161,9 +161,9 @@ namespace Favorites
 
         /// <summary>
         /// Custom stations use negative ids. The next id is one above the largest negative id in
-        /// use in the given list, ActiveStations by default. With no custom stations, int.MinValue+1 is returned. For example, ids -5 and -2
-        /// give -1. If -1 is already taken, the result would be 0, which is not negative, so it
-        /// throws.
+        /// use in the given list, ActiveStations by default. With no custom stations,
+        /// int.MinValue+1 is returned. For example, ids -5 and -2 give -1. If -1 is already taken,
+        /// the result would be 0, which is not negative, so it throws.
         /// </summary>
         public int GetFreeFavoriteId(List<Station> stations = null)
         {
