@@ -162,6 +162,7 @@ namespace App.Menu
                 else
                     graphics.DrawImage(Icons.CollapseArrow(), (CollapseButton.Width - CollapseButton.Height) / 2, 0, CollapseButton.Height, CollapseButton.Height);
 
+                CollapseButton.Image?.Dispose();
                 CollapseButton.Image = image;
             }
         }
