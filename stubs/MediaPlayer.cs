@@ -12,22 +12,9 @@ namespace MediaPlayer.Events
     public delegate void PlayerEventHandler(object sender, PlayStateEventArgs e);
 }
 
-namespace App.Menu
+namespace AxWMPLib
 {
-    /// <summary>
-    /// Holds the play-state callback; as a base class it lets P use the name A for its URL too.
-    /// </summary>
-    public class PlayerHost : Control
-    {
-        protected PlayerEventHandler PlayStateChange;
-
-        public void A(PlayerEventHandler handler)
-        {
-            PlayStateChange += handler;
-        }
-    }
-
-    public class P : PlayerHost
+    public class AxWindowsMediaPlayer : Control
     {
         /// <summary>
         /// Bytes read before a stream counts as playing.
@@ -36,9 +23,9 @@ namespace App.Menu
 
         public class PlayerControls
         {
-            readonly P player;
+            readonly AxWindowsMediaPlayer player;
 
-            public PlayerControls(P player)
+            public PlayerControls(AxWindowsMediaPlayer player)
             {
                 this.player = player;
             }
@@ -52,10 +39,9 @@ namespace App.Menu
 
         public class PlayerSettings
         {
-            /// <summary>Volume, 0 to 100.</summary>
-            public int e;
-            /// <summary>Mute.</summary>
-            public bool c;
+            /// <summary>0 to 100.</summary>
+            public int volume;
+            public bool mute;
         }
 
         private string url = string.Empty;
@@ -66,17 +52,19 @@ namespace App.Menu
         private volatile int opened;
         private SynchronizationContext uiContext;
 
-        public P()
+        public AxWindowsMediaPlayer()
         {
-            b = new PlayerControls(this);
-            C = new PlayerSettings();
+            Ctlcontrols = new PlayerControls(this);
+            settings = new PlayerSettings();
         }
 
-        public PlayerControls b { get; private set; }
+        public event PlayerEventHandler PlayStateChange;
 
-        public PlayerSettings C { get; private set; }
+        public PlayerControls Ctlcontrols { get; private set; }
 
-        public WMPPlayState B
+        public PlayerSettings settings { get; private set; }
+
+        public WMPPlayState playState
         {
             get { return state; }
         }
@@ -84,7 +72,7 @@ namespace App.Menu
         /// <summary>
         /// Setting a URL opens it; an empty one stops.
         /// </summary>
-        public new string A
+        public string URL
         {
             get { return url; }
             set

@@ -263,7 +263,7 @@ namespace Tests
                 .Select(name => Field<ToolStripMenuItem>(w, name)).ToArray();
             ToolStripMenuItem restore = items[0], minimize = items[1], mute = items[2];
             NotifyIcon icon = Field<NotifyIcon>(w, "NotifyIcon");
-            P player = Field<P>(w, "axWindowsMediaPlayer");
+            AxWMPLib.AxWindowsMediaPlayer player = Field<AxWMPLib.AxWindowsMediaPlayer>(w, "axWindowsMediaPlayer");
             bool option = Opt(Entry.Taskbar);
             WindowManager wm = app.Ui(() => new WindowManager(w));
             // The state asked for, kept by Mono until WindowState reads X again.
@@ -300,9 +300,9 @@ namespace Tests
                 WaitFor(() => app.Ui(() => w.Visible && w.WindowState == FormWindowState.Normal));
 
                 app.Ui(() => mute.PerformClick());
-                Assert.True(app.Ui(() => mute.Checked && player.C.c));
+                Assert.True(app.Ui(() => mute.Checked && player.settings.mute));
                 app.Ui(() => mute.PerformClick());
-                Assert.False(app.Ui(() => mute.Checked || player.C.c));
+                Assert.False(app.Ui(() => mute.Checked || player.settings.mute));
             }
             finally
             {

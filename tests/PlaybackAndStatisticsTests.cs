@@ -31,9 +31,9 @@ namespace Tests
             get { return app.Window; }
         }
 
-        P Player
+        AxWMPLib.AxWindowsMediaPlayer Player
         {
-            get { return F<P>(W, "axWindowsMediaPlayer"); }
+            get { return F<AxWMPLib.AxWindowsMediaPlayer>(W, "axWindowsMediaPlayer"); }
         }
 
         static T F<T>(object target, string name)
@@ -113,7 +113,7 @@ namespace Tests
             return Ui(() =>
             {
                 action();
-                return W.GetVolume() + (Player.C.c ? " muted" : "") + (F<ToolStripMenuItem>(W, "TrayMuteButton").Checked ? " checked" : "");
+                return W.GetVolume() + (Player.settings.mute ? " muted" : "") + (F<ToolStripMenuItem>(W, "TrayMuteButton").Checked ? " checked" : "");
             });
         }
 
@@ -145,7 +145,7 @@ namespace Tests
             AppFixture.WaitFor(() => Label("Status") == "BMBm");
             AppFixture.WaitFor(() => Label("Status") == "Bk" && State() == Playing);
             Assert.Equal(station.Name, Ui(() => W.Text));
-            Assert.Equal(station.GetStream(), Player.A);
+            Assert.Equal(station.GetStream(), Player.URL);
             Assert.Equal(station.Id.ToString(), File.ReadAllText(app.DataPath("aN/aU")));
         }
 
@@ -164,14 +164,14 @@ namespace Tests
             try { Click(W.ActiveStationImage); } finally { Ui(() => W.ActiveStation = station); }
             Assert.Equal(WMPPlayState.wmppsStopped, State());
             Click(W.ActiveStationImage);
-            Assert.Equal(station.GetStream(), Player.A);
+            Assert.Equal(station.GetStream(), Player.URL);
             WaitFor(Playing);
 
             // The stream drops: the player ends up Ready without the user stopping it.
-            Ui(() => Player.A = "http://streams.radio.example/99/1");
+            Ui(() => Player.URL = "http://streams.radio.example/99/1");
             WaitFor(Ready);
             Tick();
-            Assert.Equal(station.GetStream(), Player.A);
+            Assert.Equal(station.GetStream(), Player.URL);
             WaitFor(Playing);
             // A stream that never played is not retried.
             Ui(() => W.PlayStation(new Station(-77, "Dead", "http://streams.radio.example/98/1", "")));
@@ -195,7 +195,7 @@ namespace Tests
                 Assert.Equal(new[] { "BG", "MP3Bg128", "OGGBg96", "AACBg256" }, Ui(() => list.Items().ToArray()));
                 Click(box, 10, 5);
                 Click(box, 10, 24 + 18 * 2 + 8);
-                Assert.Equal("http://streams.radio.example/3/2", Player.A);
+                Assert.Equal("http://streams.radio.example/3/2", Player.URL);
                 Assert.Contains("3:7", File.ReadAllText(file).Split(','));
                 WaitFor(Playing);
                 // Loading the catalogue selects the kept stream again; unknown ids are skipped.
@@ -215,7 +215,7 @@ namespace Tests
                 Call(list, "ApplySelection", true);
             }
             Assert.Equal(0, station.GetSelectedStreamIndex());
-            Assert.Equal("http://streams.radio.example/3/1", Player.A);
+            Assert.Equal("http://streams.radio.example/3/1", Player.URL);
             Assert.DoesNotContain("3:", File.ReadAllText(file));
         }
 

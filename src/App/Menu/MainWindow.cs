@@ -1,3 +1,4 @@
+using AxWMPLib;
 using Favorites;
 using Localization;
 using MediaPlayer.Events;
@@ -30,7 +31,7 @@ namespace App.Menu
 
 		private static MainWindow MainForm;
 
-		private readonly P axWindowsMediaPlayer = new P();
+		private readonly AxWindowsMediaPlayer axWindowsMediaPlayer = new AxWindowsMediaPlayer();
 
 		private PictureBox VolumeButton = new PictureBox();
 
@@ -171,7 +172,7 @@ namespace App.Menu
 				MessageBox.Show(Labels.Translate(Strings.aj()), Strings.aK(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				Application.Exit();
 			}
-			axWindowsMediaPlayer.A(new PlayerEventHandler(OnPlayStateChange));
+			axWindowsMediaPlayer.PlayStateChange += new PlayerEventHandler(OnPlayStateChange);
 			axWindowsMediaPlayer.Enabled = true;
 			axWindowsMediaPlayer.Location = new Point(44, 61);
 			axWindowsMediaPlayer.Margin = new Padding(5, 4, 5, 4);
@@ -229,7 +230,7 @@ namespace App.Menu
 
 		private void OnPlayStateChange(object aa, PlayStateEventArgs ab)
 		{
-			WMPPlayState state = axWindowsMediaPlayer.B;
+			WMPPlayState state = axWindowsMediaPlayer.playState;
 			if (state == WMPPlayState.wmppsPlaying)
 			{
 				hasPlayed = true;
@@ -642,7 +643,7 @@ namespace App.Menu
 
 		public WMPPlayState GetPlayState()
 		{
-			return axWindowsMediaPlayer.B;
+			return axWindowsMediaPlayer.playState;
 		}
 
 		public void SaveSettings()
@@ -651,7 +652,7 @@ namespace App.Menu
 			{
 				string[] value = new string[1]
 				{
-					Convert.ToString(axWindowsMediaPlayer.C.e)
+					Convert.ToString(axWindowsMediaPlayer.settings.volume)
 				};
 				FileUtil.Save(Strings.e(), Strings.at(), value);
 				value[0] = Convert.ToString(MainMenu.IsCollapsed);
@@ -907,15 +908,15 @@ namespace App.Menu
 			}
 			hasPlayed = false;
 			stoppedByUser = false;
-			if (ActiveStation == aa && axWindowsMediaPlayer.A == ActiveStation.GetStream())
+			if (ActiveStation == aa && axWindowsMediaPlayer.URL == ActiveStation.GetStream())
 			{
-				if (axWindowsMediaPlayer.B == WMPPlayState.wmppsReady || axWindowsMediaPlayer.B == WMPPlayState.wmppsStopped)
+				if (axWindowsMediaPlayer.playState == WMPPlayState.wmppsReady || axWindowsMediaPlayer.playState == WMPPlayState.wmppsStopped)
 				{
-					axWindowsMediaPlayer.A = ActiveStation.GetStream();
+					axWindowsMediaPlayer.URL = ActiveStation.GetStream();
 				}
 				else
 				{
-					axWindowsMediaPlayer.b.play();
+					axWindowsMediaPlayer.Ctlcontrols.play();
 				}
 				return false;
 			}
@@ -944,7 +945,7 @@ namespace App.Menu
 			ResetInfo();
 			HitTimer = 0;
 			UpdatePlayedTime(false);
-			axWindowsMediaPlayer.A = ActiveStation.GetStream();
+			axWindowsMediaPlayer.URL = ActiveStation.GetStream();
 			UpdateStationImage();
 			SaveLastPlayed();
 			NowPlayingManager.InitNewWorker();
@@ -957,12 +958,12 @@ namespace App.Menu
 		public void StopPlayback()
 		{
 			stoppedByUser = true;
-			axWindowsMediaPlayer.A = string.Empty;
+			axWindowsMediaPlayer.URL = string.Empty;
 		}
 
 		public void ChangeVolumeBy(int DELTA_VALUE)
 		{
-			SetVolume(axWindowsMediaPlayer.C.e + DELTA_VALUE);
+			SetVolume(axWindowsMediaPlayer.settings.volume + DELTA_VALUE);
 		}
 
 		private void SaveLastPlayed()
@@ -1021,9 +1022,9 @@ namespace App.Menu
 		private void OnPlayTimerTick(object aa, EventArgs ab)
 		{
 			UpdatePlayedTime(true);
-			if (hasPlayed && !stoppedByUser && axWindowsMediaPlayer.B == WMPPlayState.wmppsReady)
+			if (hasPlayed && !stoppedByUser && axWindowsMediaPlayer.playState == WMPPlayState.wmppsReady)
 			{
-				axWindowsMediaPlayer.A = ActiveStation.GetStream();
+				axWindowsMediaPlayer.URL = ActiveStation.GetStream();
 			}
 		}
 
@@ -1032,7 +1033,7 @@ namespace App.Menu
 			if (ActiveStation != null)
 			{
 				bool flag = Options.GetOption(OptionsMenu.OptionEntry.Stats);
-				if (aa && axWindowsMediaPlayer.B == WMPPlayState.wmppsPlaying && !axWindowsMediaPlayer.C.c)
+				if (aa && axWindowsMediaPlayer.playState == WMPPlayState.wmppsPlaying && !axWindowsMediaPlayer.settings.mute)
 				{
 					int num = ++HitTimer;
 					if (num > 5)
@@ -1150,14 +1151,14 @@ namespace App.Menu
 			{
 				return;
 			}
-			if (axWindowsMediaPlayer.B != WMPPlayState.wmppsReady && axWindowsMediaPlayer.B != WMPPlayState.wmppsStopped)
+			if (axWindowsMediaPlayer.playState != WMPPlayState.wmppsReady && axWindowsMediaPlayer.playState != WMPPlayState.wmppsStopped)
 			{
 				StopPlayback();
 				return;
 			}
 			stoppedByUser = false;
 			hasPlayed = false;
-			axWindowsMediaPlayer.A = ActiveStation.GetStream();
+			axWindowsMediaPlayer.URL = ActiveStation.GetStream();
 		}
 
 		private void OnStationImageMouseEnter(object aa, EventArgs ab)
@@ -1238,7 +1239,7 @@ namespace App.Menu
 
 		private void UpdatePlayState()
 		{
-			WMPPlayState wMPPlayState = axWindowsMediaPlayer.B;
+			WMPPlayState wMPPlayState = axWindowsMediaPlayer.playState;
 			if (LastWMPState != wMPPlayState)
 			{
 				LastWMPState = wMPPlayState;
@@ -1335,10 +1336,10 @@ namespace App.Menu
 			{
 				aa = 100;
 			}
-			axWindowsMediaPlayer.C.e = aa;
-			if (axWindowsMediaPlayer.C.c)
+			axWindowsMediaPlayer.settings.volume = aa;
+			if (axWindowsMediaPlayer.settings.mute)
 			{
-				axWindowsMediaPlayer.C.c = false;
+				axWindowsMediaPlayer.settings.mute = false;
 				TrayMuteButton.Checked = false;
 			}
 			if (setBarPosition)
@@ -1351,12 +1352,12 @@ namespace App.Menu
 
 		public int GetVolume()
 		{
-			return axWindowsMediaPlayer.C.e;
+			return axWindowsMediaPlayer.settings.volume;
 		}
 
 		private void UpdateVolumeIcon(bool aa = false)
 		{
-			int e = axWindowsMediaPlayer.C.e;
+			int e = axWindowsMediaPlayer.settings.volume;
 			int num = (e != 0) ? ((e >= 34) ? ((e >= 67) ? 3 : 2) : 1) : 0;
 			string text = Strings.BO() + Convert.ToString(num);
 			if (aa)
@@ -1368,13 +1369,13 @@ namespace App.Menu
 
 		private void ToggleMute()
 		{
-			if (axWindowsMediaPlayer.C.c)
+			if (axWindowsMediaPlayer.settings.mute)
 			{
-				SetVolume(axWindowsMediaPlayer.C.e, setBarPosition: false);
+				SetVolume(axWindowsMediaPlayer.settings.volume, setBarPosition: false);
 				TrayMuteButton.Checked = false;
 				return;
 			}
-			axWindowsMediaPlayer.C.c = true;
+			axWindowsMediaPlayer.settings.mute = true;
 			VolumeButton.Image = Icons.Image52();
 			TrayMuteButton.Checked = true;
 		}
@@ -1386,7 +1387,7 @@ namespace App.Menu
 
 		private void OnVolumeButtonMouseEnter(object aa, EventArgs ab)
 		{
-			if (axWindowsMediaPlayer.C.c)
+			if (axWindowsMediaPlayer.settings.mute)
 			{
 				VolumeButton.Image = Icons.Image53();
 			}
@@ -1398,7 +1399,7 @@ namespace App.Menu
 
 		private void OnVolumeButtonMouseLeave(object aa, EventArgs ab)
 		{
-			if (axWindowsMediaPlayer.C.c)
+			if (axWindowsMediaPlayer.settings.mute)
 			{
 				VolumeButton.Image = Icons.Image52();
 			}
