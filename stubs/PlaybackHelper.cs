@@ -13,19 +13,17 @@ namespace App.Menu
         public static bool Stopped;
         public static int Volume;
 
-        /// <summary>Connect.</summary>
-        public static void A(MainWindow window)
+        public static void Connect(MainWindow window)
         {
             Window = window;
         }
 
-        /// <summary>Disconnect.</summary>
-        public static void a()
+        public static void Disconnect()
         {
             Window = null;
         }
 
-        public static void A(Station station, bool stopped)
+        public static void UpdateStation(Station station, bool stopped)
         {
             if (Window != null)
             {
@@ -34,13 +32,13 @@ namespace App.Menu
             }
         }
 
-        public static void A(bool stopped)
+        public static void UpdateStopped(bool stopped)
         {
             if (Window != null)
                 Stopped = stopped;
         }
 
-        public static void A(int volume)
+        public static void UpdateVolume(int volume)
         {
             if (Window != null)
                 Volume = volume;

@@ -398,15 +398,15 @@ namespace Tests
             Country north = StationManager.instance.Countries.GetCountry(1);
             try
             {
-                app.Ui(() => Labels.A("de", false));
+                app.Ui(() => Labels.SetLanguage("de", false));
                 Assert.Equal("de", Labels.CurrentLanguage.Code);
                 Assert.Equal("Nordland", north.Name);
-                app.Ui(() => Labels.A("fr", false));
+                app.Ui(() => Labels.SetLanguage("fr", false));
                 Assert.Equal("Northland", north.Name);
             }
             finally
             {
-                app.Ui(() => Labels.A(code, false));
+                app.Ui(() => Labels.SetLanguage(code, false));
             }
         }
 

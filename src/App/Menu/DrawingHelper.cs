@@ -66,7 +66,7 @@ namespace App.Menu
         /// <summary>
         /// The text as it is written into a URL query.
         /// </summary>
-        public static string A(string text)
+        public static string EscapeForUrl(string text)
         {
             return Uri.EscapeDataString(text);
         }

@@ -16,7 +16,7 @@ namespace App.Menu
         /// Sets the interface language by its two-letter code; a code no culture knows keeps the
         /// neutral texts.
         /// </summary>
-        public static void A(string code, bool save)
+        public static void SetLanguage(string code, bool save)
         {
             CurrentLanguage = new Language(0, code, code);
             try

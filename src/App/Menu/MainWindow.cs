@@ -162,7 +162,7 @@ namespace App.Menu
 		private void MainWindow_Load(object aa, EventArgs ab)
 		{
 			string text = FileUtil.ReadAllText(Strings.e(), Strings.F());
-			Labels.A((!string.IsNullOrEmpty(text)) ? text : CultureInfo.InstalledUICulture.TwoLetterISOLanguageName, false);
+			Labels.SetLanguage((!string.IsNullOrEmpty(text)) ? text : CultureInfo.InstalledUICulture.TwoLetterISOLanguageName, false);
 			try
 			{
 				Controls.Add(axWindowsMediaPlayer);
@@ -224,7 +224,7 @@ namespace App.Menu
 			InfoUpdater.Enabled = true;
 			if (Options.GetOption(OptionsMenu.OptionEntry.VLink))
 			{
-				PlaybackHelper.A(this);
+				PlaybackHelper.Connect(this);
 			}
 		}
 
@@ -267,7 +267,7 @@ namespace App.Menu
 		{
 			if (!LanguageChanged)
 			{
-				PlaybackHelper.a();
+				PlaybackHelper.Disconnect();
 				Environment.Exit(0);
 			}
 		}
@@ -920,7 +920,7 @@ namespace App.Menu
 				}
 				return false;
 			}
-			PlaybackHelper.A(aa, false);
+			PlaybackHelper.UpdateStation(aa, false);
 			Station activeStation = ActiveStation;
 			ActiveStation = aa;
 			if (activeStation != null)
@@ -1246,7 +1246,7 @@ namespace App.Menu
 				UpdateStationImage();
 				if (ActiveStation != null)
 				{
-					PlaybackHelper.A(wMPPlayState == WMPPlayState.wmppsReady || wMPPlayState == WMPPlayState.wmppsStopped);
+					PlaybackHelper.UpdateStopped(wMPPlayState == WMPPlayState.wmppsReady || wMPPlayState == WMPPlayState.wmppsStopped);
 				}
 			}
 			if (Info_Mouse_Over)
@@ -1347,7 +1347,7 @@ namespace App.Menu
 				VolumeBall.Left = VolumeBar.Left + aa * (VolumeBar.Width - VolumeBall.Width) / 100;
 			}
 			UpdateVolumeIcon();
-			PlaybackHelper.A(aa);
+			PlaybackHelper.UpdateVolume(aa);
 		}
 
 		public int GetVolume()
@@ -1526,7 +1526,7 @@ namespace App.Menu
 			}
 			if (!Labels.IsEmpty(ListeningSong.Text))
 			{
-				Process.Start(Strings.BP() + DrawingHelper.A(Regex.Replace(ListeningSong.Text, Strings.Bp(), Strings.Bg())));
+				Process.Start(Strings.BP() + DrawingHelper.EscapeForUrl(Regex.Replace(ListeningSong.Text, Strings.Bp(), Strings.Bg())));
 			}
 		}
 

@@ -205,9 +205,9 @@ namespace App.Menu
             {
                 case OptionEntry.VLink:
                     if (Value)
-                        PlaybackHelper.A(MainWindow.GetInstance());
+                        PlaybackHelper.Connect(MainWindow.GetInstance());
                     else
-                        PlaybackHelper.a();
+                        PlaybackHelper.Disconnect();
                     break;
 
                 case OptionEntry.AutoRate:
