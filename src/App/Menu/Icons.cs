@@ -45,7 +45,7 @@ namespace App.Menu
             }
         }
 
-        internal static Bitmap Image01()
+        internal static Bitmap AddToFavoritesButton()
         {
             return (Bitmap) ResourceManager.GetObject(Localization.Strings.CJ(), resourceCulture);
         }
@@ -65,17 +65,17 @@ namespace App.Menu
             return (Bitmap) ResourceManager.GetObject(Localization.Strings.Ck(), resourceCulture);
         }
 
-        internal static Bitmap Image05()
+        internal static Bitmap BufferingBorder()
         {
             return (Bitmap) ResourceManager.GetObject(Localization.Strings.CL(), resourceCulture);
         }
 
-        internal static Bitmap Image06()
+        internal static Bitmap TransitioningBorder()
         {
             return (Bitmap) ResourceManager.GetObject(Localization.Strings.Cl(), resourceCulture);
         }
 
-        internal static Bitmap Image07()
+        internal static Bitmap StoppedBorder()
         {
             return (Bitmap) ResourceManager.GetObject(Localization.Strings.CM(), resourceCulture);
         }
@@ -125,7 +125,7 @@ namespace App.Menu
             return (Bitmap) ResourceManager.GetObject(Localization.Strings.Ca(), resourceCulture);
         }
 
-        internal static Bitmap Image17()
+        internal static Bitmap DefaultFlag()
         {
             return (Bitmap) ResourceManager.GetObject(Localization.Strings.Cp(), resourceCulture);
         }
@@ -135,7 +135,7 @@ namespace App.Menu
             return (Bitmap) ResourceManager.GetObject(Localization.Strings.CQ(), resourceCulture);
         }
 
-        internal static Bitmap Image19()
+        internal static Bitmap EmptyStar()
         {
             return (Bitmap) ResourceManager.GetObject(Localization.Strings.Cq(), resourceCulture);
         }
@@ -155,17 +155,17 @@ namespace App.Menu
             return (Bitmap) ResourceManager.GetObject(Localization.Strings.Bo(), resourceCulture);
         }
 
-        internal static Bitmap Image23()
+        internal static Bitmap HoverStar()
         {
             return (Bitmap) ResourceManager.GetObject(Localization.Strings.Cr(), resourceCulture);
         }
 
-        internal static Bitmap Image24()
+        internal static Bitmap PlayOverlay()
         {
             return (Bitmap) ResourceManager.GetObject(Localization.Strings.CS(), resourceCulture);
         }
 
-        internal static Bitmap Image25()
+        internal static Bitmap PlayingBorder()
         {
             return (Bitmap) ResourceManager.GetObject(Localization.Strings.Cs(), resourceCulture);
         }
@@ -205,12 +205,12 @@ namespace App.Menu
             return (Bitmap) ResourceManager.GetObject(Localization.Strings.CV(), resourceCulture);
         }
 
-        internal static Bitmap Image33()
+        internal static Bitmap RatedStar()
         {
             return (Bitmap) ResourceManager.GetObject(Localization.Strings.Cv(), resourceCulture);
         }
 
-        internal static Bitmap Image34()
+        internal static Bitmap StopOverlay()
         {
             return (Bitmap) ResourceManager.GetObject(Localization.Strings.CW(), resourceCulture);
         }
@@ -220,7 +220,7 @@ namespace App.Menu
             return (Bitmap) ResourceManager.GetObject(Localization.Strings.Cw(), resourceCulture);
         }
 
-        internal static Bitmap Image36()
+        internal static Bitmap WebsiteButton()
         {
             return (Bitmap) ResourceManager.GetObject(Localization.Strings.CX(), resourceCulture);
         }
@@ -280,32 +280,32 @@ namespace App.Menu
             return (Bitmap) ResourceManager.GetObject(Localization.Strings.cc(), resourceCulture);
         }
 
-        internal static Bitmap Image48()
+        internal static Bitmap VolumeBall()
         {
             return (Bitmap) ResourceManager.GetObject(Localization.Strings.aW(), resourceCulture);
         }
 
-        internal static Bitmap Image49()
+        internal static Bitmap VolumeBallOver()
         {
             return (Bitmap) ResourceManager.GetObject(Localization.Strings.cD(), resourceCulture);
         }
 
-        internal static Bitmap Image50()
+        internal static Bitmap VolumeBallPressed()
         {
             return (Bitmap) ResourceManager.GetObject(Localization.Strings.cd(), resourceCulture);
         }
 
-        internal static Bitmap Image51()
+        internal static Bitmap VolumeBar()
         {
             return (Bitmap) ResourceManager.GetObject(Localization.Strings.aV(), resourceCulture);
         }
 
-        internal static Bitmap Image52()
+        internal static Bitmap Muted()
         {
             return (Bitmap) ResourceManager.GetObject(Localization.Strings.cE(), resourceCulture);
         }
 
-        internal static Bitmap Image53()
+        internal static Bitmap MutedOver()
         {
             return (Bitmap) ResourceManager.GetObject(Localization.Strings.ce(), resourceCulture);
         }
@@ -320,14 +320,14 @@ namespace App.Menu
             return (Bitmap) ResourceManager.GetObject("RecentStations", resourceCulture);
         }
 
-        internal static Bitmap B()
+        internal static Bitmap AddFavoriteIcon()
         {
-            return (Bitmap) ResourceManager.GetObject("B", resourceCulture);
+            return (Bitmap) ResourceManager.GetObject("AddFavoriteIcon", resourceCulture);
         }
 
-        internal static Bitmap s()
+        internal static Bitmap WebsiteIcon()
         {
-            return (Bitmap) ResourceManager.GetObject("s", resourceCulture);
+            return (Bitmap) ResourceManager.GetObject("WebsiteIcon", resourceCulture);
         }
 
         internal static Bitmap StationButtonBackground()

@@ -430,10 +430,10 @@ namespace App.Menu
 		private void LoadBorderImages()
 		{
 			BorderImage = new Image[4];
-			BorderImage[0] = Icons.Image25();
-			BorderImage[1] = Icons.Image05();
-			BorderImage[2] = Icons.Image06();
-			BorderImage[3] = Icons.Image07();
+			BorderImage[0] = Icons.PlayingBorder();
+			BorderImage[1] = Icons.BufferingBorder();
+			BorderImage[2] = Icons.TransitioningBorder();
+			BorderImage[3] = Icons.StoppedBorder();
 		}
 
 		private void BuildStationStars()
@@ -445,7 +445,7 @@ namespace App.Menu
 				StationStar[i].Top = PlayedTime.Bottom + 1;
 				StationStar[i].Size = new Size(20, 20);
 				StationStar[i].Left = PlayedTime.Right - (5 - i) * StationStar[i].Width - 4;
-				StationStar[i].Image = Icons.Image19();
+				StationStar[i].Image = Icons.EmptyStar();
 				StationStar[i].BackColor = Color.Black;
 				StationStar[i].MouseClick += OnStarClick;
 				StationStar[i].MouseEnter += OnStarMouseEnter;
@@ -538,8 +538,8 @@ namespace App.Menu
 				}
 			}
 			SetVolume(num);
-			VolumeBall.Image = Icons.Image48();
-			VolumeBar.Image = Icons.Image51();
+			VolumeBall.Image = Icons.VolumeBall();
+			VolumeBar.Image = Icons.VolumeBar();
 		}
 
 		private void PlayInitialStation()
@@ -707,10 +707,10 @@ namespace App.Menu
 				switch (aa)
 				{
 				case 0:
-					graphics.DrawImage(Icons.Image01(), 0, 0, 24, 24);
+					graphics.DrawImage(Icons.AddToFavoritesButton(), 0, 0, 24, 24);
 					break;
 				case 1:
-					graphics.DrawImage(Icons.Image36(), 0, 0, 24, 24);
+					graphics.DrawImage(Icons.WebsiteButton(), 0, 0, 24, 24);
 					break;
 				}
 			}
@@ -1007,11 +1007,11 @@ namespace App.Menu
 					graphics.FillRectangle(brush, num, num, num2, num2);
 				if (bb == WMPPlayState.wmppsReady || bb == WMPPlayState.wmppsStopped)
 				{
-					graphics.DrawImage(Icons.Image24(), (image.Width - Icons.Image24().Width) / 2, (image.Width - Icons.Image24().Width) / 2);
+					graphics.DrawImage(Icons.PlayOverlay(), (image.Width - Icons.PlayOverlay().Width) / 2, (image.Width - Icons.PlayOverlay().Width) / 2);
 				}
 				else
 				{
-					graphics.DrawImage(Icons.Image34(), (image.Width - Icons.Image34().Width) / 2, (image.Width - Icons.Image34().Width) / 2);
+					graphics.DrawImage(Icons.StopOverlay(), (image.Width - Icons.StopOverlay().Width) / 2, (image.Width - Icons.StopOverlay().Width) / 2);
 				}
 			}
 			graphics.Dispose();
@@ -1115,15 +1115,15 @@ namespace App.Menu
 			}
 			for (int i = 0; i < DELTA_VALUE; i++)
 			{
-				StationStar[i].Image = Icons.Image23();
+				StationStar[i].Image = Icons.HoverStar();
 			}
 			for (int j = DELTA_VALUE; j < num; j++)
 			{
-				StationStar[j].Image = Icons.Image33();
+				StationStar[j].Image = Icons.RatedStar();
 			}
 			for (int k = Math.Max(DELTA_VALUE, num); k < 5; k++)
 			{
-				StationStar[k].Image = Icons.Image19();
+				StationStar[k].Image = Icons.EmptyStar();
 			}
 		}
 
@@ -1306,24 +1306,24 @@ namespace App.Menu
 		{
 			if (ab.Button == MouseButtons.Left)
 			{
-				VolumeBall.Image = Icons.Image50();
+				VolumeBall.Image = Icons.VolumeBallPressed();
 				VolumeBallX = ab.X;
 			}
 		}
 
 		private void OnVolumeBallMouseEnter(object aa, EventArgs ab)
 		{
-			VolumeBall.Image = Icons.Image49();
+			VolumeBall.Image = Icons.VolumeBallOver();
 		}
 
 		private void OnVolumeBallMouseLeave(object aa, EventArgs ab)
 		{
-			VolumeBall.Image = Icons.Image48();
+			VolumeBall.Image = Icons.VolumeBall();
 		}
 
 		private void OnVolumeBallMouseUp(object aa, MouseEventArgs ab)
 		{
-			VolumeBall.Image = Icons.Image49();
+			VolumeBall.Image = Icons.VolumeBallOver();
 		}
 
 		public void SetVolume(int aa = 50, bool setBarPosition = true)
@@ -1376,7 +1376,7 @@ namespace App.Menu
 				return;
 			}
 			axWindowsMediaPlayer.settings.mute = true;
-			VolumeButton.Image = Icons.Image52();
+			VolumeButton.Image = Icons.Muted();
 			TrayMuteButton.Checked = true;
 		}
 
@@ -1389,7 +1389,7 @@ namespace App.Menu
 		{
 			if (axWindowsMediaPlayer.settings.mute)
 			{
-				VolumeButton.Image = Icons.Image53();
+				VolumeButton.Image = Icons.MutedOver();
 			}
 			else
 			{
@@ -1401,7 +1401,7 @@ namespace App.Menu
 		{
 			if (axWindowsMediaPlayer.settings.mute)
 			{
-				VolumeButton.Image = Icons.Image52();
+				VolumeButton.Image = Icons.Muted();
 			}
 			else
 			{

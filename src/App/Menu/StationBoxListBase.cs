@@ -446,7 +446,7 @@ namespace App.Menu
         }
         protected virtual Image GetStationImage(Station station)
         {
-            return Icons.B();
+            return Icons.AddFavoriteIcon();
         }
         private PictureBox[] Box;
         private object PaintLockObject = new object();
@@ -527,7 +527,7 @@ namespace App.Menu
                                                     }
                                                 }
                                                 graphics.DrawImage(this.GetStationImage(station), this.FavoriteBox.Left, this.FavoriteBox.Top + (this.FavoriteBox.Height - this.FavoriteBox.Width) / 2, this.FavoriteBox.Width, this.FavoriteBox.Width);
-                                                graphics.DrawImage(Icons.s(), this.WebsiteBox.Left, this.WebsiteBox.Top + (this.WebsiteBox.Height - this.WebsiteBox.Width) / 2, this.WebsiteBox.Width, this.WebsiteBox.Width);
+                                                graphics.DrawImage(Icons.WebsiteIcon(), this.WebsiteBox.Left, this.WebsiteBox.Top + (this.WebsiteBox.Height - this.WebsiteBox.Width) / 2, this.WebsiteBox.Width, this.WebsiteBox.Width);
                                             }
                                             break;
                                         }
@@ -572,7 +572,7 @@ namespace App.Menu
                                                         }
                                                     }
                                                     graphics.DrawImage(this.GetStationImage(station), this.FavoriteBox);
-                                                    graphics.DrawImage(Icons.s(), this.WebsiteBox);
+                                                    graphics.DrawImage(Icons.WebsiteIcon(), this.WebsiteBox);
                                                 }
                                                 using (SolidBrush brush = new SolidBrush(Color.SeaShell))
                                                 {
@@ -651,7 +651,7 @@ namespace App.Menu
                                                             graphics.FillRectangle(brush, this.WebsiteBox);
                                                         }
                                                     }
-                                                    graphics.DrawImage(Icons.s(), this.WebsiteBox);
+                                                    graphics.DrawImage(Icons.WebsiteIcon(), this.WebsiteBox);
                                                     graphics.DrawImage(this.GetStationImage(station), this.FavoriteBox);
                                                 }
                                                 else if (this.MStatus == MouseStatus.Over)
@@ -735,7 +735,7 @@ namespace App.Menu
                                                 }
                                             }
                                             graphics.DrawImage(this.GetStationImage(station), this.FavoriteBox);
-                                            graphics.DrawImage(Icons.s(), this.WebsiteBox);
+                                            graphics.DrawImage(Icons.WebsiteIcon(), this.WebsiteBox);
                                         }
                                         DrawingHelper.DrawText(station.Name, graphics, new Rectangle(height, 2, (width - height) / 3, height / 2), Color.White, FontStyle.Bold, 13, 7);
                                         DrawingHelper.DrawText(station.GetLocationAndCountry(), graphics, new Rectangle(height + 1, height / 2, 2 * (width - height) / 5, height / 2), Color.LawnGreen, FontStyle.Bold, 8, 7);

@@ -34,7 +34,7 @@ namespace BrivoNor.Model
                     if (Id == 0)
                     {
                         // Id 0 never touches the disk or the network.
-                        flag = Icons.Image17();
+                        flag = Icons.DefaultFlag();
                     }
                     else
                     {
@@ -74,7 +74,7 @@ namespace BrivoNor.Model
                     if (flag == null)
                     {
                         // Flag couldn't be loaded load a default for now
-                        flag = Icons.Image17();
+                        flag = Icons.DefaultFlag();
                         // Because flag now holds the default, later calls do not start another
                         // download for this instance.
                         BackgroundWorker i = new BackgroundWorker();

@@ -76,7 +76,7 @@ namespace BrivoNor.Model
                         image = GetLocalImage();
                         if (image == null)
                         {
-                            image = new Bitmap(Icons.B());
+                            image = new Bitmap(Icons.Radios());
                             if (Id > 0)
                             {
                                 BackgroundWorker worker = new BackgroundWorker();
