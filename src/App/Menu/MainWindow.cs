@@ -150,19 +150,19 @@ namespace App.Menu
 			return MainForm;
 		}
 
-		public MainWindow(int aa, string ab, int ac)
+		public MainWindow(int stationId, string stationName, int volume)
 		{
 			InitializeComponent();
 			MainForm = this;
-			argStationId = aa;
-			argStationName = ab;
-			argVolume = ac;
+			argStationId = stationId;
+			argStationName = stationName;
+			argVolume = volume;
 		}
 
-		private void MainWindow_Load(object aa, EventArgs ab)
+		private void MainWindow_Load(object sender, EventArgs e)
 		{
-			string text = FileUtil.ReadAllText(Strings.e(), Strings.F());
-			Labels.SetLanguage((!string.IsNullOrEmpty(text)) ? text : CultureInfo.InstalledUICulture.TwoLetterISOLanguageName, false);
+			string language = FileUtil.ReadAllText(Strings.e(), Strings.F());
+			Labels.SetLanguage((!string.IsNullOrEmpty(language)) ? language : CultureInfo.InstalledUICulture.TwoLetterISOLanguageName, false);
 			try
 			{
 				Controls.Add(axWindowsMediaPlayer);
@@ -228,7 +228,7 @@ namespace App.Menu
 			}
 		}
 
-		private void OnPlayStateChange(object aa, PlayStateEventArgs ab)
+		private void OnPlayStateChange(object sender, PlayStateEventArgs e)
 		{
 			WMPPlayState state = axWindowsMediaPlayer.playState;
 			if (state == WMPPlayState.wmppsPlaying)
@@ -244,7 +244,7 @@ namespace App.Menu
 			UpdatePlayState();
 		}
 
-		private void MainWindow_Activated(object aa, EventArgs ab)
+		private void MainWindow_Activated(object sender, EventArgs e)
 		{
 			if (!hasCheckedForUpdates)
 			{
@@ -253,7 +253,7 @@ namespace App.Menu
 			}
 		}
 
-		private void MainWindow_FormClosing(object aa, FormClosingEventArgs ab)
+		private void MainWindow_FormClosing(object sender, FormClosingEventArgs e)
 		{
 			if (!LanguageChanged)
 			{
@@ -263,7 +263,7 @@ namespace App.Menu
 			NotifyIcon.Icon = null;
 		}
 
-		private void MainWindow_FormClosed(object aa, FormClosedEventArgs ab)
+		private void MainWindow_FormClosed(object sender, FormClosedEventArgs e)
 		{
 			if (!LanguageChanged)
 			{
@@ -272,7 +272,7 @@ namespace App.Menu
 			}
 		}
 
-		private void MainWindow_Resize(object aa, EventArgs ab)
+		private void MainWindow_Resize(object sender, EventArgs e)
 		{
 			if (base.WindowState == FormWindowState.Minimized)
 			{
@@ -292,38 +292,38 @@ namespace App.Menu
 			}
 		}
 
-		private void MainWindow_MouseWheel(object aa, MouseEventArgs ab)
+		private void MainWindow_MouseWheel(object sender, MouseEventArgs e)
 		{
-			int DELTA_VALUE = 0;
-			if (ab.Delta > 0)
+			int delta = 0;
+			if (e.Delta > 0)
 			{
-				DELTA_VALUE = 1;
+				delta = 1;
 			}
-			else if (ab.Delta < 0)
+			else if (e.Delta < 0)
 			{
-				DELTA_VALUE = -1;
+				delta = -1;
 			}
 			if (MainMenu.SelectedPane == 0)
 			{
-				FavoritesPanel.instance.ScrollBoxes(DELTA_VALUE);
+				FavoritesPanel.instance.ScrollBoxes(delta);
 			}
 			else if (MainMenu.SelectedPane == 1)
 			{
 				if (CountrySelector.instance.isCollapsed)
 				{
-					((CollapsibleListBase<NamedObject>)CountrySelector.instance).Scroll(DELTA_VALUE);
+					CountrySelector.instance.Scroll(delta);
 				}
 				else if (LocationSelector.instance.isCollapsed)
 				{
-					((CollapsibleListBase<NamedObject>)LocationSelector.instance).Scroll(DELTA_VALUE);
+					LocationSelector.instance.Scroll(delta);
 				}
 				else if (GenreSelector.instance.isCollapsed)
 				{
-					((CollapsibleListBase<NamedObject>)GenreSelector.instance).Scroll(DELTA_VALUE);
+					GenreSelector.instance.Scroll(delta);
 				}
 				else
 				{
-					StationToolbar.instance.ScrollBoxes(DELTA_VALUE);
+					StationToolbar.instance.ScrollBoxes(delta);
 				}
 			}
 		}
@@ -348,7 +348,7 @@ namespace App.Menu
 		private void CreateDataDirectories()
 		{
 			System.IO.Directory.CreateDirectory(FileUtil.GetPath(Strings.am()));
-			bool flag = System.IO.Directory.Exists(FileUtil.GetPath(Strings.aN()));
+			bool dataExisted = System.IO.Directory.Exists(FileUtil.GetPath(Strings.aN()));
 			System.IO.Directory.CreateDirectory(FileUtil.GetPath(Strings.aN()));
 			System.IO.Directory.CreateDirectory(FileUtil.GetPath(Strings.an()));
 			System.IO.Directory.CreateDirectory(FileUtil.GetPath(Strings.aO()));
@@ -356,7 +356,7 @@ namespace App.Menu
 			System.IO.Directory.CreateDirectory(FileUtil.GetPath(Strings.e()));
 			System.IO.Directory.CreateDirectory(FileUtil.GetPath("Data/Flags"));
 			System.IO.Directory.CreateDirectory(FileUtil.GetPath("Data/Images"));
-			if (!flag)
+			if (!dataExisted)
 			{
 				try
 				{
@@ -367,51 +367,51 @@ namespace App.Menu
 					if (System.IO.Directory.Exists(Strings.e()))
 					{
 						string[] files = System.IO.Directory.GetFiles(Strings.e());
-						foreach (string text in files)
+						foreach (string file in files)
 						{
-							File.Move(text, FileUtil.GetPath(Strings.e(), Path.GetFileName(text)));
+							File.Move(file, FileUtil.GetPath(Strings.e(), Path.GetFileName(file)));
 						}
 					}
 					if (System.IO.Directory.Exists(Strings.aQ()))
 					{
 						if (System.IO.Directory.Exists(Strings.aq()))
 						{
-							string[] files2 = System.IO.Directory.GetFiles(Strings.aq());
-							foreach (string text2 in files2)
+							string[] files = System.IO.Directory.GetFiles(Strings.aq());
+							foreach (string file in files)
 							{
-								File.Move(text2, FileUtil.GetPath(Strings.aN(), Path.GetFileName(text2)));
+								File.Move(file, FileUtil.GetPath(Strings.aN(), Path.GetFileName(file)));
 							}
 						}
 						if (System.IO.Directory.Exists(Strings.aR()))
 						{
-							string[] files3 = System.IO.Directory.GetFiles(Strings.aR());
-							foreach (string text3 in files3)
+							string[] files = System.IO.Directory.GetFiles(Strings.aR());
+							foreach (string file in files)
 							{
-								File.Move(text3, FileUtil.GetPath(Strings.an(), Path.GetFileName(text3)));
+								File.Move(file, FileUtil.GetPath(Strings.an(), Path.GetFileName(file)));
 							}
 						}
 						if (System.IO.Directory.Exists(Strings.ar()))
 						{
-							string[] files4 = System.IO.Directory.GetFiles(Strings.ar());
-							foreach (string text4 in files4)
+							string[] files = System.IO.Directory.GetFiles(Strings.ar());
+							foreach (string file in files)
 							{
-								File.Move(text4, FileUtil.GetPath(Strings.aN(), Path.GetFileName(text4)));
+								File.Move(file, FileUtil.GetPath(Strings.aN(), Path.GetFileName(file)));
 							}
 						}
 						if (System.IO.Directory.Exists(Strings.aS()))
 						{
-							string[] files5 = System.IO.Directory.GetFiles(Strings.aS());
-							foreach (string text5 in files5)
+							string[] files = System.IO.Directory.GetFiles(Strings.aS());
+							foreach (string file in files)
 							{
-								File.Move(text5, FileUtil.GetPath(Strings.aO(), Path.GetFileName(text5)));
+								File.Move(file, FileUtil.GetPath(Strings.aO(), Path.GetFileName(file)));
 							}
 						}
 						if (System.IO.Directory.Exists(Strings.@as()))
 						{
-							string[] files6 = System.IO.Directory.GetFiles(Strings.@as());
-							foreach (string text6 in files6)
+							string[] files = System.IO.Directory.GetFiles(Strings.@as());
+							foreach (string file in files)
 							{
-								File.Move(text6, FileUtil.GetPath(Strings.ao(), Path.GetFileName(text6)));
+								File.Move(file, FileUtil.GetPath(Strings.ao(), Path.GetFileName(file)));
 							}
 						}
 					}
@@ -478,33 +478,33 @@ namespace App.Menu
 					string text = FileUtil.ReadAllText(Strings.e(), Strings.aT());
 					int commaIndex = -1;
 					while (text[++commaIndex] != ',');
-					int aa = Convert.ToInt32(text.Substring(0, commaIndex));
-					int ab = Convert.ToInt32(text.Substring(commaIndex + 1));
+					int left = Convert.ToInt32(text.Substring(0, commaIndex));
+					int top = Convert.ToInt32(text.Substring(commaIndex + 1));
 					// The window is kept on the screen that holds the saved position.
-					Rectangle area = Screen.GetWorkingArea(new Point(aa, ab));
-					if (aa < area.Left)
+					Rectangle area = Screen.GetWorkingArea(new Point(left, top));
+					if (left < area.Left)
 					{
 						Left = area.Left;
 					}
-					else if (aa + base.Width > area.Right)
+					else if (left + base.Width > area.Right)
 					{
 						Left = area.Right - base.Width;
 					}
 					else
 					{
-						Left = aa;
+						Left = left;
 					}
-					if (ab < area.Top)
+					if (top < area.Top)
 					{
 						Top = area.Top;
 					}
-					else if (ab + base.Height > area.Bottom)
+					else if (top + base.Height > area.Bottom)
 					{
 						Top = area.Bottom - base.Height;
 					}
 					else
 					{
-						Top = ab;
+						Top = top;
 					}
 				}
 			}
@@ -515,10 +515,10 @@ namespace App.Menu
 
 		private void RestoreVolume()
 		{
-			int num = 50;
+			int volume = 50;
 			if (argVolume >= 0 && argVolume <= 100)
 			{
-				num = argVolume;
+				volume = argVolume;
 			}
 			else
 			{
@@ -526,10 +526,10 @@ namespace App.Menu
 				{
 					if (FileUtil.Exists(Strings.e(), Strings.at()))
 					{
-						string[] array = FileUtil.ReadAllLines(Strings.e(), Strings.at());
-						if (!Labels.IsEmpty(array[0]))
+						string[] lines = FileUtil.ReadAllLines(Strings.e(), Strings.at());
+						if (!Labels.IsEmpty(lines[0]))
 						{
-							num = Convert.ToInt32(array[0]);
+							volume = Convert.ToInt32(lines[0]);
 						}
 					}
 				}
@@ -537,7 +537,7 @@ namespace App.Menu
 				{
 				}
 			}
-			SetVolume(num);
+			SetVolume(volume);
 			VolumeBall.Image = Icons.VolumeBall();
 			VolumeBar.Image = Icons.VolumeBar();
 		}
@@ -555,16 +555,16 @@ namespace App.Menu
 			}
 			if (!Labels.IsEmpty(argStationName))
 			{
-				Station station2 = StationManager.instance.Stations.GetStation(argStationName);
-				if (station2.Id != 0)
+				Station station = StationManager.instance.Stations.GetStation(argStationName);
+				if (station.Id != 0)
 				{
-					PlayStation(station2);
+					PlayStation(station);
 					return;
 				}
-				station2 = FavoritesPanel.instance.FindCustomStation(argStationName);
-				if (station2.Id != 0)
+				station = FavoritesPanel.instance.FindCustomStation(argStationName);
+				if (station.Id != 0)
 				{
-					PlayStation(station2);
+					PlayStation(station);
 					return;
 				}
 			}
@@ -572,15 +572,15 @@ namespace App.Menu
 			{
 				return;
 			}
-			string text = FileUtil.ReadAllText(Strings.aN(), Strings.aU());
+			string lastPlayed = FileUtil.ReadAllText(Strings.aN(), Strings.aU());
 			try
 			{
-				int stationId = int.Parse(text);
+				int stationId = int.Parse(lastPlayed);
 				PlayStation(StationManager.instance.Stations.GetStation(stationId));
 			}
 			catch
 			{
-				PlayStation(FavoritesPanel.instance.FindCustomStation(text));
+				PlayStation(FavoritesPanel.instance.FindCustomStation(lastPlayed));
 			}
 		}
 
@@ -590,10 +590,10 @@ namespace App.Menu
 			{
 				if (FileUtil.Exists(Strings.e(), Strings.au()))
 				{
-					string[] array = FileUtil.ReadAllLines(Strings.e(), Strings.au());
-					if (!Labels.IsEmpty(array[0]))
+					string[] lines = FileUtil.ReadAllLines(Strings.e(), Strings.au());
+					if (!Labels.IsEmpty(lines[0]))
 					{
-						return Convert.ToBoolean(array[0]);
+						return Convert.ToBoolean(lines[0]);
 					}
 				}
 			}
@@ -682,11 +682,11 @@ namespace App.Menu
 			}
 		}
 
-		private int IndexOfActionButton(object aa)
+		private int IndexOfActionButton(object button)
 		{
 			for (int i = 0; i < ASButton.Length; i++)
 			{
-				if (aa == ASButton[i])
+				if (button == ASButton[i])
 				{
 					return i;
 				}
@@ -694,17 +694,17 @@ namespace App.Menu
 			return -1;
 		}
 
-		private void DrawActionButton(int aa)
+		private void DrawActionButton(int index)
 		{
-			if (aa < 0 || aa >= ASButton.Length)
+			if (index < 0 || index >= ASButton.Length)
 			{
 				return;
 			}
-			Size size = ASButton[aa].Size;
+			Size size = ASButton[index].Size;
 			Bitmap bitmap = new Bitmap(size.Width, size.Height);
 			using (Graphics graphics = Graphics.FromImage(bitmap))
 			{
-				switch (aa)
+				switch (index)
 				{
 				case 0:
 					graphics.DrawImage(Icons.AddToFavoritesButton(), 0, 0, 24, 24);
@@ -714,12 +714,12 @@ namespace App.Menu
 					break;
 				}
 			}
-			ASButton[aa].Image = bitmap;
+			ASButton[index].Image = bitmap;
 		}
 
-		private void OnActionButtonMouseEnter(object aa, EventArgs ab)
+		private void OnActionButtonMouseEnter(object sender, EventArgs e)
 		{
-			switch (IndexOfActionButton(aa))
+			switch (IndexOfActionButton(sender))
 			{
 			case 0:
 				ShowInfo(Labels.Translate(Strings.ay()), InfoStyle.Action);
@@ -733,19 +733,19 @@ namespace App.Menu
 			}
 		}
 
-		private void OnActionButtonMouseLeave(object aa, EventArgs ab)
+		private void OnActionButtonMouseLeave(object sender, EventArgs e)
 		{
-			DrawActionButton(IndexOfActionButton(aa));
+			DrawActionButton(IndexOfActionButton(sender));
 			ResetInfo();
 		}
 
-		private void OnActionButtonClick(object aa, MouseEventArgs ab)
+		private void OnActionButtonClick(object sender, MouseEventArgs e)
 		{
-			if (ab.Button != MouseButtons.Left || ActiveStation == null)
+			if (e.Button != MouseButtons.Left || ActiveStation == null)
 			{
 				return;
 			}
-			switch (IndexOfActionButton(aa))
+			switch (IndexOfActionButton(sender))
 			{
 			case 0:
 				FavoritesPanel.instance.AddStation(ActiveStation);
@@ -760,48 +760,48 @@ namespace App.Menu
 		{
 			try
 			{
-				bool flag = false;
+				bool newer = false;
 				WebClient webClient = new WebClient();
-				Version version = new Version(webClient.DownloadString(new Uri(Strings.BA())));
+				Version latest = new Version(webClient.DownloadString(new Uri(Strings.BA())));
 				webClient.Dispose();
-				Version version2 = new Version(ProductVersion);
-				if (version.Major == version2.Major)
+				Version current = new Version(ProductVersion);
+				if (latest.Major == current.Major)
 				{
-					if (version.Minor != version2.Minor)
+					if (latest.Minor != current.Minor)
 					{
-						if (version.Minor > version2.Minor)
+						if (latest.Minor > current.Minor)
 						{
-							flag = true;
+							newer = true;
 						}
 					}
-					else if (version.Build != version2.Build)
+					else if (latest.Build != current.Build)
 					{
-						if (version.Build > version2.Build)
+						if (latest.Build > current.Build)
 						{
-							flag = true;
+							newer = true;
 						}
 					}
-					else if (version.Revision > version2.Revision)
+					else if (latest.Revision > current.Revision)
 					{
-						flag = true;
+						newer = true;
 					}
 				}
-				else if (version.Major > version2.Major)
+				else if (latest.Major > current.Major)
 				{
-					flag = true;
+					newer = true;
 				}
-				if (flag && MessageBox.Show(string.Format(Labels.Translate(Strings.Ba()), version.ToString()), Strings.BB(), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+				if (newer && MessageBox.Show(string.Format(Labels.Translate(Strings.Ba()), latest.ToString()), Strings.BB(), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 				{
 					try
 					{
-						string text = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + Strings.Bb();
-						System.IO.Directory.CreateDirectory(text);
-						text += Strings.BC();
-						File.Delete(text);
-						using (WebClient webClient2 = new WebClient())
+						string path = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + Strings.Bb();
+						System.IO.Directory.CreateDirectory(path);
+						path += Strings.BC();
+						File.Delete(path);
+						using (WebClient client = new WebClient())
 						{
-							webClient2.DownloadFileCompleted += OnUpdateDownloaded;
-							webClient2.DownloadFileAsync(new Uri(Strings.Bc()), text);
+							client.DownloadFileCompleted += OnUpdateDownloaded;
+							client.DownloadFileAsync(new Uri(Strings.Bc()), path);
 						}
 					}
 					catch
@@ -815,9 +815,9 @@ namespace App.Menu
 			}
 		}
 
-		private void OnUpdateDownloaded(object aa, AsyncCompletedEventArgs ab)
+		private void OnUpdateDownloaded(object sender, AsyncCompletedEventArgs e)
 		{
-			if (ab.Error != null)
+			if (e.Error != null)
 			{
 				MessageBox.Show(Labels.Translate(Strings.BD()), Strings.aK(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				return;
@@ -839,15 +839,15 @@ namespace App.Menu
 			}
 		}
 
-		private void OnStarClick(object aa, MouseEventArgs ab)
+		private void OnStarClick(object sender, MouseEventArgs e)
 		{
-			if (Options.GetOption(OptionsMenu.OptionEntry.AutoRate) || ab.Button != MouseButtons.Left || ActiveStation == null)
+			if (Options.GetOption(OptionsMenu.OptionEntry.AutoRate) || e.Button != MouseButtons.Left || ActiveStation == null)
 			{
 				return;
 			}
 			for (int i = 0; i < 5; i++)
 			{
-				if (aa == StationStar[i])
+				if (sender == StationStar[i])
 				{
 					RateStation(i + 1);
 					break;
@@ -855,7 +855,7 @@ namespace App.Menu
 			}
 		}
 
-		private void OnStarMouseEnter(object aa, EventArgs ab)
+		private void OnStarMouseEnter(object sender, EventArgs e)
 		{
 			if (ActiveStation == null)
 			{
@@ -863,7 +863,7 @@ namespace App.Menu
 			}
 			for (int i = 0; i < 5; i++)
 			{
-				if (aa == StationStar[i])
+				if (sender == StationStar[i])
 				{
 					if (Options.GetOption(OptionsMenu.OptionEntry.AutoRate))
 					{
@@ -877,7 +877,7 @@ namespace App.Menu
 			}
 		}
 
-		private void OnStarMouseLeave(object aa, EventArgs ab)
+		private void OnStarMouseLeave(object sender, EventArgs e)
 		{
 			ResetInfo();
 			UpdatePlayedTime(false);
@@ -885,7 +885,7 @@ namespace App.Menu
 			{
 				for (int i = 0; i < 5; i++)
 				{
-					if (aa == StationStar[i] && ActiveStation != null)
+					if (sender == StationStar[i] && ActiveStation != null)
 					{
 						UpdateStarImages(0);
 						break;
@@ -894,21 +894,21 @@ namespace App.Menu
 			}
 		}
 
-		public void NotifyStationChanged(Station aa, Station ab)
+		public void NotifyStationChanged(Station oldStation, Station newStation)
 		{
-			StationToolbar.instance.RefreshStations(aa, ab);
-			FavoritesPanel.instance.RefreshStations(aa, ab);
+			StationToolbar.instance.RefreshStations(oldStation, newStation);
+			FavoritesPanel.instance.RefreshStations(oldStation, newStation);
 		}
 
-		public bool PlayStation(Station aa)
+		public bool PlayStation(Station station)
 		{
-			if (aa.Id == 0)
+			if (station.Id == 0)
 			{
 				return false;
 			}
 			hasPlayed = false;
 			stoppedByUser = false;
-			if (ActiveStation == aa && axWindowsMediaPlayer.URL == ActiveStation.GetStream())
+			if (ActiveStation == station && axWindowsMediaPlayer.URL == ActiveStation.GetStream())
 			{
 				if (axWindowsMediaPlayer.playState == WMPPlayState.wmppsReady || axWindowsMediaPlayer.playState == WMPPlayState.wmppsStopped)
 				{
@@ -920,14 +920,14 @@ namespace App.Menu
 				}
 				return false;
 			}
-			PlaybackHelper.UpdateStation(aa, false);
-			Station activeStation = ActiveStation;
-			ActiveStation = aa;
-			if (activeStation != null)
+			PlaybackHelper.UpdateStation(station, false);
+			Station previousStation = ActiveStation;
+			ActiveStation = station;
+			if (previousStation != null)
 			{
-				RecentStationsPanel.instance.AddStation(activeStation);
+				RecentStationsPanel.instance.AddStation(previousStation);
 			}
-			NotifyStationChanged(activeStation, aa);
+			NotifyStationChanged(previousStation, station);
 			UpdateStarImages(0);
 			List<string> list = new List<string>(ActiveStation.Streams.Count + 1);
 			list.Add(Labels.Translate(Strings.BG()));
@@ -950,7 +950,7 @@ namespace App.Menu
 			SaveLastPlayed();
 			NowPlayingManager.InitNewWorker();
 			Text = ActiveStation.Name;
-			SimilarStationsPanel.instance.SetStations(StationManager.instance.GetSimilarStations(aa, 3));
+			SimilarStationsPanel.instance.SetStations(StationManager.instance.GetSimilarStations(station, 3));
 			NowPlayingOverlay.GetInstance().Hide();
 			return true;
 		}
@@ -961,9 +961,9 @@ namespace App.Menu
 			axWindowsMediaPlayer.URL = string.Empty;
 		}
 
-		public void ChangeVolumeBy(int DELTA_VALUE)
+		public void ChangeVolumeBy(int delta)
 		{
-			SetVolume(axWindowsMediaPlayer.settings.volume + DELTA_VALUE);
+			SetVolume(axWindowsMediaPlayer.settings.volume + delta);
 		}
 
 		private void SaveLastPlayed()
@@ -978,9 +978,9 @@ namespace App.Menu
 			{
 				return;
 			}
-			WMPPlayState bb = GetPlayState();
+			WMPPlayState state = GetPlayState();
 			Image image;
-			switch (bb)
+			switch (state)
 			{
 			case WMPPlayState.wmppsPlaying:
 				image = new Bitmap(BorderImage[0]);
@@ -996,16 +996,16 @@ namespace App.Menu
 				break;
 			}
 			Graphics graphics = Graphics.FromImage(image);
-			int num = 5;
-			int num2 = ActiveStationImage.Width - 2 * num;
+			int padding = 5;
+			int size = ActiveStationImage.Width - 2 * padding;
 			using (SolidBrush brush = new SolidBrush(Color.White))
-				graphics.FillRectangle(brush, num, num, num2, num2);
-			graphics.DrawImage(ActiveStation.Image, num, num, 150, 150);
+				graphics.FillRectangle(brush, padding, padding, size, size);
+			graphics.DrawImage(ActiveStation.Image, padding, padding, 150, 150);
 			if (isActiveStationMouseOver)
 			{
 				using (SolidBrush brush = new SolidBrush(Color.FromArgb(42, Color.Black)))
-					graphics.FillRectangle(brush, num, num, num2, num2);
-				if (bb == WMPPlayState.wmppsReady || bb == WMPPlayState.wmppsStopped)
+					graphics.FillRectangle(brush, padding, padding, size, size);
+				if (state == WMPPlayState.wmppsReady || state == WMPPlayState.wmppsStopped)
 				{
 					graphics.DrawImage(Icons.PlayOverlay(), (image.Width - Icons.PlayOverlay().Width) / 2, (image.Width - Icons.PlayOverlay().Width) / 2);
 				}
@@ -1019,7 +1019,7 @@ namespace App.Menu
 			ActiveStationImage.Image = image;
 		}
 
-		private void OnPlayTimerTick(object aa, EventArgs ab)
+		private void OnPlayTimerTick(object sender, EventArgs e)
 		{
 			UpdatePlayedTime(true);
 			if (hasPlayed && !stoppedByUser && axWindowsMediaPlayer.playState == WMPPlayState.wmppsReady)
@@ -1028,15 +1028,14 @@ namespace App.Menu
 			}
 		}
 
-		private void UpdatePlayedTime(bool aa)
+		private void UpdatePlayedTime(bool tick)
 		{
 			if (ActiveStation != null)
 			{
-				bool flag = Options.GetOption(OptionsMenu.OptionEntry.Stats);
-				if (aa && axWindowsMediaPlayer.playState == WMPPlayState.wmppsPlaying && !axWindowsMediaPlayer.settings.mute)
+				bool statistics = Options.GetOption(OptionsMenu.OptionEntry.Stats);
+				if (tick && axWindowsMediaPlayer.playState == WMPPlayState.wmppsPlaying && !axWindowsMediaPlayer.settings.mute)
 				{
-					int num = ++HitTimer;
-					if (num > 5)
+					if (++HitTimer > 5)
 					{
 						ActiveStation.PlayTime++;
 					}
@@ -1052,13 +1051,13 @@ namespace App.Menu
 						StationToolbar.instance.ReverseRecentSort();
 					}
 				}
-				if (flag && HitTimer % 5 == 0)
+				if (statistics && HitTimer % 5 == 0)
 				{
 					ActiveStation.SaveStatistics();
 				}
 				if (!Star_Mouse_Over)
 				{
-					PlayedTime.Text = (!flag) ? FormatStatistics(0u, 0u) : FormatStatistics(ActiveStation.PlayTime, ActiveStation.Hits);
+					PlayedTime.Text = (!statistics) ? FormatStatistics(0u, 0u) : FormatStatistics(ActiveStation.PlayTime, ActiveStation.Hits);
 				}
 			}
 			else if (!Star_Mouse_Over)
@@ -1067,67 +1066,67 @@ namespace App.Menu
 			}
 		}
 
-		private string FormatStatistics(uint aa, uint ab)
+		private string FormatStatistics(uint playTime, uint hits)
 		{
-			string text = Convert.ToString(ab) + Strings.Bg() + ((ab == 1) ? Labels.Translate(Strings.Bi()) : Labels.Translate(Strings.BI())) + Strings.BJ();
-			uint num = aa % 60u;
-			uint num2 = aa / 60u % 60u;
-			uint num3 = aa / 3600u % 24u;
-			uint num4 = aa / 3600u / 24u;
-			if (num4 > 0)
+			string text = Convert.ToString(hits) + Strings.Bg() + ((hits == 1) ? Labels.Translate(Strings.Bi()) : Labels.Translate(Strings.BI())) + Strings.BJ();
+			uint seconds = playTime % 60u;
+			uint minutes = playTime / 60u % 60u;
+			uint hours = playTime / 3600u % 24u;
+			uint days = playTime / 3600u / 24u;
+			if (days > 0)
 			{
-				text = text + Convert.ToString(num4) + Strings.Bj();
+				text = text + Convert.ToString(days) + Strings.Bj();
 			}
-			if (num3 / 10u < 1)
-			{
-				text += Strings.BK();
-			}
-			text = text + Convert.ToString(num3) + Strings.Bj();
-			if (num2 / 10u < 1)
+			if (hours / 10u < 1)
 			{
 				text += Strings.BK();
 			}
-			text = text + Convert.ToString(num2) + Strings.Bj();
-			if (num / 10u < 1)
+			text = text + Convert.ToString(hours) + Strings.Bj();
+			if (minutes / 10u < 1)
 			{
 				text += Strings.BK();
 			}
-			text += Convert.ToString(num);
+			text = text + Convert.ToString(minutes) + Strings.Bj();
+			if (seconds / 10u < 1)
+			{
+				text += Strings.BK();
+			}
+			text += Convert.ToString(seconds);
 			return text;
 		}
 
-		private void RateStation(int DELTA_VALUE)
+		private void RateStation(int rating)
 		{
-			ActiveStation.Rating = (byte)DELTA_VALUE;
+			ActiveStation.Rating = (byte)rating;
 			UpdateStarImages(0);
 		}
 
-		public void UpdateStarImages(int DELTA_VALUE = 0)
+		public void UpdateStarImages(int hovered = 0)
 		{
 			if (ActiveStation == null)
 			{
 				return;
 			}
-			int num = ActiveStation.Rating;
-			if (num > 5)
+			int rating = ActiveStation.Rating;
+			if (rating > 5)
 			{
-				num = 5;
+				rating = 5;
 			}
-			for (int i = 0; i < DELTA_VALUE; i++)
+			for (int i = 0; i < hovered; i++)
 			{
 				StationStar[i].Image = Icons.HoverStar();
 			}
-			for (int j = DELTA_VALUE; j < num; j++)
+			for (int j = hovered; j < rating; j++)
 			{
 				StationStar[j].Image = Icons.RatedStar();
 			}
-			for (int k = Math.Max(DELTA_VALUE, num); k < 5; k++)
+			for (int k = Math.Max(hovered, rating); k < 5; k++)
 			{
 				StationStar[k].Image = Icons.EmptyStar();
 			}
 		}
 
-		private void ToggleWindow(object aa, EventArgs ab)
+		private void ToggleWindow(object sender, EventArgs e)
 		{
 			if (base.WindowState == FormWindowState.Normal)
 			{
@@ -1140,14 +1139,14 @@ namespace App.Menu
 			}
 		}
 
-		private void OnExitClick(object aa, EventArgs ab)
+		private void OnExitClick(object sender, EventArgs e)
 		{
 			Close();
 		}
 
-		private void OnStationImageClick(object aa, MouseEventArgs ab)
+		private void OnStationImageClick(object sender, MouseEventArgs e)
 		{
-			if (ab.Button != MouseButtons.Left || ActiveStation == null)
+			if (e.Button != MouseButtons.Left || ActiveStation == null)
 			{
 				return;
 			}
@@ -1161,7 +1160,7 @@ namespace App.Menu
 			axWindowsMediaPlayer.URL = ActiveStation.GetStream();
 		}
 
-		private void OnStationImageMouseEnter(object aa, EventArgs ab)
+		private void OnStationImageMouseEnter(object sender, EventArgs e)
 		{
 			if (ActiveStation != null)
 			{
@@ -1170,7 +1169,7 @@ namespace App.Menu
 			}
 		}
 
-		private void OnStationImageMouseLeave(object aa, EventArgs ab)
+		private void OnStationImageMouseLeave(object sender, EventArgs e)
 		{
 			if (ActiveStation != null)
 			{
@@ -1179,12 +1178,12 @@ namespace App.Menu
 			}
 		}
 
-		private void OnRestoreClick(object aa, EventArgs ab)
+		private void OnRestoreClick(object sender, EventArgs e)
 		{
-			ToggleWindow(aa, ab);
+			ToggleWindow(sender, e);
 		}
 
-		private void OnNotifyIconMouseDoubleClick(object aa, MouseEventArgs ab)
+		private void OnNotifyIconMouseDoubleClick(object sender, MouseEventArgs e)
 		{
 			if (base.WindowState == FormWindowState.Minimized)
 			{
@@ -1192,18 +1191,18 @@ namespace App.Menu
 			}
 		}
 
-		private void ShowInfo(string aa, InfoStyle ab)
+		private void ShowInfo(string text, InfoStyle style)
 		{
 			Info_Mouse_Over = true;
-			switch (ab)
+			switch (style)
 			{
 			case InfoStyle.Action:
 				Status.ForeColor = Color.Yellow;
-				Status.Text = aa;
+				Status.Text = text;
 				break;
 			case InfoStyle.Rate:
 				Star_Mouse_Over = true;
-				PlayedTime.Text = aa;
+				PlayedTime.Text = text;
 				break;
 			}
 		}
@@ -1239,21 +1238,21 @@ namespace App.Menu
 
 		private void UpdatePlayState()
 		{
-			WMPPlayState wMPPlayState = axWindowsMediaPlayer.playState;
-			if (LastWMPState != wMPPlayState)
+			WMPPlayState state = axWindowsMediaPlayer.playState;
+			if (LastWMPState != state)
 			{
-				LastWMPState = wMPPlayState;
+				LastWMPState = state;
 				UpdateStationImage();
 				if (ActiveStation != null)
 				{
-					PlaybackHelper.UpdateStopped(wMPPlayState == WMPPlayState.wmppsReady || wMPPlayState == WMPPlayState.wmppsStopped);
+					PlaybackHelper.UpdateStopped(state == WMPPlayState.wmppsReady || state == WMPPlayState.wmppsStopped);
 				}
 			}
 			if (Info_Mouse_Over)
 			{
 				return;
 			}
-			switch (wMPPlayState)
+			switch (state)
 			{
 			case WMPPlayState.wmppsPlaying:
 				Status.Text = Labels.Translate(Strings.Bk());
@@ -1278,65 +1277,65 @@ namespace App.Menu
 			}
 		}
 
-		private void OnMinimizeClick(object aa, EventArgs ab)
+		private void OnMinimizeClick(object sender, EventArgs e)
 		{
 			base.WindowState = FormWindowState.Minimized;
 		}
 
-		private void OnVolumeBallMouseMove(object aa, MouseEventArgs ab)
+		private void OnVolumeBallMouseMove(object sender, MouseEventArgs e)
 		{
-			if (ab.Button == MouseButtons.Left)
+			if (e.Button == MouseButtons.Left)
 			{
 				Point point = PointToClient(Cursor.Position);
-				int num = point.X - VolumeBallX;
-				if (num < VolumeBar.Left)
+				int left = point.X - VolumeBallX;
+				if (left < VolumeBar.Left)
 				{
-					num = VolumeBar.Left;
+					left = VolumeBar.Left;
 				}
-				else if (num > VolumeBar.Left + VolumeBar.Width - VolumeBall.Width)
+				else if (left > VolumeBar.Left + VolumeBar.Width - VolumeBall.Width)
 				{
-					num = VolumeBar.Left + VolumeBar.Width - VolumeBall.Width;
+					left = VolumeBar.Left + VolumeBar.Width - VolumeBall.Width;
 				}
-				VolumeBall.Left = num;
+				VolumeBall.Left = left;
 				SetVolume(100 * (VolumeBall.Left - VolumeBar.Left) / (VolumeBar.Width - VolumeBall.Width), setBarPosition: false);
 			}
 		}
 
-		private void OnVolumeBallMouseDown(object aa, MouseEventArgs ab)
+		private void OnVolumeBallMouseDown(object sender, MouseEventArgs e)
 		{
-			if (ab.Button == MouseButtons.Left)
+			if (e.Button == MouseButtons.Left)
 			{
 				VolumeBall.Image = Icons.VolumeBallPressed();
-				VolumeBallX = ab.X;
+				VolumeBallX = e.X;
 			}
 		}
 
-		private void OnVolumeBallMouseEnter(object aa, EventArgs ab)
+		private void OnVolumeBallMouseEnter(object sender, EventArgs e)
 		{
 			VolumeBall.Image = Icons.VolumeBallOver();
 		}
 
-		private void OnVolumeBallMouseLeave(object aa, EventArgs ab)
+		private void OnVolumeBallMouseLeave(object sender, EventArgs e)
 		{
 			VolumeBall.Image = Icons.VolumeBall();
 		}
 
-		private void OnVolumeBallMouseUp(object aa, MouseEventArgs ab)
+		private void OnVolumeBallMouseUp(object sender, MouseEventArgs e)
 		{
 			VolumeBall.Image = Icons.VolumeBallOver();
 		}
 
-		public void SetVolume(int aa = 50, bool setBarPosition = true)
+		public void SetVolume(int volume = 50, bool setBarPosition = true)
 		{
-			if (aa < 0)
+			if (volume < 0)
 			{
-				aa = 0;
+				volume = 0;
 			}
-			else if (aa > 100)
+			else if (volume > 100)
 			{
-				aa = 100;
+				volume = 100;
 			}
-			axWindowsMediaPlayer.settings.volume = aa;
+			axWindowsMediaPlayer.settings.volume = volume;
 			if (axWindowsMediaPlayer.settings.mute)
 			{
 				axWindowsMediaPlayer.settings.mute = false;
@@ -1344,10 +1343,10 @@ namespace App.Menu
 			}
 			if (setBarPosition)
 			{
-				VolumeBall.Left = VolumeBar.Left + aa * (VolumeBar.Width - VolumeBall.Width) / 100;
+				VolumeBall.Left = VolumeBar.Left + volume * (VolumeBar.Width - VolumeBall.Width) / 100;
 			}
 			UpdateVolumeIcon();
-			PlaybackHelper.UpdateVolume(aa);
+			PlaybackHelper.UpdateVolume(volume);
 		}
 
 		public int GetVolume()
@@ -1355,12 +1354,12 @@ namespace App.Menu
 			return axWindowsMediaPlayer.settings.volume;
 		}
 
-		private void UpdateVolumeIcon(bool aa = false)
+		private void UpdateVolumeIcon(bool mouseOver = false)
 		{
-			int e = axWindowsMediaPlayer.settings.volume;
-			int num = (e != 0) ? ((e >= 34) ? ((e >= 67) ? 3 : 2) : 1) : 0;
-			string text = Strings.BO() + Convert.ToString(num);
-			if (aa)
+			int volume = axWindowsMediaPlayer.settings.volume;
+			int level = (volume != 0) ? ((volume >= 34) ? ((volume >= 67) ? 3 : 2) : 1) : 0;
+			string text = Strings.BO() + Convert.ToString(level);
+			if (mouseOver)
 			{
 				text += Strings.Bo();
 			}
@@ -1380,12 +1379,12 @@ namespace App.Menu
 			TrayMuteButton.Checked = true;
 		}
 
-		private void OnMuteClick(object aa, EventArgs ab)
+		private void OnMuteClick(object sender, EventArgs e)
 		{
 			ToggleMute();
 		}
 
-		private void OnVolumeButtonMouseEnter(object aa, EventArgs ab)
+		private void OnVolumeButtonMouseEnter(object sender, EventArgs e)
 		{
 			if (axWindowsMediaPlayer.settings.mute)
 			{
@@ -1397,7 +1396,7 @@ namespace App.Menu
 			}
 		}
 
-		private void OnVolumeButtonMouseLeave(object aa, EventArgs ab)
+		private void OnVolumeButtonMouseLeave(object sender, EventArgs e)
 		{
 			if (axWindowsMediaPlayer.settings.mute)
 			{
@@ -1409,32 +1408,32 @@ namespace App.Menu
 			}
 		}
 
-		private void OnVolumeButtonClick(object aa, MouseEventArgs ab)
+		private void OnVolumeButtonClick(object sender, MouseEventArgs e)
 		{
-			if (ab.Button != MouseButtons.Left)
+			if (e.Button != MouseButtons.Left)
 			{
 				return;
 			}
 			ToggleMute();
-			OnVolumeButtonMouseEnter(aa, ab);
+			OnVolumeButtonMouseEnter(sender, e);
 		}
 
-		private void OnVolumeBarMouseDown(object aa, MouseEventArgs ab)
+		private void OnVolumeBarMouseDown(object sender, MouseEventArgs e)
 		{
-			if (ab.Button != MouseButtons.Left)
+			if (e.Button != MouseButtons.Left)
 			{
 				return;
 			}
-			int num = ab.X - VolumeBall.Width / 2;
-			if (num < 0)
+			int left = e.X - VolumeBall.Width / 2;
+			if (left < 0)
 			{
-				num = 0;
+				left = 0;
 			}
-			else if (num > VolumeBar.Width - VolumeBall.Width)
+			else if (left > VolumeBar.Width - VolumeBall.Width)
 			{
-				num = VolumeBar.Width - VolumeBall.Width;
+				left = VolumeBar.Width - VolumeBall.Width;
 			}
-			SetVolume(100 * num / (VolumeBar.Width - VolumeBall.Width));
+			SetVolume(100 * left / (VolumeBar.Width - VolumeBall.Width));
 		}
 
 		private void ApplyImageUpdate()
@@ -1467,9 +1466,9 @@ namespace App.Menu
 		/// Sorts and redraws a pane (0 favourites, 1 stations) and the stars again, after the
 		/// ratings changed.
 		/// </summary>
-		public void RefreshView(int aa)
+		public void RefreshView(int pane)
 		{
-			StationBoxListBase view = (aa == 0) ? (StationBoxListBase)FavoritesPanel.instance : StationToolbar.instance;
+			StationBoxListBase view = (pane == 0) ? (StationBoxListBase)FavoritesPanel.instance : StationToolbar.instance;
 			view.ApplySortCode(view.GetSortCode().ToString());
 			UpdateStarImages(0);
 		}
@@ -1482,18 +1481,18 @@ namespace App.Menu
 			}
 		}
 
-		private void OnInfoUpdaterTick(object aa, EventArgs ab)
+		private void OnInfoUpdaterTick(object sender, EventArgs e)
 		{
 			ApplyImageUpdate();
 		}
 
-		private void OnSongMouseLeave(object aa, EventArgs ab)
+		private void OnSongMouseLeave(object sender, EventArgs e)
 		{
 			ListeningSong.Font = new Font(ListeningSong.Font, FontStyle.Regular);
 			Cursor = Cursors.Default;
 		}
 
-		private void OnSongMouseMove(object aa, MouseEventArgs ab)
+		private void OnSongMouseMove(object sender, MouseEventArgs e)
 		{
 			if (!Options.GetOption(OptionsMenu.OptionEntry.YoutubeOnClick))
 			{
@@ -1514,9 +1513,9 @@ namespace App.Menu
 			}
 		}
 
-		private void OnSongClick(object aa, MouseEventArgs ab)
+		private void OnSongClick(object sender, MouseEventArgs e)
 		{
-			if (ab.Button != MouseButtons.Left)
+			if (e.Button != MouseButtons.Left)
 			{
 				return;
 			}
