@@ -165,7 +165,7 @@ namespace Tests
         [Fact]
         public void NewerCatalogueReplacesTheOldKeepsTheSelectionAndRefetchesChangedImages()
         {
-            int layout = U(() => (int)Bar.LoadStations());
+            int layout = U(() => (int)Bar.GetDisplayType());
             try
             {
                 // All nine drawn, so all nine images are cached.
@@ -278,7 +278,7 @@ namespace Tests
         public void LayoutsRebuildTheBoxesAndScrollingStaysWithinTheList()
         {
             Show(0);
-            int layout = U(() => (int)Bar.LoadStations());
+            int layout = U(() => (int)Bar.GetDisplayType());
             int pane = U(() => SideMenu.GetCurrent().SelectedPane);
             Func<int> first = () => U(() => F<int>(Bar, "FirstStationIndex"));
             Action<int> wheel = delta => U(() => AppFixture.Call(app.Window, "MainWindow_MouseWheel", app.Window, new MouseEventArgs(0, 0, 9, 9, delta)));
@@ -288,7 +288,7 @@ namespace Tests
                 foreach (int cell in new[] { 3, 0, 1, 2, 3 })
                 {
                     Layout(cell);
-                    Assert.Equal((StationBoxListBase.DisplayType)cell, U(() => Bar.LoadStations()));
+                    Assert.Equal((StationBoxListBase.DisplayType)cell, U(() => Bar.GetDisplayType()));
                     Assert.Equal(boxes[cell], U(() => F<PictureBox[]>(Bar, "Box").Length));
                 }
                 // A click on the current layout builds nothing.
@@ -338,7 +338,7 @@ namespace Tests
         public void HoverAndRightClickOverlayAddToFavourites()
         {
             Show(2);
-            int layout = U(() => (int)Bar.LoadStations());
+            int layout = U(() => (int)Bar.GetDisplayType());
             Layout(0);
             PictureBox box = U(() => F<PictureBox[]>(Bar, "Box")[0]);
             Func<string> status = () => U(() => F<MouseStatus>(Bar, "MStatus").ToString() + F<bool>(Bar, "RightClick"));

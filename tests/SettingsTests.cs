@@ -74,8 +74,8 @@ namespace Tests
             StationToolbar bar = StationToolbar.instance;
             object[] state = app.Ui(() => new object[]
             {
-                w.GetVolume(), (int)((StationBoxListBase)fav).LoadStations(), (int)bar.LoadStations(), menu.SelectedPane,
-                ((StationBoxListBase)fav).GetSortCode(), bar.GetSortCode(), CountrySelector.instance.SelectedObject.Id,
+                w.GetVolume(), (int)fav.GetDisplayType(), (int)bar.GetDisplayType(), menu.SelectedPane,
+                fav.GetSortCode(), bar.GetSortCode(), CountrySelector.instance.SelectedObject.Id,
                 LocationSelector.instance.SelectedObject.Id, GenreSelector.instance.SelectedObject.Id
             });
             try
@@ -91,7 +91,7 @@ namespace Tests
                     LocationSelector.instance.Select(101);
                     GenreSelector.instance.Select(2);
                     bar.ApplySortCode("-5");
-                    ((StationBoxListBase)fav).ApplySortCode("3");
+                    fav.ApplySortCode("3");
                     w.SaveSettings();
                 });
                 bool collapsed = menu.IsCollapsed;
@@ -128,7 +128,7 @@ namespace Tests
                         StationToolbar spare = new StationToolbar(new Panel { Size = new Size(652, 305) }, 3);
                         return new object[]
                         {
-                            (int)spare.LoadStations(), spare.GetSortCode(), CountrySelector.instance.SelectedObject.Id,
+                            (int)spare.GetDisplayType(), spare.GetSortCode(), CountrySelector.instance.SelectedObject.Id,
                             LocationSelector.instance.SelectedObject.Id, GenreSelector.instance.SelectedObject.Id
                         };
                     }
@@ -150,7 +150,7 @@ namespace Tests
                     Call(fav, "BuildBoxes", state[1]);
                     Call(bar, "BuildBoxes", state[2]);
                     menu.SelectPane((int)state[3], true);
-                    ((StationBoxListBase)fav).ApplySortCode(state[4].ToString());
+                    fav.ApplySortCode(state[4].ToString());
                     CountrySelector.instance.Select((uint)state[6]);
                     LocationSelector.instance.Select((uint)state[7]);
                     GenreSelector.instance.Select((uint)state[8]);

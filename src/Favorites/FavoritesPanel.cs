@@ -48,9 +48,9 @@ namespace Favorites
         /// Ids of zero or more get the radio icon and negative (custom) ids get the favourites
         /// icon, so a zero id shows as a radio.
         /// </summary>
-        protected override Image GetStationImage(Station f)
+        protected override Image GetFavoriteBoxImage(Station station)
         {
-            if (f.Id >= 0)
+            if (station.Id >= 0)
                 return Icons.Radios();
             return Icons.Favorites();
         }
@@ -59,9 +59,9 @@ namespace Favorites
         /// removed from favourites. A negative id is a custom stream and opens the editor instead.
         /// Id zero does nothing.
         /// </summary>
-        protected override void PlayStationAt(int f)
+        protected override void OnFavoriteBoxClick(int index)
         {
-            Station sta = ActiveStations[f];
+            Station sta = ActiveStations[index];
             if (sta.Id > 0)
             {
                 // The name is read before Remove so the message can still name the removed
@@ -85,13 +85,13 @@ namespace Favorites
         /// The filter runs over all favourites, which while filtering are the list kept in
         /// SubStations. An empty filter returns that live list itself, not a copy.
         /// </summary>
-        protected override List<Station> LoadStations(string f)
+        protected override List<Station> LoadStations(string searchKey)
         {
             StationList favorites = SearchMode ? SubStations : ActiveStations;
             // This is the filter path; the -1 is passed through to Search unchanged.
-            if (Labels.IsEmpty(f))
+            if (Labels.IsEmpty(searchKey))
                 return favorites;
-            return DrawingHelper.Search(f, favorites, -1);
+            return DrawingHelper.Search(searchKey, favorites, -1);
         }
         /// <summary>
         /// Ends the filter the way Escape does, so a change applies to all favourites and not
@@ -104,7 +104,7 @@ namespace Favorites
         }
         #endregion
         #endregion
-        public FavoritesPanel(Panel cPanel, Panel fav, int cc = 1) : base(fav, cc, 1)
+        public FavoritesPanel(Panel cPanel, Panel fav, int displayType = 1) : base(fav, displayType, 1)
         {
             instance = this;
             //load the saved sort order

@@ -10,7 +10,7 @@ namespace Favorites
     public class StationToolbar : Views.StationToolbarBase
     {
         public static StationToolbar instance;
-        public StationToolbar(Panel panel, int lStart) : base(panel, lStart, 41)
+        public StationToolbar(Panel panel, int displayType) : base(panel, displayType, 41)
         {
             instance = this;
 

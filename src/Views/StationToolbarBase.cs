@@ -17,9 +17,9 @@ namespace Views
         MouseStatus SearchButtonMStatus;
         byte DSMStatus;
 
-        public StationToolbarBase(Panel panel, int lStart, int tStart) : base(panel, lStart, tStart) { }
+        public StationToolbarBase(Panel panel, int displayType, int boxesTop) : base(panel, displayType, boxesTop) { }
 
-        protected override void Reload()
+        protected override void BuildToolbar()
         {
             SortSelectorOver = -1;
             SortSelector = new PictureBox();
@@ -31,7 +31,7 @@ namespace Views
             SortSelector.MouseLeave += SortSelector_MouseLeave;
             // Drawing needs SortSelector to exist and have its size, so it runs after the size is
             // set and before the control is shown.
-            OnStationsSet();
+            DrawSortSelector();
             WorkingPanel.Controls.Add(SortSelector);
 
             SearchButtonMStatus = MouseStatus.Out;
@@ -43,7 +43,7 @@ namespace Views
             SearchButton.MouseClick += SearchButton_MouseClick;
             SearchButton.MouseEnter += SearchButton_MouseEnter;
             SearchButton.MouseLeave += SearchButton_MouseLeave;
-            OnLayoutChanged();
+            DrawSearchButton();
             WorkingPanel.Controls.Add(SearchButton);
 
             SearchBox = new TextBox();
@@ -63,7 +63,7 @@ namespace Views
             DisplaySelector.MouseLeave += DisplaySelector_MouseLeave;
             DisplaySelector.MouseClick += DisplaySelector_MouseUpDown;
             DisplaySelector.MouseDoubleClick += DisplaySelector_MouseUpDown;
-            OnBoxesRebuilt();
+            DrawDisplaySelector();
             WorkingPanel.Controls.Add(DisplaySelector);
 
             // Boxes are laid out below the toolbar row, so this must run after the selector has
@@ -71,7 +71,7 @@ namespace Views
             BoxesTop = SortSelector.Bottom;
         }
 
-        protected override void OnBoxesRebuilt()
+        protected override void DrawDisplaySelector()
         {
             Image img = new Bitmap(DisplaySelector.Size.Width, DisplaySelector.Size.Height);
             Graphics g = Graphics.FromImage(img);
@@ -80,7 +80,7 @@ namespace Views
             SolidBrush brush = new SolidBrush(Color.FromArgb(195, 215, 200));
             // The selector is split into square cells one pixel wider than its height, so with
             // height 25 mode 2 starts at x = 52.
-            int selectorLeft = (byte)LoadStations() * (DisplaySelector.Height + 1);
+            int selectorLeft = (byte)GetDisplayType() * (DisplaySelector.Height + 1);
             g.FillRectangle(brush, selectorLeft, 0, DisplaySelector.Height, DisplaySelector.Height);
             g.DrawImage(Icons.StationButtonBackground(), 0, 0);
             // DSMStatus 4 means the pointer is outside the selector, so no hover cell is drawn.
@@ -106,14 +106,14 @@ namespace Views
             if (newDSMOver != DSMStatus)
             {
                 DSMStatus = newDSMOver;
-                OnBoxesRebuilt();
+                DrawDisplaySelector();
             }
         }
 
         void DisplaySelector_MouseLeave(object sender, EventArgs e)
         {
             DSMStatus = 4;
-            OnBoxesRebuilt();
+            DrawDisplaySelector();
         }
 
         void DisplaySelector_MouseUpDown(object sender, MouseEventArgs e)
@@ -123,11 +123,11 @@ namespace Views
             // Uses the same cell pitch as the hover code; the boxes are rebuilt only when the
             // clicked mode differs from the current one.
             byte newDisplayMode = (byte)(e.X / (DisplaySelector.Height + 1));
-            if ((int)LoadStations() != newDisplayMode)
+            if ((int)GetDisplayType() != newDisplayMode)
                 BuildBoxes(newDisplayMode);
         }
 
-        protected override void OnStationsSet()
+        protected override void DrawSortSelector()
         {
             Image img = new Bitmap(SortSelector.Size.Width, SortSelector.Size.Height);
             Graphics g = Graphics.FromImage(img);
@@ -185,7 +185,7 @@ namespace Views
             // A double click also lands here, so each click calls SortBy again for the same
             // column.
             ActiveStations.SortBy((SortType)selected, true);
-            OnStationsSet();
+            DrawSortSelector();
             RedrawAllBoxes();
         }
 
@@ -195,7 +195,7 @@ namespace Views
             if (newSelectorOver != SortSelectorOver)
             {
                 SortSelectorOver = newSelectorOver;
-                OnStationsSet();
+                DrawSortSelector();
             }
         }
 
@@ -203,20 +203,20 @@ namespace Views
         {
             // -1 matches no column, which clears the hover highlight.
             SortSelectorOver = -1;
-            OnStationsSet();
+            DrawSortSelector();
         }
 
 
         void SearchButton_MouseEnter(object sender, EventArgs e)
         {
             SearchButtonMStatus = MouseStatus.Over;
-            OnLayoutChanged();
+            DrawSearchButton();
         }
 
         void SearchButton_MouseLeave(object sender, EventArgs e)
         {
             SearchButtonMStatus = MouseStatus.Out;
-            OnLayoutChanged();
+            DrawSearchButton();
         }
 
         void SearchButton_MouseClick(object sender, MouseEventArgs e)
@@ -260,7 +260,7 @@ namespace Views
                 SearchBox_TextChanged(sender, e);
         }
 
-        protected override void OnLayoutChanged()
+        protected override void DrawSearchButton()
         {
             Image img = new Bitmap(SearchButton.Size.Width, SearchButton.Size.Height);
             Graphics g = Graphics.FromImage(img);

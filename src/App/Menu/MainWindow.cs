@@ -661,8 +661,8 @@ namespace App.Menu
 				FileUtil.Save(Strings.e(), Strings.aT(), value);
 				value = new string[3]
 				{
-					Convert.ToString((int)((StationBoxListBase)FavoritesPanel.instance).LoadStations()),
-					Convert.ToString((int)StationToolbar.instance.LoadStations()),
+					Convert.ToString((int)FavoritesPanel.instance.GetDisplayType()),
+					Convert.ToString((int)StationToolbar.instance.GetDisplayType()),
 					SideMenu.GetCurrent().SelectedPane.ToString()
 				};
 				FileUtil.Save(Strings.e(), Strings.aX(), value);
@@ -674,7 +674,7 @@ namespace App.Menu
 					StationToolbar.instance.GetSortCode().ToString()
 				};
 				FileUtil.Save(Strings.e(), Strings.ax(), value);
-				value[0] = ((StationBoxListBase)FavoritesPanel.instance).GetSortCode().ToString();
+				value[0] = FavoritesPanel.instance.GetSortCode().ToString();
 				FileUtil.Save(Strings.e(), Strings.aY(), value[0]);
 			}
 			catch
@@ -1047,7 +1047,7 @@ namespace App.Menu
 						}
 						ActiveStation.PlayTime += 5u;
 						ActiveStation.LastPlayed = DateTime.Now;
-						((StationBoxListBase)FavoritesPanel.instance).ReverseRecentSort();
+						FavoritesPanel.instance.ReverseRecentSort();
 						StationToolbar.instance.ReverseRecentSort();
 					}
 				}
@@ -1445,7 +1445,7 @@ namespace App.Menu
 					needImageUpdate = false;
 					UpdateStationImage();
 					StationToolbar.instance.RedrawAllBoxes();
-					((StationBoxListBase)FavoritesPanel.instance).RedrawAllBoxes();
+					FavoritesPanel.instance.RedrawAllBoxes();
 					SimilarStationsPanel.instance.RefreshBoxes();
 					StationStrip.instance.RefreshBoxes();
 				}

@@ -239,7 +239,7 @@ namespace App.Menu
             // The favorites and stations panes put focus in their search box; the others return
             // focus to the main form.
             if (Pane == 0)
-                ((Views.StationToolbarBase)FavoritesPanel.instance).FocusSearchBox();
+                FavoritesPanel.instance.FocusSearchBox();
             else if (Pane == 1)
                 StationToolbar.instance.FocusSearchBox();
             else

@@ -30,7 +30,7 @@ namespace App.Menu
             Lines
         }
         private DisplayType displayType;
-        public DisplayType LoadStations()
+        public DisplayType GetDisplayType()
         {
             return displayType;
         }
@@ -64,7 +64,7 @@ namespace App.Menu
             this.RightClick = false;
             this.Box = new PictureBox[0];
             this.BoxesTop = boxesTop;
-            this.Reload();
+            this.BuildToolbar();
             this.BuildBoxes(displayType);
         }
 
@@ -79,7 +79,7 @@ namespace App.Menu
                 }
             }
         }
-        protected abstract void Reload();
+        protected abstract void BuildToolbar();
         public void SetStations(List<Station> stations)
         {
             this.SetStations(stations, SetActiveType.New);
@@ -145,8 +145,8 @@ namespace App.Menu
             this.UpdateLastLine();
             this.ScrollBoxes(0);
             this.RedrawAllBoxes();
-            this.OnLayoutChanged();
-            this.OnStationsSet();
+            this.DrawSearchButton();
+            this.DrawSortSelector();
         }
         private void UpdateLastLine()
         {
@@ -218,7 +218,7 @@ namespace App.Menu
             {
                 return;
             }
-            this.OnStationsSet();
+            this.DrawSortSelector();
             this.RedrawAllBoxes();
         }
         protected void BuildBoxes(int type)
@@ -316,7 +316,7 @@ namespace App.Menu
             this.SetDisplayType(layout);
             this.CreateScrollBar();
             this.RedrawAllBoxes();
-            this.OnBoxesRebuilt();
+            this.DrawDisplaySelector();
             // The boxes are added to the panel last, after their first images have been drawn.
             this.WorkingPanel.Controls.AddRange(this.Box);
         }
@@ -444,7 +444,7 @@ namespace App.Menu
                 return stringBuilder.ToString();
             }
         }
-        protected virtual Image GetStationImage(Station station)
+        protected virtual Image GetFavoriteBoxImage(Station station)
         {
             return Icons.AddFavoriteIcon();
         }
@@ -498,7 +498,7 @@ namespace App.Menu
                             {
                                 int alpha = 0;
                                 Station station = this.ActiveStations[this.FirstStationIndex + index];
-                                switch (this.LoadStations())
+                                switch (this.GetDisplayType())
                                 {
                                     case DisplayType.BigBoxes:
                                         {
@@ -526,7 +526,7 @@ namespace App.Menu
                                                         graphics.FillRectangle((this.MStatus == MouseStatus.OverWebsite) ? highlightBrush : normalBrush, this.WebsiteBox);
                                                     }
                                                 }
-                                                graphics.DrawImage(this.GetStationImage(station), this.FavoriteBox.Left, this.FavoriteBox.Top + (this.FavoriteBox.Height - this.FavoriteBox.Width) / 2, this.FavoriteBox.Width, this.FavoriteBox.Width);
+                                                graphics.DrawImage(this.GetFavoriteBoxImage(station), this.FavoriteBox.Left, this.FavoriteBox.Top + (this.FavoriteBox.Height - this.FavoriteBox.Width) / 2, this.FavoriteBox.Width, this.FavoriteBox.Width);
                                                 graphics.DrawImage(Icons.WebsiteIcon(), this.WebsiteBox.Left, this.WebsiteBox.Top + (this.WebsiteBox.Height - this.WebsiteBox.Width) / 2, this.WebsiteBox.Width, this.WebsiteBox.Width);
                                             }
                                             break;
@@ -571,7 +571,7 @@ namespace App.Menu
                                                             graphics.FillRectangle(brush, this.WebsiteBox);
                                                         }
                                                     }
-                                                    graphics.DrawImage(this.GetStationImage(station), this.FavoriteBox);
+                                                    graphics.DrawImage(this.GetFavoriteBoxImage(station), this.FavoriteBox);
                                                     graphics.DrawImage(Icons.WebsiteIcon(), this.WebsiteBox);
                                                 }
                                                 using (SolidBrush brush = new SolidBrush(Color.SeaShell))
@@ -652,7 +652,7 @@ namespace App.Menu
                                                         }
                                                     }
                                                     graphics.DrawImage(Icons.WebsiteIcon(), this.WebsiteBox);
-                                                    graphics.DrawImage(this.GetStationImage(station), this.FavoriteBox);
+                                                    graphics.DrawImage(this.GetFavoriteBoxImage(station), this.FavoriteBox);
                                                 }
                                                 else if (this.MStatus == MouseStatus.Over)
                                                 {
@@ -734,7 +734,7 @@ namespace App.Menu
                                                     graphics.FillRectangle(brush, this.WebsiteBox);
                                                 }
                                             }
-                                            graphics.DrawImage(this.GetStationImage(station), this.FavoriteBox);
+                                            graphics.DrawImage(this.GetFavoriteBoxImage(station), this.FavoriteBox);
                                             graphics.DrawImage(Icons.WebsiteIcon(), this.WebsiteBox);
                                         }
                                         DrawingHelper.DrawText(station.Name, graphics, new Rectangle(height, 2, (width - height) / 3, height / 2), Color.White, FontStyle.Bold, 13, 7);
@@ -779,7 +779,7 @@ namespace App.Menu
                     // elsewhere with the overlay open does nothing.
                     if (this.MStatus == MouseStatus.OverFavorites)
                     {
-                        this.PlayStationAt(stationIndex);
+                        this.OnFavoriteBoxClick(stationIndex);
                     }
                     if (this.MStatus == MouseStatus.OverWebsite)
                     {
@@ -852,17 +852,17 @@ namespace App.Menu
             }
             return -1;
         }
-        protected virtual void PlayStationAt(int index)
+        protected virtual void OnFavoriteBoxClick(int index)
         {
             FavoritesPanel.instance.AddStation(this.ActiveStations[index]);
         }
-        protected virtual void OnBoxesRebuilt()
+        protected virtual void DrawDisplaySelector()
         {
         }
-        protected virtual void OnStationsSet()
+        protected virtual void DrawSortSelector()
         {
         }
-        protected virtual void OnLayoutChanged()
+        protected virtual void DrawSearchButton()
         {
         }
         private void CreateScrollBar()
