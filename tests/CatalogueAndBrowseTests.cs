@@ -97,10 +97,10 @@ namespace Tests
             {
                 PictureBox box = F<PictureBox>(selector, "Box");
                 AppFixture.Click(box, 10, 10);
-                Assert.True(selector.isCollapsed);
+                Assert.True(selector.isOpen);
                 int row = Items(selector).IndexOf(id) - F<int>(selector, "FirstItem");
                 AppFixture.Click(box, 50, 38 + 32 * row + 15);
-                Assert.False(selector.isCollapsed);
+                Assert.False(selector.isOpen);
                 return Ids(Bar);
             });
         }
@@ -319,7 +319,7 @@ namespace Tests
                 Assert.Equal(1, F<int>(GenreSelector.instance, "FirstItem"));
                 Assert.Equal(0, first());
                 U(() => AppFixture.Call(genres, "OnMouseLeave", EventArgs.Empty));
-                Assert.False(GenreSelector.instance.isCollapsed);
+                Assert.False(GenreSelector.instance.isOpen);
 
                 // Scrolled to the end, then Tiles (nine fit on one screen) starts at the top.
                 U(() => Bar.ScrollBoxes(-5));

@@ -32,15 +32,15 @@ namespace App.Menu {
         protected int CatchedAt;
         protected bool paintFlag;
         /// <summary>
-        /// The name is inverted: true means the list is open and showing its rows.
+        /// True while the list is open and showing its rows.
         /// </summary>
-        public bool isCollapsed;
+        public bool isOpen;
         protected Rectangle SB_Rec;
         protected PictureBox Box;
         public T0 SelectedObject;
         protected string Name;
-        protected Image NotCollapsedImage;
-        protected Image CollapsedImage;
+        protected Image ClosedImage;
+        protected Image OpenImage;
 
         protected abstract int ChoiceCount();
 
@@ -66,8 +66,8 @@ namespace App.Menu {
             // An empty list is set before anything reads the items.
             this.SetItems(new List<T0>());
             ChoiceRec = this.BuildChoiceRects();
-            NotCollapsedImage = this.BuildNotCollapsedImage();
-            CollapsedImage = this.BuildCollapsedImage();
+            ClosedImage = this.BuildClosedImage();
+            OpenImage = this.BuildOpenImage();
         }
 
         /// <summary>
@@ -129,8 +129,8 @@ namespace App.Menu {
         {
             MouseOver = -4;
             // Leaving the control closes an open list.
-            if (isCollapsed)
-                SetNotCollapsed();
+            if (isOpen)
+                CloseList();
             Redraw();
         }
 
@@ -152,7 +152,7 @@ namespace App.Menu {
                 else if (e.Y > SB_Rec.Bottom)
                     this.Scroll(-1);
             }
-            else if (isCollapsed)
+            else if (isOpen)
             {
                 // A miss returns -4, so index falls below FirstItem and the check rejects it;
                 // picking the current item does nothing.
@@ -163,13 +163,13 @@ namespace App.Menu {
                     SelectedObject = this.Items()[SelectedIndex];
                     // The selection is applied before the list closes and is redrawn.
                     this.ApplySelection(true);
-                    SetNotCollapsed();
+                    CloseList();
                     Redraw();
                 }
             }
             else
             {
-                this.SetCollapsed();
+                this.OpenList();
                 Redraw();
             }
         }
@@ -219,19 +219,19 @@ namespace App.Menu {
             Redraw();
         }
 
-        private void SetCollapsed()
+        private void OpenList()
         {
-            Box.Height = CollapsedImage.Height;
-            isCollapsed = true;
+            Box.Height = OpenImage.Height;
+            isOpen = true;
         }
 
-        private void SetNotCollapsed()
+        private void CloseList()
         {
-            Box.Height = NotCollapsedImage.Height;
-            isCollapsed = false;
+            Box.Height = ClosedImage.Height;
+            isOpen = false;
         }
 
-        private Image BuildCollapsedImage()
+        private Image BuildOpenImage()
         {
             // The open image is the header plus six rows plus 2 pixels.
             Bitmap image = new Bitmap(SelectedBoxSize.Width, SelectedBoxSize.Height + (ChoiceBoxSize.Height + 2) * this.ChoiceCount() + 2);
@@ -247,7 +247,7 @@ namespace App.Menu {
             return image;
         }
 
-        private Image BuildNotCollapsedImage()
+        private Image BuildClosedImage()
         {
             Bitmap image = new Bitmap(SelectedBoxSize.Width, SelectedBoxSize.Height);
             using (Graphics graphics = Graphics.FromImage(image))

@@ -309,15 +309,15 @@ namespace App.Menu
 			}
 			else if (MainMenu.SelectedPane == 1)
 			{
-				if (CountrySelector.instance.isCollapsed)
+				if (CountrySelector.instance.isOpen)
 				{
 					CountrySelector.instance.Scroll(delta);
 				}
-				else if (LocationSelector.instance.isCollapsed)
+				else if (LocationSelector.instance.isOpen)
 				{
 					LocationSelector.instance.Scroll(delta);
 				}
-				else if (GenreSelector.instance.isCollapsed)
+				else if (GenreSelector.instance.isOpen)
 				{
 					GenreSelector.instance.Scroll(delta);
 				}

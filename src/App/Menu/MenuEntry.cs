@@ -17,7 +17,7 @@ namespace App.Menu
 		/// <summary>
 		/// Shared background built once; each render copies it rather than drawing on it.
 		/// </summary>
-		private static readonly System.Drawing.Image NotCollapsedImage = CreateBackground();
+		private static readonly System.Drawing.Image Background = CreateBackground();
 
 		protected bool isMouseOver;
 		protected string caption;
@@ -46,7 +46,7 @@ namespace App.Menu
 
 		private System.Drawing.Image RenderImage()
 		{
-			System.Drawing.Bitmap image = new System.Drawing.Bitmap(NotCollapsedImage);
+			System.Drawing.Bitmap image = new System.Drawing.Bitmap(Background);
 			using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(image))
 			{
 				if (isMouseOver)

@@ -96,7 +96,7 @@ namespace App.Menu
 
         protected override void Redraw()
         {
-            Bitmap image = new Bitmap(isCollapsed ? CollapsedImage : NotCollapsedImage);
+            Bitmap image = new Bitmap(isOpen ? OpenImage : ClosedImage);
             using (Graphics graphics = Graphics.FromImage(image))
             {
                 int padding = ChoicePadding();
@@ -104,7 +104,7 @@ namespace App.Menu
                     DrawItem(graphics, SelectedObject, new Rectangle(padding + 2, padding, SelectedBoxSize.Width - 2 * padding - 4, SelectedBoxSize.Height - 2 * padding), FontStyle.Bold);
                 if (MouseOver == -1)
                     graphics.FillRectangle(OverBrush, 0, 0, SelectedBoxSize.Width, SelectedBoxSize.Height);
-                if (isCollapsed)
+                if (isOpen)
                 {
                     for (int row = 0; row < ChoiceCount() && FirstItem + row < items.Count; row++)
                     {

@@ -64,7 +64,7 @@ namespace App.Menu {
         }
 
         protected override void Redraw() {
-            Bitmap image = new Bitmap(isCollapsed ? this.CollapsedImage : this.NotCollapsedImage);
+            Bitmap image = new Bitmap(isOpen ? this.OpenImage : this.ClosedImage);
             Size boxSize = image.Size;
             using (Graphics graphics = Graphics.FromImage(image)) {
                 using (SolidBrush titleBB = new SolidBrush(Color.DeepSkyBlue))
@@ -91,7 +91,7 @@ namespace App.Menu {
                     }
                 }
 
-                if (isCollapsed) {
+                if (isOpen) {
                     int row;
                     for (row = 0; row < this.ChoiceCount(); row++) {
                         if (this.Items().Count <= row)
