@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Jobs 2 to 4: catalogue update, browsing the stations pane, search.</summary>
+    /// <summary>Catalogue update, browsing the stations pane, search.</summary>
     [Collection("App")]
     public class CatalogueAndBrowseTests
     {

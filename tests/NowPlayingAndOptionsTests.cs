@@ -18,7 +18,7 @@ using Status = BrivoNor.Model.NowPlayingInfo.RetrievalStatus;
 
 namespace Tests
 {
-    /// <summary>Job 9, the song now playing, and job 10, options and the rest.</summary>
+    /// <summary>The song now playing, options and the rest.</summary>
     [Collection("App")]
     public class NowPlayingAndOptionsTests
     {

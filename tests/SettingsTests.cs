@@ -15,7 +15,7 @@ using Entry = App.Menu.OptionsMenu.OptionEntry;
 
 namespace Tests
 {
-    /// <summary>Job 1: the settings SaveSettings keeps and the start reads back; the start options.</summary>
+    /// <summary>The settings SaveSettings keeps and the start reads back; the start options.</summary>
     [Collection("App")]
     public class SettingsTests
     {

@@ -19,17 +19,17 @@ namespace Favorites
             string[] settings = new string[4];
             try { int num = 0; foreach (var line in BrivoNor.Model.FileUtil.ReadAllLines(Strings.LocalSettingsFileName(), Strings.LocalSep())) { if (num >= settings.Length) break; settings[num] = line; num++; } } catch { }
 
-            uint s, d, m;
+            uint locationId, countryId, genreId;
             // TryParse leaves 0 on a null or bad entry, so absent settings fall back to 0.
-            uint.TryParse(settings[0], out s);
-            uint.TryParse(settings[1], out d);
-            uint.TryParse(settings[2], out m);
+            uint.TryParse(settings[0], out locationId);
+            uint.TryParse(settings[1], out countryId);
+            uint.TryParse(settings[2], out genreId);
             // The selectors are created before their static instances are used on the lines below.
             new GenreSelector(435, 1, panel);
             new LocationSelector(218, 1, panel);
-            new CountrySelector(1, 1, panel, d);
-            LocationSelector.instance.Select(s);
-            GenreSelector.instance.Select(m);
+            new CountrySelector(1, 1, panel, countryId);
+            LocationSelector.instance.Select(locationId);
+            GenreSelector.instance.Select(genreId);
             ApplySortCode(settings[3]);
         }
 
@@ -38,7 +38,7 @@ namespace Favorites
             // A query that Labels judges too specific keeps the current list, and otherwise the
             // whole catalogue is searched.
             if (!Labels.SearchTooSpecific(searchKey))
-                return DrawingHelper.Search(searchKey, (List<Station>)BrivoNor.Model.StationManager.instance.Stations, 28);
+                return DrawingHelper.Search(searchKey, BrivoNor.Model.StationManager.instance.Stations, 28);
             else
                 return ActiveStations;
         }

@@ -75,7 +75,7 @@ namespace App.Menu
 				};
 			_workingPanel.Controls.Add(supportBox);
 
-			// Feedback and donation captions are passed without Labels.Get, unlike the first two
+			// Feedback and donation captions are passed without Labels.Translate, unlike the first two
 			// tiles.
 			MenuEntry feedbackBox = new MenuEntry(Localization.Strings.FeedbackCaption());
 			// Second row sits 2 pixels below the first; its left tile reuses the website tile's

@@ -78,7 +78,7 @@ namespace App.Menu
 
 			for (int i = 0; i < _historyList.Count; i++)
 			{
-				if ((object)station == (object)_historyList[i])
+				if (station == _historyList[i])
 				{
 					_historyList.RemoveAt(i);
 					_historyList.Insert(0, station);
@@ -118,7 +118,7 @@ namespace App.Menu
 		}
 		public bool IsMostRecent(BrivoNor.Model.Station station)
 		{
-			return _historyList.Count > 0 && (object)station == (object)_historyList[0];
+			return _historyList.Count > 0 && station == _historyList[0];
 		}
 
 		/// <summary>
@@ -173,7 +173,7 @@ namespace App.Menu
 		private int IndexOfBox(object picBox)
 		{
 			for (int i = 0; i < _historyBoxes.Length; i++)
-				if ((PictureBox)picBox == _historyBoxes[i])
+				if (picBox == _historyBoxes[i])
 					return i;
 
 			return -1;
@@ -219,7 +219,7 @@ namespace App.Menu
 			// Finds the sender's position in the tray menu, which matches the history index; loops
 			// to size, so it relies on the menu holding exactly as many items as are looked at.
 			for (int i = 0; i < size; i++)
-				if (sender == (object)_trayItems[i])
+				if (sender == _trayItems[i])
 				{
 					MainWindow.GetInstance().PlayStation(_historyList[i]);
 					return;

@@ -138,7 +138,7 @@ namespace App.Menu
         public static CountrySelector instance;
 
         public CountrySelector(int x, int y, Panel parent, uint selectedId)
-            : base(x, y, parent, new Country(0, Labels.Translate(ChannelManager.cChannleTitles[0])))
+            : base(x, y, parent, new Country(0, Labels.Translate(ChannelManager.cChannelTitles[0])))
         {
             instance = this;
             LoadItems(StationManager.instance.Countries.OrderBy(c => c.Name).Cast<NamedObject>().ToList(), null, false);
@@ -156,7 +156,7 @@ namespace App.Menu
         public static LocationSelector instance;
 
         public LocationSelector(int x, int y, Panel parent)
-            : base(x, y, parent, new Location(0, Labels.Translate(ChannelManager.cChannleTitles[1])))
+            : base(x, y, parent, new Location(0, Labels.Translate(ChannelManager.cChannelTitles[1])))
         {
             instance = this;
         }
@@ -167,7 +167,7 @@ namespace App.Menu
         public static GenreSelector instance;
 
         public GenreSelector(int x, int y, Panel parent)
-            : base(x, y, parent, new Genre(0, Labels.Translate(ChannelManager.cChannleTitles[2]), 0))
+            : base(x, y, parent, new Genre(0, Labels.Translate(ChannelManager.cChannelTitles[2]), 0))
         {
             instance = this;
         }

@@ -108,13 +108,13 @@ namespace App.Menu
 
             //Panels
             CategoryPanel = new Panel[Category.Length];
-            Size Wew = new Size(CategorySelector.Width, 305);
+            Size PanelSize = new Size(CategorySelector.Width, 305);
             Point Point = new Point(0, CategorySelector.Bottom + 1);
             for (int i = 0; i < CategoryPanel.Length; i++)
             {
                 CategoryPanel[i] = new Panel();
                 CategoryPanel[i].Location = Point;
-                CategoryPanel[i].Size = Wew;
+                CategoryPanel[i].Size = PanelSize;
                 CategoryPanel[i].Visible = false;
             }
             MenuPanel.Controls.AddRange(CategoryPanel);
@@ -141,12 +141,12 @@ namespace App.Menu
             Bitmap image = new Bitmap(CollapseButton.Width, CollapseButton.Height);
             using (Graphics graphics = Graphics.FromImage(image))
             {
-                int At = 80;
+                int RowAlpha = 80;
                 for (int y = 0; y < image.Height; y += 1)
                 {
-                    using (SolidBrush RowBrush = new SolidBrush(Color.FromArgb(At, 150, 150, 150)))
+                    using (SolidBrush RowBrush = new SolidBrush(Color.FromArgb(RowAlpha, 150, 150, 150)))
                         graphics.FillRectangle(RowBrush, 0, image.Height - y - 2, image.Width, 1);
-                    At += 5;
+                    RowAlpha += 5;
                 }
 
                 int Alpha = 150;
@@ -261,12 +261,12 @@ namespace App.Menu
             Bitmap image = new Bitmap(CategorySelector.Size.Width, CategorySelector.Size.Height);
             using (Graphics graphics = Graphics.FromImage(image))
             {
-                int At = 50;
+                int RowAlpha = 50;
                 for (int y = 0; y < image.Height - 8; y += 1)
                 {
-                    using (SolidBrush RowBrush = new SolidBrush(Color.FromArgb(At, 150, 150, 150)))
+                    using (SolidBrush RowBrush = new SolidBrush(Color.FromArgb(RowAlpha, 150, 150, 150)))
                         graphics.FillRectangle(RowBrush, 0, y, image.Width, 1);
-                    At += 4;
+                    RowAlpha += 4;
                 }
                 graphics.FillRectangle(new SolidBrush(Color.FromArgb(70, 40, 40)), 0, image.Height - 8, image.Width, 8);
 

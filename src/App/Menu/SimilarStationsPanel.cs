@@ -117,7 +117,7 @@ namespace App.Menu
 		private int IndexOfBox(object picBox)
 		{
 			for (int i = 0; i < _similarBoxes.Length; i++)
-				if (picBox == (object)_similarBoxes[i])
+				if (picBox == _similarBoxes[i])
 					return i;
 
 			return -1;

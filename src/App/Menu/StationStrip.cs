@@ -174,7 +174,7 @@ namespace App.Menu {
                 }
                 // Tab labels come from entries 5, 6 and 7 of the shared title table, in tab order
                 // 0, 1, 2.
-                string[] titles = new string[] { Labels.Translate(BrivoNor.Model.ChannelManager.cChannleTitles[5]), Labels.Translate(BrivoNor.Model.ChannelManager.cChannleTitles[6]), Labels.Translate(BrivoNor.Model.ChannelManager.cChannleTitles[7]) };
+                string[] titles = new string[] { Labels.Translate(BrivoNor.Model.ChannelManager.cChannelTitles[5]), Labels.Translate(BrivoNor.Model.ChannelManager.cChannelTitles[6]), Labels.Translate(BrivoNor.Model.ChannelManager.cChannelTitles[7]) };
                 for (int i = 0; i < 3; i++) {
                     if (i == curMode) {
                         graphics.FillRectangle(new SolidBrush(Color.Gold), i * (width / 3), image.Height - 3, width / 3, 3);

@@ -17,7 +17,7 @@ namespace App.Menu {
         /// </summary>
         private static readonly Brush OptionOverBrush = new SolidBrush(Color.FromArgb(1537977276));
 
-        private List<string> fs;
+        private List<string> items;
 
         protected override int ChoiceCount() {
             return 6;
@@ -32,11 +32,11 @@ namespace App.Menu {
         }
 
         public override List<string> Items() {
-            return fs;
+            return items;
         }
 
         protected override void SetItems(List<string> option) {
-            fs = option;
+            items = option;
         }
 
         protected override Size DefaultBoxSize() {
@@ -48,46 +48,43 @@ namespace App.Menu {
         protected override void ApplySelection(bool reset) {
             // The index is counted over the full list, since the mouse handler already added
             // FirstItem.
-            int selected = SelectedIndex;
-
             Station station = MainWindow.GetInstance().ActiveStation;
-            station.SelectStreamByIndex(selected);
+            station.SelectStreamByIndex(SelectedIndex);
             // Picking a stream restarts playback at once; ActiveStation is used without a null
             // check here.
             MainWindow.GetInstance().PlayStation(station);
 
             // Saves only stations whose chosen stream id is positive, as "id:streamId" joined by
             // the list separator; an empty result still writes an empty file.
-            string[] freq = StationManager.instance.Stations.Where(e => e.GetSelectedStreamId() > 0).Select(e => string.Format("{0}:{1}", e.Id, e.GetSelectedStreamId())).ToArray();
-            string text = string.Join(ChannelManager.cListSpliter, freq);
-            FileUtil.Save(FileUtil.RootConfigFolder, FileUtil.FileAllFreqency, text);
+            string[] qualities = StationManager.instance.Stations.Where(e => e.GetSelectedStreamId() > 0).Select(e => string.Format("{0}:{1}", e.Id, e.GetSelectedStreamId())).ToArray();
+            string text = string.Join(ChannelManager.cListSplitter, qualities);
+            FileUtil.Save(FileUtil.RootConfigFolder, FileUtil.StreamQualitiesFile, text);
         }
 
         protected override void Redraw() {
             Bitmap image = new Bitmap(isOpen ? this.OpenImage : this.ClosedImage);
             Size boxSize = image.Size;
             using (Graphics graphics = Graphics.FromImage(image)) {
-                using (SolidBrush titleBB = new SolidBrush(Color.DeepSkyBlue))
+                using (SolidBrush titleBrush = new SolidBrush(Color.DeepSkyBlue))
                 using (Font titleFont = new Font(NameFont, FontStyle.Bold)) {
-                    using (Pen pen = new Pen(titleBB, 2f))
+                    using (Pen pen = new Pen(titleBrush, 2f))
                         graphics.DrawRectangle(pen, new Rectangle(2, 2, boxSize.Width - 4, boxSize.Height - 4));
-                    graphics.FillRectangle(titleBB, new Rectangle(2, 2, boxSize.Width / 2 - 3, this.DefaultBoxSize().Height - 4));
+                    graphics.FillRectangle(titleBrush, new Rectangle(2, 2, boxSize.Width / 2 - 3, this.DefaultBoxSize().Height - 4));
                     // The header is drawn only while the selected index is in range, so an empty
                     // list shows a blank header.
                     if (SelectedIndex < this.Items().Count) {
-                        int selected = SelectedIndex;
-                        string title1 = MainWindow.GetInstance().ActiveStation?.GetFormatName();
-                        if (string.IsNullOrEmpty(title1))
-                            title1 = Labels.Translate(ChannelManager.cChannleTitles[3]);
-                        SizeF size = graphics.MeasureString(title1, titleFont);
+                        string formatTitle = MainWindow.GetInstance().ActiveStation?.GetFormatName();
+                        if (string.IsNullOrEmpty(formatTitle))
+                            formatTitle = Labels.Translate(ChannelManager.cChannelTitles[3]);
+                        SizeF size = graphics.MeasureString(formatTitle, titleFont);
                         using (SolidBrush textBrush = new SolidBrush(Color.Black))
-                            graphics.DrawString(title1, titleFont, textBrush, new PointF((boxSize.Width / 2 - size.Width) / 2f, 5f));
+                            graphics.DrawString(formatTitle, titleFont, textBrush, new PointF((boxSize.Width / 2 - size.Width) / 2f, 5f));
 
-                        string title2 = MainWindow.GetInstance().ActiveStation?.GetBitrate();
-                        if (string.IsNullOrEmpty(title2))
-                            title2 = string.Format(ChannelManager.cRadioChoiceHint, Math.Max(1, selected));
-                        size = graphics.MeasureString(title2, titleFont);
-                        graphics.DrawString(title2, titleFont, titleBB, new PointF(boxSize.Width / 2 + (boxSize.Width / 2 - size.Width) / 2f - 2, 5f));
+                        string bitrateTitle = MainWindow.GetInstance().ActiveStation?.GetBitrate();
+                        if (string.IsNullOrEmpty(bitrateTitle))
+                            bitrateTitle = string.Format(ChannelManager.cRadioChoiceHint, Math.Max(1, SelectedIndex));
+                        size = graphics.MeasureString(bitrateTitle, titleFont);
+                        graphics.DrawString(bitrateTitle, titleFont, titleBrush, new PointF(boxSize.Width / 2 + (boxSize.Width / 2 - size.Width) / 2f - 2, 5f));
                     }
                 }
 
@@ -117,17 +114,17 @@ namespace App.Menu {
                             goodFont.Dispose();
                     }
                     // The scroll track is slightly more transparent while hovered.
-                    int 透明度 = 245;
+                    int alpha = 245;
                     if (MouseOver == -2)
-                        透明度 = 235;
+                        alpha = 235;
                     using (SolidBrush barBrush = new SolidBrush(Color.FromArgb(255, 210, 210, 210)))
                         graphics.FillRectangle(barBrush, BB_Rec);
-                    using (SolidBrush barBrush = new SolidBrush(Color.FromArgb(透明度, 70, 70, 60)))
+                    using (SolidBrush barBrush = new SolidBrush(Color.FromArgb(alpha, 70, 70, 60)))
                         graphics.FillRectangle(barBrush, BB_Rec.Left + 1, BB_Rec.Top + 1, BB_Rec.Width - 2, BB_Rec.Height - 2);
-                    int 亮度 = 60;
+                    int brightness = 60;
                     if (MouseOver == -3)
-                        亮度 = 70;
-                    using (SolidBrush barBrush = new SolidBrush(Color.FromArgb(130 * 亮度 / 100, 185 * 亮度 / 100, 235 * 亮度 / 100)))
+                        brightness = 70;
+                    using (SolidBrush barBrush = new SolidBrush(Color.FromArgb(130 * brightness / 100, 185 * brightness / 100, 235 * brightness / 100)))
                         graphics.FillRectangle(barBrush, SB_Rec.Left + 1, SB_Rec.Top, SB_Rec.Width - 2, SB_Rec.Height);
                 }
             }

@@ -9,11 +9,11 @@ namespace BrivoNor.Model
         /// 0 to 2: the entries for every country, the whole country and every genre; 3: a stream
         /// without a format; 5 to 7: the top-list periods.
         /// </summary>
-        public static string[] cChannleTitles = { "AllCountries", "AllLocations", "AllGenres", "Stream", null, "Yesterday", "LastWeek", "LastMonth" };
+        public static string[] cChannelTitles = { "AllCountries", "AllLocations", "AllGenres", "Stream", null, "Yesterday", "LastWeek", "LastMonth" };
         /// <summary>
         /// Separates the "id:streamId" items of the stream quality file.
         /// </summary>
-        public static string cListSpliter = ",";
+        public static string cListSplitter = ",";
         public static string cRadioChoiceHint = "#{0}";
         public static string cOnesString = "%";
     }

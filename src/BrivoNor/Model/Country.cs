@@ -49,13 +49,13 @@ namespace BrivoNor.Model
                             {
                                 using (Bitmap iFlag = new Bitmap(fileStream))
                                 {
-                                    using (Graphics imageStream = Graphics.FromImage(oFlag))
+                                    using (Graphics graphics = Graphics.FromImage(oFlag))
                                     {
-                                        imageStream.InterpolationMode = InterpolationMode.HighQualityBicubic;
-                                        imageStream.SmoothingMode = SmoothingMode.HighQuality;
-                                        imageStream.CompositingQuality = CompositingQuality.HighQuality;
-                                        imageStream.PixelOffsetMode = PixelOffsetMode.HighQuality;
-                                        imageStream.DrawImage(iFlag, new Rectangle(0, 0, 42, 28));
+                                        graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
+                                        graphics.SmoothingMode = SmoothingMode.HighQuality;
+                                        graphics.CompositingQuality = CompositingQuality.HighQuality;
+                                        graphics.PixelOffsetMode = PixelOffsetMode.HighQuality;
+                                        graphics.DrawImage(iFlag, new Rectangle(0, 0, 42, 28));
                                     }
                                 }
                             }
@@ -77,9 +77,9 @@ namespace BrivoNor.Model
                         flag = Icons.DefaultFlag();
                         // Because flag now holds the default, later calls do not start another
                         // download for this instance.
-                        BackgroundWorker i = new BackgroundWorker();
-                        i.DoWork += LoadFlag;
-                        i.RunWorkerAsync(this);
+                        BackgroundWorker worker = new BackgroundWorker();
+                        worker.DoWork += LoadFlag;
+                        worker.RunWorkerAsync(this);
                     }
                 }
 
@@ -88,16 +88,16 @@ namespace BrivoNor.Model
         }
         private static void LoadFlag(object sender, DoWorkEventArgs e)
         {
-            Country s = (Country)e.Argument;
+            Country country = (Country)e.Argument;
 
             Image origImg = null;
             // Download flag and make it 42x28
             try
             {
                 // The flag is looked up by Id, not by ISO2, both here and in the cache.
-                using (MemoryStream e2 = new MemoryStream(new WebClient().DownloadData(new Uri("http://www.flags.example/CFlag32/" + s.Id + ".png"))))
+                using (MemoryStream stream = new MemoryStream(new WebClient().DownloadData(new Uri("http://www.flags.example/CFlag32/" + country.Id + ".png"))))
                 {
-                    origImg = new Bitmap(e2);
+                    origImg = new Bitmap(stream);
                 }
             }
             catch
@@ -112,7 +112,7 @@ namespace BrivoNor.Model
                 try
                 {
                     // Save flag
-                    using (FileStream fileStream = new FileStream(FileUtil.GetPath("Data/Flags", s.Id + ".png"), FileMode.Create))
+                    using (FileStream fileStream = new FileStream(FileUtil.GetPath("Data/Flags", country.Id + ".png"), FileMode.Create))
                     {
                         origImg.Save(fileStream, ImageFormat.Png);
                     }
@@ -125,23 +125,23 @@ namespace BrivoNor.Model
             if (origImg != null)
             {
                 Bitmap img = new Bitmap(42, 28);
-                using (Graphics imageStream = Graphics.FromImage(img))
+                using (Graphics graphics = Graphics.FromImage(img))
                 {
-                    imageStream.InterpolationMode = InterpolationMode.HighQualityBicubic;
-                    imageStream.SmoothingMode = SmoothingMode.HighQuality;
-                    imageStream.CompositingQuality = CompositingQuality.HighQuality;
-                    imageStream.PixelOffsetMode = PixelOffsetMode.HighQuality;
-                    imageStream.DrawImage(origImg, new Rectangle(0, 0, 42, 28));
+                    graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
+                    graphics.SmoothingMode = SmoothingMode.HighQuality;
+                    graphics.CompositingQuality = CompositingQuality.HighQuality;
+                    graphics.PixelOffsetMode = PixelOffsetMode.HighQuality;
+                    graphics.DrawImage(origImg, new Rectangle(0, 0, 42, 28));
                 }
                 origImg.Dispose();
 
                 // Replaces the default flag. Callers that already hold the default keep it until
                 // they read Flag again.
-                s.flag = img;
+                country.flag = img;
                 MainWindow.GetInstance().RequestImageUpdate();
             }
 
-            e.Result = s;
+            e.Result = country;
         }
         /// <summary>
         /// Not serialized, because the flag is rebuilt from Id on demand.

@@ -17,7 +17,7 @@ namespace BrivoNor.Model
 
         /// <summary>Folder and name of the file that keeps each station's chosen stream.</summary>
         public const string RootConfigFolder = "Data";
-        public const string FileAllFreqency = "streamQualities.txt";
+        public const string StreamQualitiesFile = "streamQualities.txt";
 
         /// <summary>Get the path from relative to absolute if set false.</summary>
         /// <param name="directory">Example: "DirectoryFolderName"</param>

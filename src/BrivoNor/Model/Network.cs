@@ -31,8 +31,8 @@ namespace BrivoNor.Model
                     try
                     {
                         // A copy, since a bitmap needs its stream for as long as it lives.
-                        using (MemoryStream e = new MemoryStream(FileUtil.ReadAllBytes(ImagePath, string.Format("{0}.png", Id))))
-                        using (Bitmap stored = new Bitmap(e))
+                        using (MemoryStream stream = new MemoryStream(FileUtil.ReadAllBytes(ImagePath, string.Format("{0}.png", Id))))
+                        using (Bitmap stored = new Bitmap(stream))
                         {
                             image = new Bitmap(stored);
                         }

@@ -127,7 +127,7 @@ namespace BrivoNor.Model
 
         private List<Station> GetStations(Location selection)
         {
-            if (((Country)CountrySelector.instance.SelectedObject).Id == 0)
+            if (CountrySelector.instance.SelectedObject.Id == 0)
             {
                 return Stations.ToList();
             }
@@ -135,7 +135,7 @@ namespace BrivoNor.Model
             {
                 return Stations.Where(s =>
                     s.Locations.Exists(l =>
-                        this.Locations.GetLocation(l.Location).Country == ((Country)CountrySelector.instance.SelectedObject).Id)).ToList();
+                        this.Locations.GetLocation(l.Location).Country == CountrySelector.instance.SelectedObject.Id)).ToList();
             }
 
             var Locations = this.Locations;
@@ -191,15 +191,15 @@ namespace BrivoNor.Model
 
             if (type == typeof(Country))
             {
-                var sel = Locations.Where(loc => loc.Country == ((Country)Selection).Id && loc.Browsable).OrderBy(loc => loc.Name).ToList();
+                var sel = Locations.Where(loc => loc.Country == Selection.Id && loc.Browsable).OrderBy(loc => loc.Name).ToList();
                 int removed = sel.RemoveAll(loc => loc.Id == ((Country)Selection).Location);
                 LocationSelector.instance.LoadItems(sel.Cast<NamedObject>().ToList(), null, removed > 0);
 
                 newList = GetStations((Location)LocationSelector.instance.SelectedObject);
 
                 GenreSelector.instance.LoadItems(
-                    Genres.SelectMany(genre => newList, (genre, stat) => new { a = stat, c = genre })
-                    .Where(c => c.a.HasGenre(c.c.Id, Genres)).OrderBy(c => c.c.Name).Select(c => c.c)
+                    Genres.SelectMany(genre => newList, (genre, stat) => new { Station = stat, Genre = genre })
+                    .Where(c => c.Station.HasGenre(c.Genre.Id, Genres)).OrderBy(c => c.Genre.Name).Select(c => c.Genre)
                     .Cast<NamedObject>().Distinct().ToList(), null, false);
                 
                 newList = newList.Where(stat => stat.HasGenre(GenreSelector.instance.SelectedObject.Id, Genres)).ToList();                
@@ -211,8 +211,8 @@ namespace BrivoNor.Model
                 newList = GetStations((Location)Selection);
 
                 GenreSelector.instance.LoadItems(
-                    Genres.SelectMany(genre => newList, (genre, stat) => new { a = stat, c = genre })
-                         .Where(c => c.a.HasGenre(c.c.Id, Genres)).OrderBy(c => c.c.Name).Select(c => c.c)
+                    Genres.SelectMany(genre => newList, (genre, stat) => new { Station = stat, Genre = genre })
+                         .Where(c => c.Station.HasGenre(c.Genre.Id, Genres)).OrderBy(c => c.Genre.Name).Select(c => c.Genre)
                          .Cast<NamedObject>().Distinct().ToList(), null, false);
                 newList = newList.Where(stat => stat.HasGenre(GenreSelector.instance.SelectedObject.Id, Genres)).ToList();
 
@@ -221,13 +221,13 @@ namespace BrivoNor.Model
             else if (type == typeof(Genre))
             {
                 var pos = GetStations((Location)LocationSelector.instance.SelectedObject);
-                if (((Genre)GenreSelector.instance.SelectedObject).Id == 0)
+                if (GenreSelector.instance.SelectedObject.Id == 0)
                 {
                     StationToolbar.instance.SetStations(pos);
                 }
                 else
                 {
-                    StationToolbar.instance.SetStations(pos.Where(stat => stat.HasGenre(((Genre)Selection).Id, Genres)).ToList());
+                    StationToolbar.instance.SetStations(pos.Where(stat => stat.HasGenre(Selection.Id, Genres)).ToList());
                 }
             }
         }
@@ -286,7 +286,7 @@ namespace BrivoNor.Model
 
         private void LoadSelectedStreamQualities()
         {
-            var cont = FileUtil.ReadAllText("Data", "streamQualities.txt").Split(new char[] { ',' });
+            var cont = FileUtil.ReadAllText(FileUtil.RootConfigFolder, FileUtil.StreamQualitiesFile).Split(new char[] { ',' });
 
             foreach (var c in cont)
             {
