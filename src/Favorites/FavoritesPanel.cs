@@ -570,7 +570,7 @@ namespace Favorites
                     }
                     streamWriter.Write("],");
                     // The image is written as base64 in the "data" field of the one object in the
-                    // "Image64" array, the form ParseStreams reads.
+                    // "Image64" array, the form ParseStations reads.
                     Bitmap img = sta.GetLocalImage();
 
                     if (img != null)
@@ -938,7 +938,7 @@ namespace Favorites
         /// Reads the "Stations" array. Unknown properties are skipped. A station is kept only when
         /// it has a name and a non-empty first stream. level is not used.
         /// </summary>
-        static void ParseStreams(JsonReader parser, List<SavedStation> arr, int level)
+        static void ParseStations(JsonReader parser, List<SavedStation> arr, int level)
         {
             parser.BeginArray();
             while (parser.ReadItemBeginsHere())
@@ -1123,7 +1123,7 @@ namespace Favorites
                 switch (parser.PropertyName())
                 {
                     case "Stations":
-                        ParseStreams(parser, root.userStations, 0);
+                        ParseStations(parser, root.userStations, 0);
                         break;
 
                     case "Favorites":

@@ -166,7 +166,7 @@ namespace Views
                 SortType type = (SortType)i;
                 string text = Labels.Translate(type.ToString());
                 SizeF size = g.MeasureString(text, font);
-                g.DrawString(text, font, brush, (float)(i * img.Width / num + (img.Width / num - size.Width) / 2), (float)(img.Height - size.Height + 1) / 2f - 2f);
+                g.DrawString(text, font, brush, i * img.Width / num + (img.Width / num - size.Width) / 2, (img.Height - size.Height + 1) / 2f - 2f);
             }
             g.Dispose();
             font.Dispose();

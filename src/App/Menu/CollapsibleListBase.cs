@@ -12,7 +12,7 @@ namespace App.Menu {
     /// the constructor calls virtually before any subclass constructor body runs, so they must
     /// return constants.
     /// </summary>
-    public abstract class CollapsibleListBase<T0> {
+    public abstract class CollapsibleListBase<T> {
         protected readonly Size SelectedBoxSize;
         protected readonly Size ChoiceBoxSize;
         protected readonly Rectangle BB_Rec;
@@ -37,7 +37,7 @@ namespace App.Menu {
         public bool isOpen;
         protected Rectangle SB_Rec;
         protected PictureBox Box;
-        public T0 SelectedObject;
+        public T SelectedObject;
         protected string Name;
         protected Image ClosedImage;
         protected Image OpenImage;
@@ -48,9 +48,9 @@ namespace App.Menu {
 
         protected abstract int ScrollBarWidth();
 
-        public abstract List<T0> Items();
+        public abstract List<T> Items();
 
-        protected abstract void SetItems(List<T0> option);
+        protected abstract void SetItems(List<T> option);
 
         protected abstract Size DefaultBoxSize();
 
@@ -64,7 +64,7 @@ namespace App.Menu {
             BB_Rec = new Rectangle(SelectedBoxSize.Width - this.ScrollBarWidth() - this.ChoicePadding(), SelectedBoxSize.Height, this.ScrollBarWidth(), (ChoiceBoxSize.Height + 2) * this.ChoiceCount() - this.ChoicePadding() + 1);
 
             // An empty list is set before anything reads the items.
-            this.SetItems(new List<T0>());
+            this.SetItems(new List<T>());
             ChoiceRec = this.BuildChoiceRects();
             ClosedImage = this.BuildClosedImage();
             OpenImage = this.BuildOpenImage();
@@ -182,7 +182,7 @@ namespace App.Menu {
         { CatchedAt = 0; }
         //* 鼠标和键盘事件
 
-        public abstract void LoadItems(List<T0> list, T0 selectedOption, bool toEnd);
+        public abstract void LoadItems(List<T> list, T selectedOption, bool toEnd);
 
         private int ChoiceIndexAt(Point point)
         {
@@ -239,10 +239,10 @@ namespace App.Menu {
             {
                 using (SolidBrush brush = new SolidBrush(Color.FromArgb(60, 60, 60)))
                     graphics.FillRectangle(brush, 0, 0, image.Width, image.Height);
-                graphics.FillRectangle(CollapsibleListBase<T0>.BackBrush, this.ChoicePadding(), this.ChoicePadding(), SelectedBoxSize.Width - 2 * this.ChoicePadding(), SelectedBoxSize.Height - 2 * this.ChoicePadding());
-                graphics.FillRectangle(CollapsibleListBase<T0>.OverBrush, 0, 0, image.Width, image.Height);
+                graphics.FillRectangle(CollapsibleListBase<T>.BackBrush, this.ChoicePadding(), this.ChoicePadding(), SelectedBoxSize.Width - 2 * this.ChoicePadding(), SelectedBoxSize.Height - 2 * this.ChoicePadding());
+                graphics.FillRectangle(CollapsibleListBase<T>.OverBrush, 0, 0, image.Width, image.Height);
                 for (int index = 0; index < this.ChoiceCount(); index++)
-                    graphics.FillRectangle(CollapsibleListBase<T0>.BackBrush, ChoiceRec[index]);
+                    graphics.FillRectangle(CollapsibleListBase<T>.BackBrush, ChoiceRec[index]);
             }
             return image;
         }

@@ -253,7 +253,7 @@ namespace App.Menu
         {
             // Maps an x position to a pane by equal widths; with a 652px strip and five panes each
             // is 130.4px, so x 300 gives pane 2.
-            return (int)(((double)X) / (((double)CategorySelector.Width) / ((double)Category.Length)));
+            return (int)(X / ((double)CategorySelector.Width / Category.Length));
         }
 
         void DrawCategorySelector()
@@ -319,7 +319,7 @@ namespace App.Menu
                     graphics.DrawString(Category[i], TextFont, Brush, ((2 * i + 1) * image.Width / Category.Length - TextSize.Width) / 2, 9 + (image.Height - TextSize.Height) / 2);
                 }
 
-                double PaneWidth = ((double)image.Width) / ((double)Category.Length);
+                double PaneWidth = (double)image.Width / Category.Length;
                 Bitmap[] Icons = new Bitmap[Category.Length];
                 Icons[0] = App.Menu.Icons.FavoritesIcon();
                 Icons[1] = App.Menu.Icons.StationsIcon();

@@ -845,7 +845,7 @@ namespace App.Menu
         {
             for (int index = 0; index < this.Box.Length; index++)
             {
-                if ((PictureBox)sender == this.Box[index])
+                if (sender == this.Box[index])
                 {
                     return index;
                 }

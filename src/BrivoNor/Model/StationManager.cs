@@ -53,8 +53,8 @@ namespace BrivoNor.Model
                     if (int.TryParse(stemp[i][j * 3], out k))
                     {
                         Station st = Stations.FirstOrDefault(s => s.Id == k) ?? new Station();
-                        var name = stemp[i][j * 3 + 1];
-                        temp[i].Add(new TopStation(st, name));
+                        var percentage = stemp[i][j * 3 + 1];
+                        temp[i].Add(new TopStation(st, percentage));
                     }
                 }
             }
