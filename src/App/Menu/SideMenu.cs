@@ -320,12 +320,12 @@ namespace App.Menu
                 }
 
                 double PaneWidth = (double)image.Width / Category.Length;
-                Bitmap[] Icons = new Bitmap[Category.Length];
-                Icons[0] = App.Menu.Icons.FavoritesIcon();
-                Icons[1] = App.Menu.Icons.StationsIcon();
-                Icons[2] = App.Menu.Icons.StripIcon();
-                Icons[3] = App.Menu.Icons.OptionsIcon();
-                Icons[4] = App.Menu.Icons.AboutIcon();
+                Bitmap[] PaneIcons = new Bitmap[Category.Length];
+                PaneIcons[0] = Icons.FavoritesIcon();
+                PaneIcons[1] = Icons.StationsIcon();
+                PaneIcons[2] = Icons.StripIcon();
+                PaneIcons[3] = Icons.OptionsIcon();
+                PaneIcons[4] = Icons.AboutIcon();
                 for (int i = 0; i < Category.Length; i++)
                 {
                     if (i != 0)
@@ -334,7 +334,7 @@ namespace App.Menu
                             graphics.DrawLine(LinePen, new Point(image.Width * i / Category.Length, 0), new Point(image.Width * i / Category.Length, image.Height));
 
                     // Each 28px icon is centred horizontally in its pane at the top edge.
-                    graphics.DrawImage(Icons[i], (int)(PaneWidth * i + (PaneWidth - 28) / 2), 0, 28, 28);
+                    graphics.DrawImage(PaneIcons[i], (int)(PaneWidth * i + (PaneWidth - 28) / 2), 0, 28, 28);
                 }
                 CategorySelector.Image?.Dispose();
                 CategorySelector.Image = image;

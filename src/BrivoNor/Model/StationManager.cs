@@ -138,7 +138,6 @@ namespace BrivoNor.Model
                         this.Locations.GetLocation(l.Location).Country == CountrySelector.instance.SelectedObject.Id)).ToList();
             }
 
-            var Locations = this.Locations;
             HashSet<uint> parentLocations = new HashSet<uint>();
             parentLocations.Add(selection.Id);
             int i = 0;
