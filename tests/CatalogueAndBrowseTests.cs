@@ -29,7 +29,7 @@ namespace Tests
             get { return app.DataPath("Data/data.srg"); }
         }
 
-        static StationManager M
+        static StationManager Manager
         {
             get { return StationManager.instance; }
             set { StationManager.instance = value; }
@@ -40,17 +40,17 @@ namespace Tests
             get { return StationToolbar.instance; }
         }
 
-        static T F<T>(object target, string name)
+        static T Field<T>(object target, string name)
         {
             return AppFixture.Field<T>(target, name);
         }
 
-        T U<T>(Func<T> func)
+        T Ui<T>(Func<T> func)
         {
             return app.Ui(func);
         }
 
-        void U(Action action)
+        void Ui(Action action)
         {
             app.Ui(action);
         }
@@ -70,7 +70,7 @@ namespace Tests
 
         static List<int> Ids(object pane, bool sorted = true)
         {
-            var ids = F<List<Station>>(pane, "ActiveStations").Select(s => s.Id);
+            var ids = Field<List<Station>>(pane, "ActiveStations").Select(s => s.Id);
             return (sorted ? ids.OrderBy(i => i) : ids).ToList();
         }
 
@@ -81,7 +81,7 @@ namespace Tests
 
         List<int> Show(uint country, uint location = 0, uint genre = 0)
         {
-            return U(() =>
+            return Ui(() =>
             {
                 CountrySelector.instance.Select(country);
                 LocationSelector.instance.Select(location);
@@ -93,12 +93,12 @@ namespace Tests
         /// <summary>A click on the header opens the list, one on a row picks the item.</summary>
         List<int> Pick(NamedObjectSelector selector, uint id)
         {
-            return U(() =>
+            return Ui(() =>
             {
-                PictureBox box = F<PictureBox>(selector, "Box");
+                PictureBox box = Field<PictureBox>(selector, "Box");
                 AppFixture.Click(box, 10, 10);
                 Assert.True(selector.isOpen);
-                int row = Items(selector).IndexOf(id) - F<int>(selector, "FirstItem");
+                int row = Items(selector).IndexOf(id) - Field<int>(selector, "FirstItem");
                 AppFixture.Click(box, 50, 38 + 32 * row + 15);
                 Assert.False(selector.isOpen);
                 return Ids(Bar);
@@ -107,7 +107,7 @@ namespace Tests
 
         void Layout(int cell)
         {
-            U(() => AppFixture.Click(F<PictureBox>(Bar, "DisplaySelector"), cell * 26 + 5, 10));
+            Ui(() => AppFixture.Click(Field<PictureBox>(Bar, "DisplaySelector"), cell * 26 + 5, 10));
         }
 
         /// <summary>Runs the action with these lines in Data/Fav.rls, then restores it.</summary>
@@ -118,7 +118,7 @@ namespace Tests
             try
             {
                 File.WriteAllLines(path, lines);
-                U(() => FavoritesPanel.instance.LoadStations());
+                Ui(() => FavoritesPanel.instance.LoadStations());
                 action();
             }
             finally
@@ -127,45 +127,45 @@ namespace Tests
                     File.Delete(path);
                 else
                     File.WriteAllBytes(path, old);
-                U(() => FavoritesPanel.instance.LoadStations());
+                Ui(() => FavoritesPanel.instance.LoadStations());
             }
         }
 
         [Fact]
         public void StartUpdateFillsTheViewsAndTheCacheWhichLoadsAtOnceOrFallsBackToTheServer()
         {
-            Assert.Equal(Enumerable.Range(1, 9), M.Stations.Select(s => s.Id));
+            Assert.Equal(Enumerable.Range(1, 9), Manager.Stations.Select(s => s.Id));
             // Built on the empty catalogue, the selector got the countries from ReloadData.
-            Assert.Equal(new uint[] { 0, 1, 2, 3 }, U(() => Items(CountrySelector.instance)));
+            Assert.Equal(new uint[] { 0, 1, 2, 3 }, Ui(() => Items(CountrySelector.instance)));
             Assert.Equal(Enumerable.Range(1, 9), Show(0));
             // The cache holds exactly what the server sent.
             Assert.True(CacheHolds(File.ReadAllText(app.Catalogue)));
 
-            StationManager loaded = U(() =>
+            StationManager loaded = Ui(() =>
             {
-                StationManager old = M;
+                StationManager old = Manager;
                 StationManager.LoadAllDataAndCheckForUpdates();
                 // No update can land before this returns; same version, so none follows.
-                StationManager cached = M;
-                M = old;
+                StationManager cached = Manager;
+                Manager = old;
                 return cached;
             });
             Assert.Equal(Enumerable.Range(1, 9), loaded.Stations.Select(s => s.Id));
-            Assert.Equal(M.Version, loaded.Version);
+            Assert.Equal(Manager.Version, loaded.Version);
 
             File.WriteAllBytes(Cache, new byte[] { 1, 2, 3, 4 });
-            Assert.Equal(0, U(() =>
+            Assert.Equal(0, Ui(() =>
             {
                 StationManager.LoadAllDataAndCheckForUpdates();
-                return M.Stations.Count + (int)M.Version;
+                return Manager.Stations.Count + (int)Manager.Version;
             }));
-            AppFixture.WaitFor(() => M.Stations.Count == 9 && CacheHolds(File.ReadAllText(app.Catalogue)));
+            AppFixture.WaitFor(() => Manager.Stations.Count == 9 && CacheHolds(File.ReadAllText(app.Catalogue)));
         }
 
         [Fact]
         public void NewerCatalogueReplacesTheOldKeepsTheSelectionAndRefetchesChangedImages()
         {
-            int layout = U(() => (int)Bar.GetDisplayType());
+            int layout = Ui(() => (int)Bar.GetDisplayType());
             try
             {
                 // All nine drawn, so all nine images are cached.
@@ -175,28 +175,28 @@ namespace Tests
                 Assert.Equal(new[] { 1, 2, 3, 4 }, Show(1, 101));
                 Func<int, int> requests = id => app.RequestCount("images/" + id + ".png");
                 int[] before = Enumerable.Range(0, 10).Select(requests).ToArray();
-                uint version = M.Version;
+                uint version = Manager.Version;
                 string xml = File.ReadAllText(app.Catalogue).Replace("<Version>" + version + "<", "<Version>" + (version + 1) + "<");
                 xml = new Regex(@"(<Id>2</Id>[\s\S]*?<ImageVersion>)(\d+)").Replace(xml, m => m.Groups[1].Value + (int.Parse(m.Groups[2].Value) + 1), 1);
                 File.WriteAllText(app.Catalogue, xml);
 
                 WithFavourites(new[] { "3" }, () =>
                 {
-                    U(() => M.CheckForUpdates());
-                    AppFixture.WaitFor(() => M.Version == version + 1 && CacheHolds(xml));
+                    Ui(() => Manager.CheckForUpdates());
+                    AppFixture.WaitFor(() => Manager.Version == version + 1 && CacheHolds(xml));
                     // The favourites were read again from the new catalogue.
-                    Assert.Same(M.Stations.GetStation(3), U(() => F<List<Station>>(FavoritesPanel.instance, "ActiveStations").Single()));
+                    Assert.Same(Manager.Stations.GetStation(3), Ui(() => Field<List<Station>>(FavoritesPanel.instance, "ActiveStations").Single()));
                 });
 
                 // Only the station whose image changed is downloaded again.
                 AppFixture.WaitFor(() => requests(2) > before[2] && File.Exists(app.DataPath("Data/Images/2.png")));
-                U(() => Bar.RedrawAllBoxes());
+                Ui(() => Bar.RedrawAllBoxes());
                 for (int id = 1; id <= 9; id++)
                     Assert.Equal(before[id] + (id == 2 ? 1 : 0), requests(id));
 
-                Assert.Equal(1u, U(() => CountrySelector.instance.SelectedObject.Id));
-                Assert.Equal(101u, U(() => LocationSelector.instance.SelectedObject.Id));
-                Assert.Equal(new[] { 1, 2, 3, 4 }, U(() => Ids(Bar)));
+                Assert.Equal(1u, Ui(() => CountrySelector.instance.SelectedObject.Id));
+                Assert.Equal(101u, Ui(() => LocationSelector.instance.SelectedObject.Id));
+                Assert.Equal(new[] { 1, 2, 3, 4 }, Ui(() => Ids(Bar)));
             }
             finally
             {
@@ -210,8 +210,8 @@ namespace Tests
             Show(0);
             Assert.Equal(new[] { 1, 2, 3, 4 }, Pick(CountrySelector.instance, 1));
             // The whole-country location 100 is the "all" item; the others by name.
-            Assert.Equal(new uint[] { 0, 101, 102, 104, 103 }, U(() => Items(LocationSelector.instance)));
-            Assert.Equal(new uint[] { 0, 5, 3, 4, 1, 2 }, U(() => Items(GenreSelector.instance)));
+            Assert.Equal(new uint[] { 0, 101, 102, 104, 103 }, Ui(() => Items(LocationSelector.instance)));
+            Assert.Equal(new uint[] { 0, 5, 3, 4, 1, 2 }, Ui(() => Items(GenreSelector.instance)));
 
             // A location includes its sub-locations and the parents' stations that apply to them.
             Assert.Equal(new[] { 1, 2, 3 }, Pick(LocationSelector.instance, 102));
@@ -233,18 +233,18 @@ namespace Tests
         public void SortColumnsOrderTheListAndASecondClickReverses()
         {
             Show(0);
-            string saved = U(() => Bar.GetSortCode().ToString());
-            PictureBox sort = F<PictureBox>(Bar, "SortSelector");
-            Func<int, List<int>> click = column => U(() =>
+            string saved = Ui(() => Bar.GetSortCode().ToString());
+            PictureBox sort = Field<PictureBox>(Bar, "SortSelector");
+            Func<int, List<int>> click = column => Ui(() =>
             {
                 AppFixture.Click(sort, column * sort.Width / 5 + 4, 10);
                 return Ids(Bar, false);
             });
-            Func<int> code = () => U(() => Bar.GetSortCode());
-            Func<int, List<Station>> stations = column => click(column).Select(M.Stations.GetStation).ToList();
+            Func<int> code = () => Ui(() => Bar.GetSortCode());
+            Func<int, List<Station>> stations = column => click(column).Select(Manager.Stations.GetStation).ToList();
             try
             {
-                U(() => Bar.ApplySortCode("4"));
+                Ui(() => Bar.ApplySortCode("4"));
                 Assert.Equal(new[] { 2, 8, 1, 9, 3, 4, 5, 7, 6 }, click(0));
                 Assert.Equal(1, code());
                 Assert.Equal(new[] { 6, 7, 5, 4, 3, 9, 1, 8, 2 }, click(0));
@@ -265,12 +265,12 @@ namespace Tests
                 click(2);
                 click(2);
                 Show(2);
-                Assert.Equal(new[] { 7, 5, 6 }, U(() => Ids(Bar, false)));
+                Assert.Equal(new[] { 7, 5, 6 }, Ui(() => Ids(Bar, false)));
                 Assert.Equal(-3, code());
             }
             finally
             {
-                U(() => Bar.ApplySortCode(saved));
+                Ui(() => Bar.ApplySortCode(saved));
             }
         }
 
@@ -278,51 +278,51 @@ namespace Tests
         public void LayoutsRebuildTheBoxesAndScrollingStaysWithinTheList()
         {
             Show(0);
-            int layout = U(() => (int)Bar.GetDisplayType());
-            int pane = U(() => SideMenu.GetCurrent().SelectedPane);
-            Func<int> first = () => U(() => F<int>(Bar, "FirstStationIndex"));
-            Action<int> wheel = delta => U(() => AppFixture.Call(app.Window, "MainWindow_MouseWheel", app.Window, new MouseEventArgs(0, 0, 9, 9, delta)));
+            int layout = Ui(() => (int)Bar.GetDisplayType());
+            int pane = Ui(() => SideMenu.GetCurrent().SelectedPane);
+            Func<int> first = () => Ui(() => Field<int>(Bar, "FirstStationIndex"));
+            Action<int> wheel = delta => Ui(() => AppFixture.Call(app.Window, "MainWindow_MouseWheel", app.Window, new MouseEventArgs(0, 0, 9, 9, delta)));
             try
             {
                 int[] boxes = { 12, 24, 28, 7 };
                 foreach (int cell in new[] { 3, 0, 1, 2, 3 })
                 {
                     Layout(cell);
-                    Assert.Equal((StationBoxListBase.DisplayType)cell, U(() => Bar.GetDisplayType()));
-                    Assert.Equal(boxes[cell], U(() => F<PictureBox[]>(Bar, "Box").Length));
+                    Assert.Equal((StationBoxListBase.DisplayType)cell, Ui(() => Bar.GetDisplayType()));
+                    Assert.Equal(boxes[cell], Ui(() => Field<PictureBox[]>(Bar, "Box").Length));
                 }
                 // A click on the current layout builds nothing.
-                PictureBox[] built = U(() => F<PictureBox[]>(Bar, "Box"));
+                PictureBox[] built = Ui(() => Field<PictureBox[]>(Bar, "Box"));
                 Layout(3);
-                Assert.Same(built, U(() => F<PictureBox[]>(Bar, "Box")));
+                Assert.Same(built, Ui(() => Field<PictureBox[]>(Bar, "Box")));
 
                 // Lines: seven of the nine show, so the list scrolls by up to two lines.
-                U(() => Bar.ScrollBoxes(-1));
+                Ui(() => Bar.ScrollBoxes(-1));
                 Assert.Equal(1, first());
-                U(() => Bar.ScrollBoxes(10));
+                Ui(() => Bar.ScrollBoxes(10));
                 Assert.Equal(0, first());
                 // A click on the bar below or above the thumb.
-                PictureBox bar = F<PictureBox>(Bar, "Bar");
-                U(() => AppFixture.Click(bar, 5, bar.Height - 3));
+                PictureBox bar = Field<PictureBox>(Bar, "Bar");
+                Ui(() => AppFixture.Click(bar, 5, bar.Height - 3));
                 Assert.Equal(1, first());
-                U(() => AppFixture.Click(bar, 5, 2));
+                Ui(() => AppFixture.Click(bar, 5, 2));
                 Assert.Equal(0, first());
-                U(() => SideMenu.GetCurrent().SelectPane(1));
+                Ui(() => SideMenu.GetCurrent().SelectPane(1));
                 wheel(-120);
                 Assert.Equal(1, first());
                 wheel(120);
                 Assert.Equal(0, first());
                 // With a selector's list open the wheel scrolls that list instead.
-                PictureBox genres = F<PictureBox>(GenreSelector.instance, "Box");
-                U(() => AppFixture.Click(genres, 10, 10));
+                PictureBox genres = Field<PictureBox>(GenreSelector.instance, "Box");
+                Ui(() => AppFixture.Click(genres, 10, 10));
                 wheel(-120);
-                Assert.Equal(1, F<int>(GenreSelector.instance, "FirstItem"));
+                Assert.Equal(1, Field<int>(GenreSelector.instance, "FirstItem"));
                 Assert.Equal(0, first());
-                U(() => AppFixture.Call(genres, "OnMouseLeave", EventArgs.Empty));
+                Ui(() => AppFixture.Call(genres, "OnMouseLeave", EventArgs.Empty));
                 Assert.False(GenreSelector.instance.isOpen);
 
                 // Scrolled to the end, then Tiles (nine fit on one screen) starts at the top.
-                U(() => Bar.ScrollBoxes(-5));
+                Ui(() => Bar.ScrollBoxes(-5));
                 Assert.Equal(2, first());
                 Layout(2);
                 Assert.Equal(0, first());
@@ -330,7 +330,7 @@ namespace Tests
             finally
             {
                 Layout(layout);
-                U(() => SideMenu.GetCurrent().SelectPane(pane));
+                Ui(() => SideMenu.GetCurrent().SelectPane(pane));
             }
         }
 
@@ -338,12 +338,12 @@ namespace Tests
         public void HoverAndRightClickOverlayAddToFavourites()
         {
             Show(2);
-            int layout = U(() => (int)Bar.GetDisplayType());
+            int layout = Ui(() => (int)Bar.GetDisplayType());
             Layout(0);
-            PictureBox box = U(() => F<PictureBox[]>(Bar, "Box")[0]);
-            Func<string> status = () => U(() => F<MouseStatus>(Bar, "MStatus").ToString() + F<bool>(Bar, "RightClick"));
-            Action<int> move = x => U(() => AppFixture.Call(box, "OnMouseMove", new MouseEventArgs(0, 0, x, 40, 0)));
-            Action leave = () => U(() => AppFixture.Call(box, "OnMouseLeave", EventArgs.Empty));
+            PictureBox box = Ui(() => Field<PictureBox[]>(Bar, "Box")[0]);
+            Func<string> status = () => Ui(() => Field<MouseStatus>(Bar, "MStatus").ToString() + Field<bool>(Bar, "RightClick"));
+            Action<int> move = x => Ui(() => AppFixture.Call(box, "OnMouseMove", new MouseEventArgs(0, 0, x, 40, 0)));
+            Action leave = () => Ui(() => AppFixture.Call(box, "OnMouseLeave", EventArgs.Empty));
             try
             {
                 WithFavourites(new string[0], () =>
@@ -352,12 +352,12 @@ namespace Tests
                     move(20);
                     Assert.Equal("OverFalse", status());
                     // BigBoxes: the favourite button is the left half, the website button the right.
-                    U(() => AppFixture.Click(box, 20, 40, MouseButtons.Right));
+                    Ui(() => AppFixture.Click(box, 20, 40, MouseButtons.Right));
                     Assert.Equal("OverFavoritesTrue", status());
                     Assert.Contains("NewFavoriteAdded", app.Dialog(() => AppFixture.Click(box, 20, 40)));
-                    Assert.Equal(U(() => Ids(Bar, false)[0]), U(() => Ids(FavoritesPanel.instance).Single()));
+                    Assert.Equal(Ui(() => Ids(Bar, false)[0]), Ui(() => Ids(FavoritesPanel.instance).Single()));
                     Assert.Contains("StationExists", app.Dialog(() => AppFixture.Click(box, 20, 40)));
-                    Assert.Single(U(() => Ids(FavoritesPanel.instance)));
+                    Assert.Single(Ui(() => Ids(FavoritesPanel.instance)));
                     move(80);
                     Assert.Equal("OverWebsiteTrue", status());
                     leave();
@@ -375,45 +375,45 @@ namespace Tests
         public void SearchListsMatchingCatalogueStationsAndEscapeRestoresTheList()
         {
             Show(2);
-            List<int> shown = U(() => Ids(Bar, false));
-            TextBox box = F<TextBox>(Bar, "SearchBox");
-            Action<Keys> key = k => U(() => AppFixture.Call(box, "OnKeyDown", new KeyEventArgs(k)));
-            PictureBox button = F<PictureBox>(Bar, "SearchButton");
+            List<int> shown = Ui(() => Ids(Bar, false));
+            TextBox box = Field<TextBox>(Bar, "SearchBox");
+            Action<Keys> key = k => Ui(() => AppFixture.Call(box, "OnKeyDown", new KeyEventArgs(k)));
+            PictureBox button = Field<PictureBox>(Bar, "SearchButton");
 
             // The whole catalogue, ignoring case, names that start with the query first.
-            U(() => box.Text = "RE");
+            Ui(() => box.Text = "RE");
             key(Keys.Return);
-            Assert.Equal(new[] { 5, 4 }, U(() => Ids(Bar, false)));
+            Assert.Equal(new[] { 5, 4 }, Ui(() => Ids(Bar, false)));
             // A new selection ends the search; the button searches for the box's text again.
             Show(2);
-            Assert.False(F<bool>(Bar, "SearchMode"));
-            U(() => AppFixture.Click(button));
-            Assert.Equal(new[] { 5, 4 }, U(() => Ids(Bar, false)));
+            Assert.False(Field<bool>(Bar, "SearchMode"));
+            Ui(() => AppFixture.Click(button));
+            Assert.Equal(new[] { 5, 4 }, Ui(() => Ids(Bar, false)));
             key(Keys.Escape);
-            Assert.Equal("PlaceholderText", U(() => box.Text));
-            Assert.Equal(shown, U(() => Ids(Bar, false)));
+            Assert.Equal("PlaceholderText", Ui(() => box.Text));
+            Assert.Equal(shown, Ui(() => Ids(Bar, false)));
 
             // A blank query keeps the list; the button then ends the search.
-            U(() => box.Text = "  ");
-            Assert.Equal(shown, U(() => Ids(Bar, false)));
-            Assert.True(F<bool>(Bar, "SearchMode"));
-            U(() => AppFixture.Click(button));
-            Assert.False(F<bool>(Bar, "SearchMode"));
+            Ui(() => box.Text = "  ");
+            Assert.Equal(shown, Ui(() => Ids(Bar, false)));
+            Assert.True(Field<bool>(Bar, "SearchMode"));
+            Ui(() => AppFixture.Click(button));
+            Assert.False(Field<bool>(Bar, "SearchMode"));
 
             // No match lists nothing; at most 28 stations are listed.
-            U(() => box.Text = "zzz");
-            Assert.Empty(U(() => Ids(Bar)));
-            int many = U(() =>
+            Ui(() => box.Text = "zzz");
+            Assert.Empty(Ui(() => Ids(Bar)));
+            int many = Ui(() =>
             {
                 var extra = Enumerable.Range(1, 30).Select(i => new Station(-1000 - i, "Extra " + i, "http://streams.radio.example/1/1", "")).ToList();
-                M.Stations.AddRange(extra);
+                Manager.Stations.AddRange(extra);
                 box.Text = "extra";
-                M.Stations.RemoveAll(s => extra.Contains(s));
+                Manager.Stations.RemoveAll(s => extra.Contains(s));
                 return Ids(Bar).Count;
             });
             Assert.Equal(28, many);
             key(Keys.Escape);
-            Assert.Equal(shown, U(() => Ids(Bar, false)));
+            Assert.Equal(shown, Ui(() => Ids(Bar, false)));
         }
 
         [Fact]
@@ -421,15 +421,15 @@ namespace Tests
         {
             WithFavourites(new[] { "1", "2", "8", "9" }, () =>
             {
-                TextBox box = F<TextBox>(FavoritesPanel.instance, "SearchBox");
-                List<int> all = U(() => Ids(FavoritesPanel.instance, false));
-                U(() => box.Text = "ROCK");
-                Assert.Equal(new[] { 2, 8 }, U(() => Ids(FavoritesPanel.instance)));
+                TextBox box = Field<TextBox>(FavoritesPanel.instance, "SearchBox");
+                List<int> all = Ui(() => Ids(FavoritesPanel.instance, false));
+                Ui(() => box.Text = "ROCK");
+                Assert.Equal(new[] { 2, 8 }, Ui(() => Ids(FavoritesPanel.instance)));
                 // A shorter query finds more of the favourites again.
-                U(() => box.Text = "r");
-                Assert.Equal(new[] { 1, 2, 8, 9 }, U(() => Ids(FavoritesPanel.instance)));
-                U(() => AppFixture.Call(box, "OnKeyDown", new KeyEventArgs(Keys.Escape)));
-                Assert.Equal(all, U(() => Ids(FavoritesPanel.instance, false)));
+                Ui(() => box.Text = "r");
+                Assert.Equal(new[] { 1, 2, 8, 9 }, Ui(() => Ids(FavoritesPanel.instance)));
+                Ui(() => AppFixture.Call(box, "OnKeyDown", new KeyEventArgs(Keys.Escape)));
+                Assert.Equal(all, Ui(() => Ids(FavoritesPanel.instance, false)));
             });
         }
     }

@@ -26,17 +26,17 @@ namespace Tests
             AppFixture.WaitFor(() => app.Ui(() => StationManager.instance != null && StationManager.instance.Stations.GetStation(9).Id == 9), 30);
         }
 
-        MainWindow W
+        MainWindow Window
         {
             get { return app.Window; }
         }
 
         AxWMPLib.AxWindowsMediaPlayer Player
         {
-            get { return F<AxWMPLib.AxWindowsMediaPlayer>(W, "axWindowsMediaPlayer"); }
+            get { return Field<AxWMPLib.AxWindowsMediaPlayer>(Window, "axWindowsMediaPlayer"); }
         }
 
-        static T F<T>(object target, string name)
+        static T Field<T>(object target, string name)
         {
             return AppFixture.Field<T>(target, name);
         }
@@ -76,12 +76,12 @@ namespace Tests
 
         string Label(string name)
         {
-            return Ui(() => F<Label>(W, name).Text);
+            return Ui(() => Field<Label>(Window, name).Text);
         }
 
         WMPPlayState State()
         {
-            return Ui(() => W.GetPlayState());
+            return Ui(() => Window.GetPlayState());
         }
 
         void WaitFor(WMPPlayState state)
@@ -94,17 +94,17 @@ namespace Tests
         {
             return Ui(() =>
             {
-                if (W.ActiveStation == Catalogue(id))
-                    W.PlayStation(Catalogue(id == 1 ? 2 : 1));
-                W.PlayStation(Catalogue(id));
-                return W.ActiveStation;
+                if (Window.ActiveStation == Catalogue(id))
+                    Window.PlayStation(Catalogue(id == 1 ? 2 : 1));
+                Window.PlayStation(Catalogue(id));
+                return Window.ActiveStation;
             });
         }
 
         void Tick(int times = 1)
         {
             for (int i = 0; i < times; i++)
-                Call(W, "OnPlayTimerTick", null, EventArgs.Empty);
+                Call(Window, "OnPlayTimerTick", null, EventArgs.Empty);
         }
 
         /// <summary>Runs the action; gives the volume, then " muted" and " checked" (tray item) when so.</summary>
@@ -113,7 +113,7 @@ namespace Tests
             return Ui(() =>
             {
                 action();
-                return W.GetVolume() + (Player.settings.mute ? " muted" : "") + (F<ToolStripMenuItem>(W, "TrayMuteButton").Checked ? " checked" : "");
+                return Window.GetVolume() + (Player.settings.mute ? " muted" : "") + (Field<ToolStripMenuItem>(Window, "TrayMuteButton").Checked ? " checked" : "");
             });
         }
 
@@ -130,21 +130,21 @@ namespace Tests
         {
             Station station = Ui(() =>
             {
-                StationToolbar.instance.SetStations(StationManager.instance.Stations.Where(s => s != W.ActiveStation).ToList());
-                return F<List<Station>>(StationToolbar.instance, "ActiveStations")[0];
+                StationToolbar.instance.SetStations(StationManager.instance.Stations.Where(s => s != Window.ActiveStation).ToList());
+                return Field<List<Station>>(StationToolbar.instance, "ActiveStations")[0];
             });
-            PictureBox box = F<PictureBox[]>(StationToolbar.instance, "Box")[0];
+            PictureBox box = Field<PictureBox[]>(StationToolbar.instance, "Box")[0];
             Call(box, "OnMouseLeave", EventArgs.Empty);
             Assert.Equal("wmppsTransitioning BN", Ui(() =>
             {
                 AppFixture.Click(box);
-                return W.GetPlayState() + " " + Label("Status");
+                return Window.GetPlayState() + " " + Label("Status");
             }));
             Ui(() => StationManager.instance.SetNewSelection(CountrySelector.instance.SelectedObject));
-            Assert.Same(station, W.ActiveStation);
+            Assert.Same(station, Window.ActiveStation);
             AppFixture.WaitFor(() => Label("Status") == "BMBm");
             AppFixture.WaitFor(() => Label("Status") == "Bk" && State() == Playing);
-            Assert.Equal(station.Name, Ui(() => W.Text));
+            Assert.Equal(station.Name, Ui(() => Window.Text));
             Assert.Equal(station.GetStream(), Player.URL);
             Assert.Equal(station.Id.ToString(), File.ReadAllText(app.DataPath("aN/aU")));
         }
@@ -154,16 +154,16 @@ namespace Tests
         {
             Station station = Play(6);
             WaitFor(Playing);
-            Assert.False(Ui(() => W.PlayStation(station)));
+            Assert.False(Ui(() => Window.PlayStation(station)));
             Assert.Equal(Playing, State());
-            Click(W.ActiveStationImage);
+            Click(Window.ActiveStationImage);
             Assert.Equal(WMPPlayState.wmppsStopped, State());
             Assert.Equal("Bn", Label("Status"));
             // Without a station a click on the image starts nothing.
-            Ui(() => W.ActiveStation = null);
-            try { Click(W.ActiveStationImage); } finally { Ui(() => W.ActiveStation = station); }
+            Ui(() => Window.ActiveStation = null);
+            try { Click(Window.ActiveStationImage); } finally { Ui(() => Window.ActiveStation = station); }
             Assert.Equal(WMPPlayState.wmppsStopped, State());
-            Click(W.ActiveStationImage);
+            Click(Window.ActiveStationImage);
             Assert.Equal(station.GetStream(), Player.URL);
             WaitFor(Playing);
 
@@ -174,7 +174,7 @@ namespace Tests
             Assert.Equal(station.GetStream(), Player.URL);
             WaitFor(Playing);
             // A stream that never played is not retried.
-            Ui(() => W.PlayStation(new Station(-77, "Dead", "http://streams.radio.example/98/1", "")));
+            Ui(() => Window.PlayStation(new Station(-77, "Dead", "http://streams.radio.example/98/1", "")));
             WaitFor(Ready);
             Tick();
             Assert.Equal(Ready, State());
@@ -185,8 +185,8 @@ namespace Tests
         public void StreamListRestartsWithThePickedStreamAndKeepsIt()
         {
             Station station = Play(3);
-            StreamListBox list = F<StreamListBox>(W, "BitrateSelector");
-            PictureBox box = F<PictureBox>(list, "Box");
+            StreamListBox list = Field<StreamListBox>(Window, "BitrateSelector");
+            PictureBox box = Field<PictureBox>(list, "Box");
             string file = app.DataPath("Data/streamQualities.txt");
             // A stream id apart from the stream's row tells the two apart.
             station.Streams[1].Id = 7;
@@ -223,15 +223,15 @@ namespace Tests
         public void VolumeControlsAndMuteSetTheVolumeThatSettingsKeep()
         {
             string file = app.DataPath("e/at");
-            int argument = F<int>(W, "argVolume");
+            int argument = Field<int>(Window, "argVolume");
             Func<int, string> restore = arg => Volume(() =>
             {
-                W.SetVolume(10);
-                Set(W, "argVolume", arg);
-                AppFixture.Call(W, "RestoreVolume");
+                Window.SetVolume(10);
+                Set(Window, "argVolume", arg);
+                AppFixture.Call(Window, "RestoreVolume");
             });
-            PictureBox bar = F<PictureBox>(W, "VolumeBar"), ball = F<PictureBox>(W, "VolumeBall"), button = F<PictureBox>(W, "VolumeButton");
-            ToolStripMenuItem tray = F<ToolStripMenuItem>(W, "TrayMuteButton");
+            PictureBox bar = Field<PictureBox>(Window, "VolumeBar"), ball = Field<PictureBox>(Window, "VolumeBall"), button = Field<PictureBox>(Window, "VolumeButton");
+            ToolStripMenuItem tray = Field<ToolStripMenuItem>(Window, "TrayMuteButton");
             int range = Ui(() => bar.Width - ball.Width);
             try
             {
@@ -239,25 +239,25 @@ namespace Tests
                 Assert.Equal(bar.Left + range / 2, Ui(() => ball.Left));
                 Assert.Equal("0", Volume(() => Click(bar, 0)));
                 Assert.Equal("100", Volume(() => Click(bar, bar.Width + 20)));
-                Assert.Equal("85", Volume(() => W.ChangeVolumeBy(-15)));
-                Assert.Equal("100", Volume(() => W.ChangeVolumeBy(30)));
-                Assert.Equal("0", Volume(() => W.SetVolume(-5)));
+                Assert.Equal("85", Volume(() => Window.ChangeVolumeBy(-15)));
+                Assert.Equal("100", Volume(() => Window.ChangeVolumeBy(30)));
+                Assert.Equal("0", Volume(() => Window.SetVolume(-5)));
                 // The ball, held 10 pixels into it, dragged to the middle of the bar.
                 Assert.Equal("50", Volume(() =>
                 {
                     MouseEventArgs held = new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0);
                     AppFixture.Call(ball, "OnMouseDown", held);
-                    Cursor.Position = W.PointToScreen(new System.Drawing.Point(bar.Left + range / 2 + 10, ball.Top + 10));
+                    Cursor.Position = Window.PointToScreen(new System.Drawing.Point(bar.Left + range / 2 + 10, ball.Top + 10));
                     AppFixture.Call(ball, "OnMouseMove", held);
                 }));
 
                 Assert.Equal("50 muted checked", Volume(() => Click(button)));
                 Assert.Equal("50", Volume(() => Click(button)));
                 Assert.Equal("50 muted checked", Volume(() => tray.PerformClick()));
-                Assert.Equal("55", Volume(() => W.ChangeVolumeBy(5)));
+                Assert.Equal("55", Volume(() => Window.ChangeVolumeBy(5)));
 
-                Volume(() => W.SetVolume(42));
-                Ui(() => W.SaveSettings());
+                Volume(() => Window.SetVolume(42));
+                Ui(() => Window.SaveSettings());
                 Assert.Equal("42", File.ReadAllLines(file)[0]);
                 Assert.Equal("42", restore(-1));
                 Assert.Equal("30", restore(30));
@@ -266,9 +266,9 @@ namespace Tests
             }
             finally
             {
-                Ui(() => Set(W, "argVolume", argument));
-                Ui(() => W.SetVolume(30));
-                Ui(() => W.SaveSettings());
+                Ui(() => Set(Window, "argVolume", argument));
+                Ui(() => Window.SetVolume(30));
+                Ui(() => Window.SaveSettings());
             }
         }
 
@@ -276,9 +276,9 @@ namespace Tests
         public void FivePlayingTicksCountAHitAndPlayTimeThatStatsSaves()
         {
             bool stats = Option(OptionsMenu.OptionEntry.Stats, true);
-            Timer timer = F<Timer>(W, "PTimer");
+            Timer timer = Field<Timer>(Window, "PTimer");
             Ui(() => timer.Enabled = false);
-            Ui(() => W.SetVolume(30));
+            Ui(() => Window.SetVolume(30));
             Station station = Play(9);
             uint hits = station.Hits, time = station.PlayTime;
             DateTime last = station.LastPlayed, before = DateTime.Now.AddSeconds(-1);
@@ -293,9 +293,9 @@ namespace Tests
                 Assert.Equal("1 5, 5", added());
                 Assert.InRange(station.LastPlayed, before, DateTime.Now);
                 // A muted tick adds nothing, a further tick a second.
-                Call(W, "ToggleMute");
+                Call(Window, "ToggleMute");
                 Tick(2);
-                Call(W, "ToggleMute");
+                Call(Window, "ToggleMute");
                 Tick();
                 Assert.Equal("1 6, 5", added());
                 // Without the option the statistics are neither saved nor shown.
@@ -322,7 +322,7 @@ namespace Tests
             Station station = Play(8);
             byte rating = station.Rating;
             uint time = station.PlayTime;
-            PictureBox[] star = F<PictureBox[]>(W, "StationStar");
+            PictureBox[] star = Field<PictureBox[]>(Window, "StationStar");
             try
             {
                 Click(star[2]);
@@ -330,8 +330,8 @@ namespace Tests
                 Click(star[4]);
                 Assert.Equal(5, station.Rating);
                 // Without a station a star rates nothing.
-                Ui(() => W.ActiveStation = null);
-                try { Click(star[1]); } finally { Ui(() => W.ActiveStation = station); }
+                Ui(() => Window.ActiveStation = null);
+                try { Click(star[1]); } finally { Ui(() => Window.ActiveStation = station); }
                 Assert.Equal(5, station.Rating);
 
                 Option(OptionsMenu.OptionEntry.AutoRate, true);
@@ -358,45 +358,45 @@ namespace Tests
         public void SimilarAndRecentTilesAndTrayMenusPlayTheirStations()
         {
             Play(2);
-            List<Station> similar = F<List<Station>>(SimilarStationsPanel.instance, "_similarStationList");
-            PictureBox[] tiles = F<PictureBox[]>(SimilarStationsPanel.instance, "_similarBoxes");
+            List<Station> similar = Field<List<Station>>(SimilarStationsPanel.instance, "_similarStationList");
+            PictureBox[] tiles = Field<PictureBox[]>(SimilarStationsPanel.instance, "_similarBoxes");
             Assert.Equal(new[] { 6, 8 }, Ui(() => similar.Select(s => s.Id).OrderBy(i => i).ToArray()));
             Station second = Ui(() => similar[1]);
             Click(tiles[1]);
-            Assert.Same(second, W.ActiveStation);
+            Assert.Same(second, Window.ActiveStation);
             Click(tiles[2]);
-            Assert.Same(second, W.ActiveStation);
+            Assert.Same(second, Window.ActiveStation);
 
             // Recent tiles and tray history: the four last stations, newest first.
-            List<Station> history = F<List<Station>>(RecentStationsPanel.instance, "_historyList");
+            List<Station> history = Field<List<Station>>(RecentStationsPanel.instance, "_historyList");
             Func<int[]> ids = () => Ui(() =>
             {
-                Assert.Equal(history.Select(s => s.Name), W.TrayHistoryMenu.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+                Assert.Equal(history.Select(s => s.Name), Window.TrayHistoryMenu.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
                 return history.Select(s => s.Id).ToArray();
             });
             for (int id = 1; id <= 6; id++)
                 Play(id);
             Assert.Equal(new[] { 5, 4, 3, 2 }, ids());
-            Ui(() => W.TrayHistoryMenu.DropDownItems[2].PerformClick());
-            Assert.Equal(3, W.ActiveStation.Id);
+            Ui(() => Window.TrayHistoryMenu.DropDownItems[2].PerformClick());
+            Assert.Equal(3, Window.ActiveStation.Id);
             Assert.Equal(new[] { 6, 5, 4, 3 }, ids());
-            Click(F<PictureBox[]>(RecentStationsPanel.instance, "_historyBoxes")[1]);
-            Assert.Equal(5, W.ActiveStation.Id);
+            Click(Field<PictureBox[]>(RecentStationsPanel.instance, "_historyBoxes")[1]);
+            Assert.Equal(5, Window.ActiveStation.Id);
             Assert.Equal(new[] { 3, 6, 5, 4 }, ids());
 
             // The favourites' own SetStations fills the tray menu; the file puts it back.
             MethodInfo favourites = typeof(FavoritesPanel).GetMethod("SetStations", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(List<Station>) }, null);
             Ui(() => favourites.Invoke(FavoritesPanel.instance, new object[] { new List<Station> { Catalogue(7) } }));
-            Ui(() => W.TrayFavoritesMenu.DropDownItems[0].PerformClick());
+            Ui(() => Window.TrayFavoritesMenu.DropDownItems[0].PerformClick());
             Ui(() => FavoritesPanel.instance.LoadStations());
-            Assert.Same(Catalogue(7), W.ActiveStation);
+            Assert.Same(Catalogue(7), Window.ActiveStation);
         }
 
         [Fact]
         public void TopStripShowsThreePeriodsAndPlaysABox()
         {
             StationStrip strip = StationStrip.instance;
-            PictureBox title = F<PictureBox>(strip, "TitleBox");
+            PictureBox title = Field<PictureBox>(strip, "TitleBox");
             Func<int, Period, string> top = (i, period) => Ui(() =>
             {
                 TopStation t = StationManager.instance.GetTop(i, period);
@@ -411,8 +411,8 @@ namespace Tests
             Func<int, int, string> pick = (x, box) => Ui(() =>
             {
                 Click(title, x, 5);
-                Click(F<PictureBox[]>(strip, "ShowingBox")[box]);
-                return strip.curMode + " " + W.ActiveStation.Name;
+                Click(Field<PictureBox[]>(strip, "ShowingBox")[box]);
+                return strip.curMode + " " + Window.ActiveStation.Name;
             });
             Play(7);
             Assert.Equal("2 Sunvalley Radio", pick(500, 0));
