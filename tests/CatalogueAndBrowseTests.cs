@@ -10,6 +10,7 @@ using BrivoNor;
 using BrivoNor.Model;
 using Favorites;
 using Xunit;
+using static Tests.AppFixture;
 
 namespace Tests
 {
@@ -38,11 +39,6 @@ namespace Tests
         static StationToolbar Bar
         {
             get { return StationToolbar.instance; }
-        }
-
-        static T Field<T>(object target, string name)
-        {
-            return AppFixture.Field<T>(target, name);
         }
 
         T Ui<T>(Func<T> func)

@@ -10,6 +10,7 @@ using BrivoNor.Model;
 using Favorites;
 using WMPLib;
 using Xunit;
+using static Tests.AppFixture;
 using Period = BrivoNor.Model.StationManager.TopPeriod;
 
 namespace Tests
@@ -34,11 +35,6 @@ namespace Tests
         AxWMPLib.AxWindowsMediaPlayer Player
         {
             get { return Field<AxWMPLib.AxWindowsMediaPlayer>(Window, "axWindowsMediaPlayer"); }
-        }
-
-        static T Field<T>(object target, string name)
-        {
-            return AppFixture.Field<T>(target, name);
         }
 
         static void Set(object target, string name, object value)
